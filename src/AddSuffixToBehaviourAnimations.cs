@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class AddSuffixToBehaviourAnimations : MonoBehaviour
+{
+	public string[] _availableSuffixes;
+
+	private void Start()
+	{
+		// One suffix per object, chosen once at start and appended to every behaviour's animation,
+		// inactive children included.
+		string text = _availableSuffixes[Random.Range(0, _availableSuffixes.Length)];
+		BaseBehaviour[] componentsInChildren = GetComponentsInChildren<BaseBehaviour>(true);
+		foreach (BaseBehaviour baseBehaviour in componentsInChildren)
+		{
+			baseBehaviour._animationName += text;
+		}
+	}
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class SpawnerVelocityModifier : SpawnerModifier
+{
+	public float _minVelocity = 5f;
+	public float _maxVelocity = 10f;
+
+	public override void
+	ModifySpawnedObject(GameObject spawnedObject)
+	{
+		// Launches the object straight away from the spawner's position.
+		Vector2 vector = spawnedObject.transform.position - base.transform.position;
+		vector.Normalize();
+		// Speed is uniform between the two limits; the object must have a Rigidbody2D.
+		spawnedObject.GetComponent<Rigidbody2D>().velocity = vector * (_minVelocity + (_maxVelocity - _minVelocity) * Random.value);
+	}
+}

@@ -1,0 +1,7 @@
+public class UninterruptableAttackBehaviour : AttackBehaviour
+{
+	public override bool CanBeInterrupted()
+	{
+		return false;
+	}
+}
