@@ -33,9 +33,9 @@ public class SwarmToggle : MonoBehaviour
 
 	private void BehaviourEvent(BehaviourEventType type)
 	{
-		// A dead boss starts no new swarm. Each START schedules its own SwarmEnd after
+		// A dead boss starts no new swarm. Each JOTUN_SWARM event schedules its own SwarmEnd after
 		// _swarmDuration seconds.
-		if (type == BehaviourEventType.START && _pawn.health > 0.0f)
+		if (type == BehaviourEventType.JOTUN_SWARM && _pawn.health > 0.0f)
 		{
 			_swarmObject.SetActive(true);
 			Invoke("SwarmEnd", _swarmDuration);

@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.WiiU;
+
+public class DeathBehaviour : BaseBehaviour {
+    protected Pawn _pawn;
+}

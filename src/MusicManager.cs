@@ -1,0 +1,10 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.WiiU;
+
+public class MusicManager : MonoBehaviour {
+    public void StopMusic(ManagedMusic music, int layer) {}
+}

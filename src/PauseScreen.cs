@@ -1,0 +1,11 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.WiiU;
+
+public class PauseScreen : MonoBehaviour {
+    public GameObject _lastSelectedGameObject;
+    public static PauseScreen GetInstance() => null;
+}
