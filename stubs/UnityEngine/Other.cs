@@ -1,22 +1,4 @@
-// Stand-in for UnityEngine.SceneManagement, UnityEngine.Audio and UnityEngine.WiiU.
-namespace UnityEngine.SceneManagement
-{
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName)
-        {
-        }
-
-        public static UnityEngine.AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => null;
-    }
-}
-
+// Stand-in for UnityEngine.Audio and UnityEngine.WiiU.
 namespace UnityEngine.Audio
 {
     public class AudioMixerGroup : UnityEngine.Object

@@ -302,11 +302,6 @@ namespace UnityEngine
         Spanish = 34
     }
 
-    public enum KeyCode
-    {
-        None = 0,
-        Escape = 27,
-        AltGr = 313
-    }
+
 
 }
