@@ -1,75 +1,141 @@
 // Stand-in for the tk2d 2D Toolkit plug-in.
-using System;
+using System.Collections.Generic;
 using UnityEngine;
 
+// Sprites of the makers' modified tk2d: art is blank, so a sprite is its state plus the colour written to its mesh.
 public class tk2dBaseSprite : MonoBehaviour
 {
-    public enum Anchor
-    {
-        LowerLeft,
-        LowerCenter,
-        LowerRight,
-        MiddleLeft,
-        MiddleCenter,
-        UpperLeft
-    }
+	public enum Anchor { LowerLeft, LowerCenter, LowerRight, MiddleLeft, MiddleCenter, MiddleRight, UpperLeft, UpperCenter, UpperRight }
 
-    public Color color
-    {
-        get => default;
-        set
-        {
-        }
-    }
+	private Color _color = Color.white;
+	private readonly List<Color> _baseColors = new List<Color>();
+	private Tk2dColorManager _manager;
+	private Renderer _renderer;
 
-    public Vector3 scale
-    {
-        get => default;
-        set
-        {
-        }
-    }
+	public Vector3 scale { get; set; } = new Vector3(1f, 1f, 1f);
+	public bool FlipX { get; set; }
+	public bool FlipY { get; set; }
+	public tk2dSpriteCollectionData Collection { get; private set; }
+	public int spriteId { get; private set; }
+	// The colour last written to the mesh: color, passed through the object's Tk2dColorManager while it is enabled.
+	public Color meshColor { get; private set; } = Color.white;
 
-    public bool FlipX
-    {
-        get => default;
-        set
-        {
-        }
-    }
+	public Color color
+	{
+		get => _color;
+		set
+		{
+			_color = value;
+			WriteColor();
+		}
+	}
 
-    public bool FlipY
-    {
-        get => default;
-        set
-        {
-        }
-    }
+	// Top of the base colour stack, white when it is empty.
+	public Color baseColor => _baseColors.Count == 0 ? Color.white : _baseColors[_baseColors.Count - 1];
 
-    public tk2dSpriteCollectionData Collection { get => default; }
-    public int spriteId { get => default; }
-    public tk2dSpriteDefinition CurrentSprite { get => default; }
-    public Renderer CachedRenderer { get => default; }
+	public tk2dSpriteDefinition CurrentSprite
+	{
+		get
+		{
+			tk2dSpriteDefinition[] definitions = Collection != null ? Collection.spriteDefinitions : null;
+			return definitions != null && spriteId >= 0 && spriteId < definitions.Length ? definitions[spriteId] : null;
+		}
+	}
 
-    public void SetSprite(int newSpriteId)
-    {
-    }
+	public Renderer CachedRenderer
+	{
+		get
+		{
+			if (_renderer == null)
+			{
+				_renderer = GetComponent<Renderer>();
+				if (_renderer == null)
+				{
+					_renderer = gameObject.AddComponent<MeshRenderer>();
+				}
+			}
+			return _renderer;
+		}
+	}
 
-    public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
-    {
-    }
+	// The colour manager on this object, which is handed this sprite when found.
+	private Tk2dColorManager Manager
+	{
+		get
+		{
+			if (_manager == null)
+			{
+				_manager = GetComponent<Tk2dColorManager>();
+				if (_manager != null)
+				{
+					_manager._sprite = this;
+				}
+			}
+			return _manager;
+		}
+	}
 
-    public Bounds GetUntrimmedBounds() => default;
-    // non-stock additions seen in the calling code
-    public Color baseColor { get => default; }
+	private void Awake()
+	{
+		_ = CachedRenderer;
+		WriteColor();
+	}
 
-    public void AddBaseColor(Color color)
-    {
-    }
+	// Again at Start, for a manager added after the sprite.
+	private void Start() => WriteColor();
 
-    public void RemoveBaseColor(Color color)
-    {
-    }
+	private void WriteColor()
+	{
+		Tk2dColorManager manager = Manager;
+		meshColor = manager != null && manager.enabled ? manager.ModifyColor(_color) : _color;
+	}
+
+	public void SetSprite(int newSpriteId) => spriteId = newSpriteId;
+
+	public void SetSprite(tk2dSpriteCollectionData newCollection, int newSpriteId)
+	{
+		Collection = newCollection;
+		spriteId = newSpriteId;
+	}
+
+	// Local bounds of a unit quad scaled by scale.
+	public Bounds GetUntrimmedBounds()
+	{
+		Bounds bounds = new Bounds();
+		bounds.center = new Vector3(0f, 0f, 0f);
+		bounds.extents = new Vector3(Mathf.Abs(scale.x) * 0.5f, Mathf.Abs(scale.y) * 0.5f, 0f);
+		return bounds;
+	}
+
+	public void AddBaseColor(Color color)
+	{
+		_baseColors.Add(color);
+		BaseColorChanged();
+	}
+
+	// Removes the last entry equal to color.
+	public void RemoveBaseColor(Color color)
+	{
+		for (int i = _baseColors.Count - 1; i >= 0; i--)
+		{
+			if (_baseColors[i] == color)
+			{
+				_baseColors.RemoveAt(i);
+				BaseColorChanged();
+				return;
+			}
+		}
+	}
+
+	// The manager eases color toward the new base colour.
+	private void BaseColorChanged()
+	{
+		if (Manager != null)
+		{
+			_manager.enabled = true;
+		}
+		WriteColor();
+	}
 }
 
 public class tk2dSprite : tk2dBaseSprite
@@ -78,124 +144,29 @@ public class tk2dSprite : tk2dBaseSprite
 
 public class tk2dClippedSprite : tk2dBaseSprite
 {
-    public Vector2 clipBottomLeft
-    {
-        get => default;
-        set
-        {
-        }
-    }
-
-    public Vector2 clipTopRight
-    {
-        get => default;
-        set
-        {
-        }
-    }
+	public Vector2 clipBottomLeft { get; set; }
+	public Vector2 clipTopRight { get; set; } = new Vector2(1f, 1f);
 }
 
 public class tk2dSpriteDefinition
 {
-    public string name;
+	public string name;
 }
 
 public class tk2dSpriteCollectionData : MonoBehaviour
 {
-    public string spriteCollectionName;
-    public tk2dSpriteDefinition[] spriteDefinitions;
-    public int GetSpriteIdByName(string name, int defaultValue) => 0;
-}
+	public string spriteCollectionName;
+	public tk2dSpriteDefinition[] spriteDefinitions = new tk2dSpriteDefinition[0];
 
-public class tk2dSpriteAnimationFrame
-{
-}
-
-public class tk2dSpriteAnimationClip
-{
-    public string name;
-    public tk2dSpriteAnimationFrame[] frames;
-    public float fps;
-    public tk2dSpriteAnimationClip()
-    {
-    }
-
-    public void CopyFrom(tk2dSpriteAnimationClip source)
-    {
-    }
-}
-
-public class tk2dSpriteAnimation : MonoBehaviour
-{
-    public tk2dSpriteAnimationClip[] clips;
-}
-
-public class tk2dSpriteAnimator : MonoBehaviour
-{
-    public Action<tk2dSpriteAnimator, tk2dSpriteAnimationClip> AnimationCompleted;
-    public tk2dSpriteAnimation Library { get => default; }
-    public tk2dSpriteAnimationClip DefaultClip { get => default; }
-    public tk2dSpriteAnimationClip CurrentClip { get => default; }
-    public int CurrentFrame { get => default; }
-
-    public float ClipFps
-    {
-        get => default;
-        set
-        {
-        }
-    }
-
-    public bool IsPlaying(tk2dSpriteAnimationClip clip) => false;
-    public void Play(string name)
-    {
-    }
-
-    public void Play(tk2dSpriteAnimationClip clip)
-    {
-    }
-
-    public void PlayFromFrame(int frame)
-    {
-    }
-
-    public void PlayFromFrame(string name, int frame)
-    {
-    }
-
-    public void PlayFromFrame(tk2dSpriteAnimationClip clip, int frame)
-    {
-    }
-}
-
-public class tk2dCamera : MonoBehaviour
-{
-    public float ZoomFactor { get => default; }
-}
-
-public class tk2dCameraAnchor : MonoBehaviour
-{
-    public tk2dBaseSprite.Anchor AnchorPoint { get => default; }
-
-    public Vector2 AnchorOffsetPixels
-    {
-        get => default;
-        set
-        {
-        }
-    }
-
-    public Camera AnchorCamera
-    {
-        get => default;
-        set
-        {
-        }
-    }
-
-    public void ForceUpdateTransform()
-    {
-    }
-
-    protected bool _isChildOfCamera;
+	public int GetSpriteIdByName(string name, int defaultValue)
+	{
+		for (int i = 0; spriteDefinitions != null && i < spriteDefinitions.Length; i++)
+		{
+			if (spriteDefinitions[i] != null && spriteDefinitions[i].name == name)
+			{
+				return i;
+			}
+		}
+		return defaultValue;
+	}
 }
