@@ -6,5 +6,6 @@ using UnityEngine.EventSystems;
 using UnityEngine.WiiU;
 
 public class MusicManager : MonoBehaviour {
+    public UnityEngine.Audio.AudioMixerGroup _musicMixerGroup;
     public void StopMusic(ManagedMusic music, int layer) {}
 }

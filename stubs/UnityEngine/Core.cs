@@ -116,7 +116,7 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal List<Component> _components = new List<Component>();
 		[NonSerialized] internal bool _dontDestroy;
-		bool _active = true;
+		internal bool _active = true;
 		string _tag = "Untagged";
 		int _layer;
 
@@ -644,7 +644,6 @@ namespace UnityEngine
 				c._gameObject._components.Remove(c);
 			}
 			else obj._destroyed = true;
-			Physics2D.Forget(obj);
 		}
 
 		/// <summary>Runs a coroutine until its next yield, and records what it waits for.</summary>
