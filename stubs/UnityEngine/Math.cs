@@ -130,6 +130,7 @@ namespace UnityEngine
 
     public struct Color32
     {
+        public byte r, g, b, a; // TEMP for Mesh.colors32 in Rendering.cs: the math branch declares these fields
         public static implicit operator Color32(Color c) => default;
     }
 

@@ -1,50 +1,67 @@
 // Stand-in for UnityEngine.Audio and UnityEngine.WiiU.
+using System.Collections.Generic;
+
 namespace UnityEngine.Audio
 {
-    public class AudioMixerGroup : UnityEngine.Object
-    {
-        public AudioMixer audioMixer { get => default; }
-    }
+	public class AudioMixerGroup : UnityEngine.Object
+	{
+		public AudioMixer audioMixer { get; set; }
+	}
 
-    public class AudioMixer : UnityEngine.Object
-    {
-        public bool SetFloat(string name, float value) => false;
-    }
+	// Exposed parameters are kept by name.
+	public class AudioMixer : UnityEngine.Object
+	{
+		readonly Dictionary<string, float> _values = new Dictionary<string, float>();
+
+		public bool SetFloat(string name, float value)
+		{
+			_values[name] = value;
+			return true;
+		}
+
+		public bool GetFloat(string name, out float value) => _values.TryGetValue(name, out value);
+	}
 }
 
 namespace UnityEngine.WiiU
 {
-    public enum AudioOutput
-    {
-        TV = 1,
-        GAMEPAD = 2
-    }
+	public enum AudioOutput
+	{
+		TV = 1,
+		GAMEPAD = 2
+	}
 
-    public enum VPADResult
-    {
-        VPAD_READ_SUCCESS = 0
-    }
+	public enum VPADResult
+	{
+		VPAD_READ_SUCCESS = 0
+	}
 
-    public struct GamePadState
-    {
-        public VPADResult gamePadErr;
-        public UnityEngine.Vector2 touch;
-    }
+	public struct GamePadState
+	{
+		public VPADResult gamePadErr;
+		public UnityEngine.Vector2 touch;
+	}
 
-    public class GamePad
-    {
-        public static GamePad access { get => default; }
-        public GamePadState state { get => default; }
+	// One shared pad whose state the host sets.
+	public class GamePad
+	{
+		public static GamePad access { get; private set; } = new GamePad();
+		public GamePadState state { get; private set; }
 
-        public void StopMotor()
-        {
-        }
-    }
+		// Stand-in only: what the next reads of `state` return.
+		public void SetState(GamePadState newState)
+		{
+			state = newState;
+		}
 
-    public static class Core
-    {
-        public static void printMemoryStats()
-        {
-        }
-    }
+		// The stand-in pad has no rumble motor, so there is nothing to stop.
+		public void StopMotor()
+		{
+		}
+
+		internal static void ResetState()
+		{
+			access = new GamePad();
+		}
+	}
 }

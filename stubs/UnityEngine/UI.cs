@@ -4,120 +4,117 @@ using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public abstract class Graphic : UIBehaviour
-    {
-        public virtual Color color
-        {
-            get => default;
-            set
-            {
-            }
-        }
+	public abstract class Graphic : UIBehaviour
+	{
+		public virtual Color color { get; set; } = Color.white;
 
-        public RectTransform rectTransform { get => default; }
-    }
+		// UI objects are created with a RectTransform in place of the Transform.
+		public RectTransform rectTransform => transform as RectTransform;
+	}
 
-    public abstract class MaskableGraphic : Graphic
-    {
-    }
+	public abstract class MaskableGraphic : Graphic
+	{
+	}
 
-    public class Text : MaskableGraphic
-    {
-        public virtual string text
-        {
-            get => default;
-            set
-            {
-            }
-        }
+	public class Text : MaskableGraphic
+	{
+		public virtual string text { get; set; } = "";
+		public Font font { get; set; }
+		public int fontSize { get; set; } = 14;
+	}
 
-        public Font font
-        {
-            get => default;
-            set
-            {
-            }
-        }
+	public class Image : MaskableGraphic
+	{
+		public Sprite sprite { get; set; }
+	}
 
-        public int fontSize
-        {
-            get => default;
-            set
-            {
-            }
-        }
-    }
+	public struct ColorBlock
+	{
+		public Color normalColor { get; set; }
+		public Color highlightedColor { get; set; }
+		public Color pressedColor { get; set; }
+		public Color disabledColor { get; set; }
 
-    public class Image : MaskableGraphic
-    {
-    }
+		public static ColorBlock defaultColorBlock => new ColorBlock
+		{
+			normalColor = Color.white,
+			highlightedColor = new Color(245 / 255f, 245 / 255f, 245 / 255f, 1f),
+			pressedColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 1f),
+			disabledColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 128 / 255f)
+		};
+	}
 
-    public struct ColorBlock
-    {
-        public Color normalColor { get => default; }
-        public Color disabledColor { get => default; }
-    }
+	public class Selectable : UIBehaviour
+	{
+		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
+		public bool interactable { get; set; } = true;
 
-    public class Selectable : UIBehaviour
-    {
-        public ColorBlock colors { get => default; }
+		// Asks the current EventSystem to select this object.
+		public virtual void Select()
+		{
+			EventSystem es = EventSystem.current;
+			if (es != null && !es.alreadySelecting)
+			{
+				es.SetSelectedGameObject(gameObject);
+			}
+		}
 
-        public virtual void Select()
-        {
-        }
+		protected override void OnEnable()
+		{
+			base.OnEnable();
+		}
 
-        protected override void OnEnable()
-        {
-        }
+		public virtual void OnPointerEnter(PointerEventData eventData)
+		{
+		}
 
-        public virtual void OnPointerDown(PointerEventData eventData)
-        {
-        }
+		public virtual void OnPointerExit(PointerEventData eventData)
+		{
+		}
 
-        public virtual void OnPointerUp(PointerEventData eventData)
-        {
-        }
+		// A press selects the object, as the engine does.
+		public virtual void OnPointerDown(PointerEventData eventData)
+		{
+			if (interactable && EventSystem.current != null)
+			{
+				EventSystem.current.SetSelectedGameObject(gameObject);
+			}
+		}
 
-        public virtual void OnPointerEnter(PointerEventData eventData)
-        {
-        }
+		public virtual void OnPointerUp(PointerEventData eventData)
+		{
+		}
 
-        public virtual void OnSelect(BaseEventData eventData)
-        {
-        }
-    }
+		public virtual void OnSelect(BaseEventData eventData)
+		{
+		}
 
-    public class Button : Selectable
-    {
-        public virtual void OnPointerClick(PointerEventData eventData)
-        {
-        }
+		public virtual void OnDeselect(BaseEventData eventData)
+		{
+		}
+	}
 
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-        }
-    }
+	public class Button : Selectable
+	{
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+		}
 
-    public abstract class LayoutGroup : UIBehaviour
-    {
-    }
+		public virtual void OnSubmit(BaseEventData eventData)
+		{
+		}
+	}
 
-    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
-    {
-        public float spacing
-        {
-            get => default;
-            set
-            {
-            }
-        }
-    }
+	public abstract class LayoutGroup : UIBehaviour
+	{
+	}
 
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-}
+	public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup
+	{
+		public float spacing { get; set; }
+	}
 
-namespace UnityEngine
-{
+	public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
+	{
+	}
 }
