@@ -152,11 +152,24 @@ namespace UnityEngine
 		{
 			foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
 				if (!_components.Any(c => req.requiredComponent.IsInstanceOfType(c))) AddComponent(req.requiredComponent);
+			if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) && !(transform is RectTransform)) UseRectTransform();
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp._gameObject = this;
 			_components.Add(comp);
 			Engine.Refresh(this, false);
 			return comp;
+		}
+
+		void UseRectTransform()
+		{
+			Transform old = transform;
+			var rect = new RectTransform { _gameObject = this, localPosition = old.localPosition, localRotation = old.localRotation, localScale = old.localScale };
+			rect._parent = old._parent;
+			old._parent?._children.Insert(old._parent._children.IndexOf(old), rect);
+			old._parent?._children.Remove(old);
+			rect._children = old._children;
+			rect._children.ForEach(c => c._parent = rect);
+			_components[0] = rect;
 		}
 
 		public T GetComponent<T>() => _components.OfType<T>().FirstOrDefault(c => Alive(c as Object));
