@@ -1,77 +1,111 @@
 // Stand-in for Steamworks.NET.
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace Steamworks
 {
-    [AttributeUsage(AttributeTargets.Struct, AllowMultiple = false)]
-    public class CallbackIdentityAttribute : Attribute
-    {
-        public CallbackIdentityAttribute(int callbackNum)
-        {
-        }
-    }
+	[AttributeUsage(AttributeTargets.Struct, AllowMultiple = false)]
+	public class CallbackIdentityAttribute : Attribute
+	{
+		public CallbackIdentityAttribute(int callbackNum)
+		{
+		}
+	}
 
-    [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
-    public delegate void SteamAPIWarningMessageHook_t(int nSeverity, System.Text.StringBuilder pchDebugText);
-    public enum EResult
-    {
-    }
+	[UnmanagedFunctionPointer(CallingConvention.Cdecl)]
+	public delegate void SteamAPIWarningMessageHook_t(int nSeverity, System.Text.StringBuilder pchDebugText);
 
-    public enum ECheckFileSignature
-    {
-    }
+	public enum EResult
+	{
+	}
 
-    public enum EBroadcastUploadResult
-    {
-    }
+	public enum ECheckFileSignature
+	{
+	}
 
-    public struct AppId_t
-    {
-        public uint m_AppId;
-        public AppId_t(uint value)
-        {
-            m_AppId = value;
-        }
+	public enum EBroadcastUploadResult
+	{
+	}
 
-        public static readonly AppId_t Invalid = new AppId_t(0);
-    }
+	public struct AppId_t
+	{
+		public static readonly AppId_t Invalid = new AppId_t(0xFFFFFFFF);
 
-    public static class SteamAPI
-    {
-        public static bool Init() => false;
-        public static void Shutdown()
-        {
-        }
+		public uint m_AppId;
 
-        public static bool RestartAppIfNecessary(AppId_t unOwnAppID) => false;
-        public static void RunCallbacks()
-        {
-        }
-    }
+		public AppId_t(uint value) => m_AppId = value;
+	}
 
-    public static class SteamClient
-    {
-        public static void SetWarningMessageHook(SteamAPIWarningMessageHook_t pFunction)
-        {
-        }
-    }
+	// The store client is not running here: nothing to initialise, no callbacks to run.
+	public static class SteamAPI
+	{
+		public static bool Init() => false;
 
-    public static class SteamUserStats
-    {
-        public static bool RequestCurrentStats() => false;
-        public static bool SetAchievement(string pchName) => false;
-        public static bool StoreStats() => false;
-        public static bool ResetAllStats(bool bAchievementsToo) => false;
-    }
+		internal static void ResetState()
+		{
+			SteamClient.warningMessageHook = null;
+			SteamUserStats.achieved.Clear();
+		}
 
-    public static class Packsize
-    {
-        public static bool Test() => false;
-    }
+		public static void Shutdown()
+		{
+		}
 
-    public static class DllCheck
-    {
-        public static bool Test() => false;
-    }
+		// Without an app id there is nothing to check; with one, the game would have to be relaunched through the client.
+		public static bool RestartAppIfNecessary(AppId_t unOwnAppID) => unOwnAppID.m_AppId != AppId_t.Invalid.m_AppId;
+
+		public static void RunCallbacks()
+		{
+		}
+	}
+
+	public static class SteamClient
+	{
+		public static SteamAPIWarningMessageHook_t warningMessageHook { get; internal set; }
+
+		public static void SetWarningMessageHook(SteamAPIWarningMessageHook_t pFunction) => warningMessageHook = pFunction;
+	}
+
+	// Achievements are kept in memory.
+	public static class SteamUserStats
+	{
+		internal static readonly HashSet<string> achieved = new HashSet<string>();
+
+		public static bool RequestCurrentStats() => true;
+
+		public static bool SetAchievement(string pchName)
+		{
+			achieved.Add(pchName);
+			return true;
+		}
+
+		public static bool StoreStats() => true;
+
+		public static bool GetAchievement(string pchName, out bool pbAchieved)
+		{
+			pbAchieved = achieved.Contains(pchName);
+			return true;
+		}
+
+		public static bool ResetAllStats(bool bAchievementsToo)
+		{
+			if (bAchievementsToo)
+			{
+				achieved.Clear();
+			}
+			return true;
+		}
+	}
+
+	// The native library's checks: there is no native library to mismatch.
+	public static class Packsize
+	{
+		public static bool Test() => true;
+	}
+
+	public static class DllCheck
+	{
+		public static bool Test() => true;
+	}
 }
