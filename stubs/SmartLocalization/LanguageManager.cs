@@ -68,18 +68,3 @@ namespace SmartLocalization
 		}
 	}
 }
-
-// TEMP core placeholders
-#region TEMP core placeholders (the lead's core replaces them: delete this region)
-namespace SmartLocalization
-{
-	internal static class Resources
-	{
-		public static T Load<T>(string path) where T : Object
-		{
-			string file = System.IO.Path.Combine(System.AppContext.BaseDirectory, "Resources", path + ".txt");
-			return System.IO.File.Exists(file) ? new TextAsset { text = System.IO.File.ReadAllText(file) } as T : null;
-		}
-	}
-}
-#endregion
