@@ -1,8 +1,16 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class BackEventHandler : MonoBehaviour { public void Cancel(BaseEventData eventData) {} }
+/// <summary>
+/// A menu's back step: cancel runs the menu actions on this object, as a button runs its own.
+/// </summary>
+public class BackEventHandler : MonoBehaviour
+{
+	public void Cancel(BaseEventData eventData)
+	{
+		foreach (BaseMenuAction action in GetComponents<BaseMenuAction>())
+		{
+			action.Activate();
+		}
+	}
+}

@@ -1,11 +1,39 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
+using UnityEngine.Audio;
 
-public class MusicManager : MonoBehaviour {
-    public UnityEngine.Audio.AudioMixerGroup _musicMixerGroup;
-    public void StopMusic(ManagedMusic music, int layer) {}
+/// <summary>
+/// Plays one music track per layer: a track started on a layer stops the one playing there.
+/// </summary>
+public class MusicManager : MonoBehaviour
+{
+	// The music mixer group, whose mixer holds the volumes the options set.
+	public AudioMixerGroup _musicMixerGroup;
+
+	private Dictionary<int, ManagedMusic> _layers = new Dictionary<int, ManagedMusic>();
+
+	public void PlayMusic(ManagedMusic music)
+	{
+		ManagedMusic playing;
+		if (_layers.TryGetValue(music._musicLayer, out playing) && playing != null && playing != music)
+		{
+			StopMusic(playing, music._musicLayer);
+		}
+		_layers[music._musicLayer] = music;
+		music._source.Play();
+	}
+
+	/// <summary>
+	/// Stops the track and turns its object off, so enabling it again restarts it.
+	/// </summary>
+	public void StopMusic(ManagedMusic music, int layer)
+	{
+		ManagedMusic playing;
+		if (_layers.TryGetValue(layer, out playing) && playing == music)
+		{
+			_layers.Remove(layer);
+		}
+		music._source.Stop();
+		music.gameObject.SetActive(false);
+	}
 }

@@ -1,12 +1,22 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class SequentiableBehaviour : MonoBehaviour {
-    public delegate void SequenceCompletedHandler(SequentiableBehaviour sequence);
-    public event SequenceCompletedHandler SequenceCompleted;
-    protected void EndSequence() {}
+/// <summary>
+/// Base of effects that run as one step of a sequence and tell when they are done.
+/// </summary>
+public class SequentiableBehaviour : MonoBehaviour
+{
+	public delegate void SequenceCompletedHandler(SequentiableBehaviour sequence);
+
+	public event SequenceCompletedHandler SequenceCompleted;
+
+	/// <summary>
+	/// Raised on every call; listeners ignore repeats.
+	/// </summary>
+	protected void EndSequence()
+	{
+		if (SequenceCompleted != null)
+		{
+			SequenceCompleted(this);
+		}
+	}
 }

@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable
 		JotunUtil.isQuitting = false;
 		JotunUtil.CurrentValhallaStatRecorder = null;
 		PlayerTarget._playerDecoys.Clear();
+		AudioManager.ClearGlobalSoundCooldown();
 	}
 
 	public virtual void Dispose() => Assert.Empty(UnityEngine.Debug.errors);

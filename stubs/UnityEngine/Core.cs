@@ -387,6 +387,8 @@ namespace UnityEngine
 
 		internal static void ResetState()
 		{
+			if (Directory.Exists(DefaultDataPath)) Directory.Delete(DefaultDataPath, true);
+			_dataPath = DefaultDataPath;
 			quitRequested = false;
 			platform = RuntimePlatform.LinuxPlayer;
 			systemLanguage = SystemLanguage.English;
