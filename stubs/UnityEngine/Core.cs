@@ -288,6 +288,7 @@ namespace UnityEngine
 		internal Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal object waitFor;
 		internal float resumeAt;
+		internal int yieldFrame;
 		internal bool done;
 	}
 
@@ -527,7 +528,7 @@ namespace UnityEngine
 			}
 			StartPending();
 			Broadcast("Update");
-			foreach (Coroutine co in _coroutines.Where(c => c.waitFor == null && c.resumeAt <= Time.time).ToList()) Resume(co);
+			foreach (Coroutine co in _coroutines.Where(c => c.waitFor == null && c.resumeAt <= Time.time && c.yieldFrame < Time.frameCount).ToList()) Resume(co);
 			Broadcast("LateUpdate");
 			foreach (Coroutine co in _coroutines.Where(c => c.waitFor is WaitForEndOfFrame).ToList()) Resume(co);
 			foreach (Coroutine co in _coroutines.Where(c => c.waitFor is AsyncOperation op && op.isDone || c.waitFor is Coroutine other && other.done).ToList()) Resume(co);
@@ -674,6 +675,7 @@ namespace UnityEngine
 				catch (Exception e) { Debug.LogException(e); break; }
 				if (!more) { co.stack.Pop(); continue; }
 				object y = it.Current;
+				co.yieldFrame = Time.frameCount;
 				if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
 				if (y is WaitForSeconds wait) co.resumeAt = Time.time + wait.seconds;
 				else co.waitFor = y is WaitForEndOfFrame || y is AsyncOperation || y is Coroutine ? y : null;
