@@ -414,7 +414,8 @@ public class LevelLoader : MonoBehaviour
             _hasLockedInput = true;
         }
 
-        _eventSystem = EventSystem.current;
+        // A load started while one is pending finds the event system already off, so the held one is kept.
+        _eventSystem = EventSystem.current ?? _eventSystem;
 
         _loadEmptyScene = true;
         if (_eventSystem != null)
