@@ -1,10 +1,15 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class AttackBehaviour : CooldownBehaviour {
-    protected Pawn _pawn;
+/// <summary>
+/// An attack: a cooldown behaviour that knows its character's Pawn and ends with its clip.
+/// </summary>
+public class AttackBehaviour : CooldownBehaviour
+{
+	protected Pawn _pawn;
+
+	protected override void Awake()
+	{
+		base.Awake();
+		_pawn = _rigidbody.GetComponentInChildren<Pawn>();
+	}
 }

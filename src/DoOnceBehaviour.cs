@@ -1,8 +1,20 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class DoOnceBehaviour : BaseBehaviour {}
+/// <summary>
+/// Runs once, ending with its clip.
+/// </summary>
+public class DoOnceBehaviour : BaseBehaviour
+{
+	private bool _hasExecuted;
+
+	protected override void InitiateInternal()
+	{
+		base.InitiateInternal();
+		_hasExecuted = true;
+	}
+
+	public override bool CanExecute()
+	{
+		return !_hasExecuted && base.CanExecute();
+	}
+}

@@ -1,12 +1,63 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class PhysicsManager : MonoBehaviour {
-    public float totalSpeedModifier { get; }
-    public void ChangeVelocityInternal(Vector2 velocity) {}
-    public void ApplyInternalImpulse(Vector2 impulse) {}
+/// <summary>
+/// Drives the velocity of the character's Rigidbody2D, which it sits on. Each physics step the body
+/// moves at the velocity its behaviours asked for since the last step, times the speed modifiers,
+/// plus any impulse still coasting.
+/// </summary>
+public class PhysicsManager : MonoBehaviour
+{
+	private Rigidbody2D _rigidbody;
+
+	private Vector2 _velocity;
+
+	private Vector2 _impulse;
+
+	/// <summary>
+	/// The product of the enabled PhysicsModifiers on the character.
+	/// </summary>
+	public float totalSpeedModifier
+	{
+		get
+		{
+			float total = 1f;
+			foreach (PhysicsModifier modifier in GetComponentsInChildren<PhysicsModifier>())
+			{
+				if (modifier.enabled)
+				{
+					total *= modifier._speedModifier;
+				}
+			}
+			return total;
+		}
+	}
+
+	private void Awake()
+	{
+		_rigidbody = GetComponent<Rigidbody2D>();
+	}
+
+	private void FixedUpdate()
+	{
+		// A velocity holds for one step, so the body stops when no behaviour asks for one.
+		_rigidbody.velocity = _velocity * totalSpeedModifier + _impulse;
+		_velocity = Vector2.zero;
+	}
+
+	/// <summary>
+	/// Sets the velocity the character drives itself with; it also ends a coasting impulse.
+	/// </summary>
+	public void ChangeVelocityInternal(Vector2 velocity)
+	{
+		_velocity = velocity;
+		_impulse = Vector2.zero;
+	}
+
+	/// <summary>
+	/// A push that keeps the body coasting until the next ChangeVelocityInternal.
+	/// </summary>
+	public void ApplyInternalImpulse(Vector2 impulse)
+	{
+		_impulse += impulse;
+	}
 }

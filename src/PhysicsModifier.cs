@@ -1,8 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class PhysicsModifier : MonoBehaviour {}
+/// <summary>
+/// While enabled under a character, multiplies the speed the character drives itself with.
+/// </summary>
+public class PhysicsModifier : MonoBehaviour
+{
+	public float _speedModifier = 1f;
+}
