@@ -1,8 +1,9 @@
-using System;
-using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.EventSystems;
-using UnityEngine.WiiU;
 
-public class WalkBehaviour : MoveBehaviour {}
+/// <summary>
+/// The moving base of the enemy walks (follow, flee, patrol): they set _direction and call
+/// base.ExecuteInternal, which moves at _speed and ends the walk when the direction is zero.
+/// </summary>
+public class WalkBehaviour : MoveBehaviour
+{
+}
