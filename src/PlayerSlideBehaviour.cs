@@ -141,7 +141,7 @@ public class PlayerSlideBehaviour : BaseBehaviour
 			if (_knockbackTimer > 0f)
 			{
 				// Knockback pushes hardest at first and fades linearly to zero over its time.
-				_direction += _knockbackForce * _knockbackTimer / _knockbackTime;
+				vector += _knockbackForce * _knockbackTimer / _knockbackTime;
 				_knockbackTimer -= Time.deltaTime;
 				if (_knockbackTimer <= 0f)
 				{
