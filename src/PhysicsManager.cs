@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// Drives the velocity of the character's Rigidbody2D, which it sits on. Each physics step the body
 /// moves at the velocity its behaviours asked for since the last step, times the speed modifiers,
-/// plus any impulse still coasting.
+/// plus any impulse still coasting. A body that nothing drives keeps the velocity others gave it.
 /// </summary>
 public class PhysicsManager : MonoBehaviour
 {
@@ -12,6 +12,10 @@ public class PhysicsManager : MonoBehaviour
 	private Vector2 _velocity;
 
 	private Vector2 _impulse;
+
+	private bool _isDriven;
+
+	private bool _wasDriven;
 
 	/// <summary>
 	/// The product of the enabled PhysicsModifiers on the character.
@@ -39,8 +43,13 @@ public class PhysicsManager : MonoBehaviour
 
 	private void FixedUpdate()
 	{
-		// A velocity holds for one step, so the body stops when no behaviour asks for one.
-		_rigidbody.velocity = _velocity * totalSpeedModifier + _impulse;
+		// A velocity holds for one step, so the body stops when its behaviours stop asking for one.
+		if (_isDriven || _wasDriven || _impulse != Vector2.zero)
+		{
+			_rigidbody.velocity = _velocity * totalSpeedModifier + _impulse;
+		}
+		_wasDriven = _isDriven;
+		_isDriven = false;
 		_velocity = Vector2.zero;
 	}
 
@@ -51,6 +60,7 @@ public class PhysicsManager : MonoBehaviour
 	{
 		_velocity = velocity;
 		_impulse = Vector2.zero;
+		_isDriven = true;
 	}
 
 	/// <summary>
