@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -248,9 +247,10 @@ public class DamageTests : GameTest
 		Make("Audio", root, typeof(AudioManager));
 		var hurt = Make("Hurt", root, typeof(PlaySoundWhenDamaged)).GetComponent<PlaySoundWhenDamaged>();
 		(hurt.sound, hurt._knockbackCooldown, hurt._stopSoundWhenDead) = ("Hurt", 0.25f, true);
-		// AudioManager is still a placeholder that plays nothing, so the time of the last sound is read.
-		FieldInfo last = typeof(PlaySoundWhenDamaged).GetField("_lastSoundTime", BindingFlags.NonPublic | BindingFlags.Instance);
-		Func<bool> playedNow = () => (float)last.GetValue(hurt) == Time.time;
+		AudioSource source = null;
+		var clip = new AudioClip { length = 0.1f };
+		root.GetComponentInChildren<AudioManager>()._sounds = new[] { new AudioManager.Sound { _name = "Hurt", _clip = clip } };
+		Func<bool> playedNow = () => (source = source ?? root.GetComponentInChildren<AudioSource>()) != null && source.isPlaying;
 		Run(2);
 		pawn.ApplyDamage(Hit(DamageType.STANDARD, 10));
 		Assert.True(playedNow());
@@ -266,13 +266,15 @@ public class DamageTests : GameTest
 		pawn.ApplyDamage(Hit(DamageType.KNOCKBACK, 0));
 		Assert.False(playedNow());
 
-		// The attacker's sound on a dealt hit runs through DealtDamage.
+		// The attacker's sound plays when one of its volumes deals damage.
 		Pawn attacker = Body(10);
 		Volume<DamageOnCollide>(attacker);
-		Make("Sound", attacker.transform.parent, typeof(PlaySoundOnCollideDamage)).GetComponent<PlaySoundOnCollideDamage>()._audio = root.GetComponentInChildren<AudioManager>();
+		var dealt = attacker.transform.parent.gameObject.AddComponent<PlaySoundOnCollideDamage>();
+		(dealt._soundName, dealt._audio) = ("Hurt", root.GetComponentInChildren<AudioManager>());
 		Pawn victim = Victim(10);
 		Engine.Step();
 		Assert.Equal(90f, victim.health);
+		Assert.True(playedNow());
 	}
 
 	[Fact]
@@ -357,25 +359,20 @@ public class DamageTests : GameTest
 	[Fact]
 	public void HeightFilterBlocksOtherDepthsUnlessOnAJumpPlatformOrTheLevelAllows()
 	{
-		// LevelLoader stores its current level only in ChangeLevel, which needs the save manager
-		// (issue 5); the loader wakes as in a scene and the level is stored in its field here.
-		GameObject loader = Make("LevelLoader");
-		loader.SetActive(false);
-		var levelLoader = loader.AddComponent<LevelLoader>();
-		levelLoader._whiteTransitionIn = levelLoader._whiteTransitionOut = loader.AddComponent<SequentiableBehaviour>();
-		loader.SetActive(true);
-		GameObject levelObject = Make("Level");
-		levelObject.SetActive(false);
-		var level = levelObject.AddComponent<LevelSettings>();
-		level._blockDifferentZCollisions = true;
-		typeof(LevelLoader).GetField("_currentLevel", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(levelLoader, level);
+		LevelLoader loader = LevelScene.Boot();
+		LevelScene.Level("Arena", l => l._blockDifferentZCollisions = true);
+		loader.CleanLoadLevel("Arena");
+		Run(1);
+		LevelSettings level = loader.CurrentLevel;
 
-		Volume<DamageOnCollide>(Body(0));
-		Volume<DamageOnCollide>(Body(10));
-		Pawn low = Victim(0, null, 1), other = Victim(10, null, 1);
+		// Away from the player, who stands at the level's start point.
+		Volume<DamageOnCollide>(Body(20));
+		Volume<DamageOnCollide>(Body(30));
+		Pawn low = Victim(20, null, 1), other = Victim(30, null, 1);
 		Engine.Step();
 		Assert.Equal((100f, 100f), (low.health, other.health));
-		Make("JumpPlatform", null, typeof(BoxCollider2D)).layer = (int)LayerType.HEIGHT_TRANSITION_ZONE;
+		GameObject platform = Make("JumpPlatform", null, typeof(BoxCollider2D));
+		(platform.layer, platform.transform.position) = ((int)LayerType.HEIGHT_TRANSITION_ZONE, new Vector3(20, 0, 0));
 		Bounce(low);
 		Assert.Equal(90f, low.health);
 		level._blockDifferentZCollisions = false;

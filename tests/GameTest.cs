@@ -20,7 +20,7 @@ public abstract class GameTest : IDisposable
 		AudioManager.ClearGlobalSoundCooldown();
 	}
 
-	public virtual void Dispose() => Assert.Empty(UnityEngine.Debug.errors);
+	public virtual void Dispose() => Assert.True(UnityEngine.Debug.errors.Count == 0, string.Join("\n", UnityEngine.Debug.errors));
 
 	/// <summary>A new object under the parent (or a root), with the given components.</summary>
 	protected static GameObject Make(string name, Transform parent = null, params Type[] components)
