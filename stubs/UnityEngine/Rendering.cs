@@ -264,9 +264,11 @@ namespace UnityEngine
 		{
 			_colors = new Dictionary<string, Color>(source._colors);
 			mainTexture = source.mainTexture;
+			mainTextureOffset = source.mainTextureOffset;
 		}
 
 		public Texture mainTexture { get; set; }
+		public Vector2 mainTextureOffset { get; set; }
 		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
 
 		public void SetColor(string propertyName, Color color)
