@@ -79,7 +79,7 @@ public class PhaseManager : MonoBehaviour
 		foreach (var trigger in _phaseTriggers)
 		{
 			int index = _phases.FindIndex(phase => phase.phaseObject == trigger.phaseObject);
-			if (index <= oldIndex && (oldIndex - index) <= diff )
+			if (index <= oldIndex && (oldIndex - index) < diff )
 			{
 				foreach (var phaseTrigger in trigger.triggerObjects)
 				{
