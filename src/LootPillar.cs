@@ -28,7 +28,7 @@ public class LootPillar : MonoBehaviour
 	{
 		// Health exactly 0 triggers the disabled state; invulnerability keeps this from
 		// re-queueing the timer.
-		if (_pawn.health == 0)
+		if (_pawn.health == 0 && !_pawn.isInvulnerable)
 		{
 			_pawn.isInvulnerable = true;
 			// A negative delay means the pillar never reactivates.
