@@ -75,6 +75,7 @@ public class BaseSwitch : MonoBehaviour
     /// </summary>
     protected void TurnOn()
     {
+        _isActive = true;
         foreach (GameObject g in _enableWhenActive)
         {
             g.SetActive(true);
@@ -99,6 +100,7 @@ public class BaseSwitch : MonoBehaviour
     /// </summary>
     protected void TurnOff()
     {
+        _isActive = false;
         foreach (GameObject g in _enableWhenActive)
         {
             g.SetActive(false);
