@@ -49,12 +49,10 @@ public class GodPowerIcons : MonoBehaviour
 		if (maxNumberOfCharges > 0 && pair == null)
 		{
 			pair = _godPowerPairs.FirstOrDefault(p => p.type == newType);
-			// The pair is added before the null check, so a type with no configured pair puts a
-			// null into the list.
-			_activeGodPowerPairs.Add(pair);
-			_activeGodPowerPairs.Sort((a, b) => JotunUtil.GetGodPowerOrder(a.type).CompareTo(JotunUtil.GetGodPowerOrder(b.type)));
 			if (pair != null)
 			{
+				_activeGodPowerPairs.Add(pair);
+				_activeGodPowerPairs.Sort((a, b) => JotunUtil.GetGodPowerOrder(a.type).CompareTo(JotunUtil.GetGodPowerOrder(b.type)));
 				pair.gameObject.SetActive(true);
 				pair.cachedTextMesh = pair.gameObject.GetComponentInChildren<TextMesh>();
 				OrderGodPowersIcons();
