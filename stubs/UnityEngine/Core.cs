@@ -155,6 +155,7 @@ namespace UnityEngine
 			if (typeof(EventSystems.UIBehaviour).IsAssignableFrom(type) && !(transform is RectTransform)) UseRectTransform();
 			var comp = (Component)Activator.CreateInstance(type, true);
 			comp._gameObject = this;
+			Engine.FillSerialized(comp, 0);
 			_components.Add(comp);
 			Engine.Refresh(this, false);
 			return comp;
@@ -747,6 +748,29 @@ namespace UnityEngine
 			parent?._children.Add(go.transform);
 			foreach (Transform child in source.transform._children) CopyObject(child._gameObject, go.transform, map);
 			return go;
+		}
+
+		/// <summary>
+		/// The engine's serializer never leaves a script's serialized string, array, list or serializable
+		/// class empty: they start as "", an empty array or list, or a new instance.
+		/// </summary>
+		internal static void FillSerialized(object target, int depth)
+		{
+			for (Type t = target.GetType(); depth < 7 && t != null && !IsEngineType(t) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					Type ft = f.FieldType;
+					if (f.GetValue(target) != null || f.IsNotSerialized || f.IsInitOnly || !f.IsPublic && !f.IsDefined(typeof(SerializeField), true)) continue;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (ft.IsClass && ft.IsSerializable && !typeof(Object).IsAssignableFrom(ft) && !typeof(Delegate).IsAssignableFrom(ft))
+					{
+						object nested = Activator.CreateInstance(ft, true);
+						FillSerialized(nested, depth + 1);
+						f.SetValue(target, nested);
+					}
+				}
 		}
 
 		static bool IsEngineType(Type t) => t.Namespace != null && (t.Namespace.StartsWith("UnityEngine") || t.Namespace == "Rewired" || t.Namespace == "SmartLocalization") || t.Name.StartsWith("tk2d");
