@@ -37,11 +37,19 @@ public class ZoneWanderBehaviour : WalkBehaviour
 	}
 
 	/// <summary>
-	/// A random point of the zone's bounds, which is inside the zone for a box zone.
+	/// A random point of the zone's bounds that lies inside the zone, as a circle or polygon does not
+	/// fill its bounds; after ten misses the last point is kept.
 	/// </summary>
 	private void PickTargetPosition()
 	{
 		Bounds bounds = _zone.bounds;
-		_targetPosition = new Vector2(Random.Range(bounds.min.x, bounds.max.x), Random.Range(bounds.min.y, bounds.max.y));
+		for (int i = 0; i < 10; i++)
+		{
+			_targetPosition = new Vector2(Random.Range(bounds.min.x, bounds.max.x), Random.Range(bounds.min.y, bounds.max.y));
+			if (_zone.OverlapPoint(_targetPosition))
+			{
+				break;
+			}
+		}
 	}
 }
