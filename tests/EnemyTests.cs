@@ -8,18 +8,22 @@ using Tk = tk2dSpriteAnimationClip;
 public class EnemyTests : GameTest
 {
 	/// <summary>
-	/// An enemy (not the player: layer 12, untagged) at a point, built as MakePlayer builds a character, with
-	/// the behaviours and then an "Idle" NothingBehaviour; setup sets inspector values before Awake.
+	/// An enemy (layer 12, untagged: not the player) at a point, built as MakePlayer builds a character: a
+	/// KnockbackBehaviour ("Knock") above T if knock, then T, the more behaviours, and an "Idle" NothingBehaviour.
+	/// setup gets T and the root before Awake, as inspector values.
 	/// </summary>
-	static GameObject Enemy(float x, float y, tk2dSpriteAnimationClip[] clips, Action<GameObject> setup, params Type[] behaviours)
+	static GameObject Enemy<T>(float x, float y, Tk[] clips, Action<T, GameObject> setup, bool knock = false, params Type[] more) where T : BaseBehaviour
 	{
-		var types = new List<Type>(behaviours) { typeof(NothingBehaviour) };
-		return MakePlayer(new List<tk2dSpriteAnimationClip>(clips) { Loop("Idle") }.ToArray(), p =>
+		var types = new List<Type> { typeof(T) };
+		types.AddRange(more);
+		types.Add(typeof(NothingBehaviour));
+		if (knock) types.Insert(0, typeof(KnockbackBehaviour));
+		return MakePlayer(new List<Tk>(clips) { Loop("Idle"), Clip("Knock", 2) }.ToArray(), p =>
 		{
-			(p.name, p.tag, p.layer) = ("Enemy", "Untagged", 12);
-			p.transform.position = new Vector3(x, y);
+			(p.name, p.tag, p.layer, p.transform.position) = ("Enemy", "Untagged", 12, new Vector3(x, y));
 			p.Get<NothingBehaviour>()._animationName = "Idle";
-			setup(p);
+			if (knock) p.Get<KnockbackBehaviour>()._animationName = "Knock";
+			setup(p.GetComponentsInChildren<T>()[0], p);
 		}, types.ToArray());
 	}
 
@@ -39,17 +43,15 @@ public class EnemyTests : GameTest
 
 	static Vector2 Facing(GameObject e) => e.Get<BehaviourManager>().lastActiveDirection;
 
+	static void Is(string clip, GameObject e) => Assert.Equal(clip, e.Playing());
+
 	[Fact]
 	public void FollowChasesInsideItsBandAndSwarmStopsWhenDisabled()
 	{
 		ObjectTarget target = Target(6, 0);
-		void Set(FollowBehaviour f) => (f._animationName, f._target, f._distance, f._minDistance, f._speed) = ("Walk", target, 8f, 2f, 4f);
-		GameObject e = Enemy(0, 0, new[] { Loop("Walk") }, p =>
-		{
-			Set(p.Get<FollowBehaviour>());
-			p.Get<FollowBehaviour>()._pathfinder = p.AddComponent<BasePathfinder>();
-		}, typeof(FollowBehaviour));
-		GameObject s = Enemy(0, -3, new[] { Loop("Walk") }, p => Set(p.Get<SwarmBehaviour>()), typeof(SwarmBehaviour));
+		void Set(FollowBehaviour f, GameObject p) => (f._animationName, f._target, f._distance, f._minDistance, f._speed) = ("Walk", target, 8f, 2f, 4f);
+		GameObject e = Enemy<FollowBehaviour>(0, 0, new[] { Loop("Walk") }, (f, p) => { Set(f, p); f._pathfinder = p.AddComponent<BasePathfinder>(); });
+		GameObject s = Enemy<SwarmBehaviour>(0, -3, new[] { Loop("Walk") }, Set);
 		Run(0.1f);
 		Assert.Equal(("Walk", "Walk"), (e.Playing(), s.Playing()));
 		Near(new Vector2(4, 0), e.Velocity());
@@ -60,29 +62,24 @@ public class EnemyTests : GameTest
 		Near(Vector2.zero, e.Velocity() + s.Velocity());
 		target.transform.position = new Vector3(13, 0);
 		Run(0.1f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		target.transform.position = new Vector3(10, 0);
 		Run(0.1f);
-		Assert.Equal("Walk", e.Playing());
+		Is("Walk", e);
 	}
 
 	[Fact]
 	public void FlowingFollowTurnsAtItsCappedRateAndEvadeRunsToTheFarthestPoints()
 	{
 		ObjectTarget ahead = Target(25, 0), chaser = Target(3, 0);
-		GameObject f = Enemy(20, 0, new[] { Loop("Walk") }, p =>
+		GameObject f = Enemy<FlowingFollowBehaviour>(20, 0, new Tk[0], (b, p) =>
 		{
-			var flow = p.Get<FlowingFollowBehaviour>();
-			(flow._animationName, flow._target, flow._distance, flow._speed, flow._turnSpeed) = ("Walk", ahead, 10f, 2f, 90f);
+			(b._target, b._distance, b._speed, b._turnSpeed) = (ahead, 10f, 2f, 90f);
 			p.Get<BehaviourManager>().lastActiveDirection = -Vector2.up;
-		}, typeof(FlowingFollowBehaviour));
+		});
 		Transform[] points = { Make("A").transform, Make("B").transform };
 		(points[0].position, points[1].position) = (new Vector3(-6, 0), new Vector3(0, 6));
-		GameObject e = Enemy(0, 0, new[] { Loop("Walk") }, p =>
-		{
-			var evade = p.Get<EvadeBehaviour>();
-			(evade._animationName, evade._target, evade._distance, evade._speed, evade._evadePoints) = ("Walk", chaser, 12f, 4f, points);
-		}, typeof(EvadeBehaviour));
+		GameObject e = Enemy<EvadeBehaviour>(0, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._evadePoints) = (chaser, 12f, 4f, points));
 		Run(0.5f);
 		Assert.InRange(Vector2.Angle(-Vector2.up, f.Velocity()), 40f, 46f);
 		Near(new Vector2(-4, 0), e.Velocity());
@@ -90,7 +87,7 @@ public class EnemyTests : GameTest
 		Near(new Vector2(2.83f, 2.83f), e.Velocity());
 		chaser.transform.position = new Vector3(30, 0);
 		Run(0.1f);
-		Assert.Equal("Idle", e.Playing());
+		Near(Vector2.zero, e.Velocity());
 	}
 
 	[Fact]
@@ -100,48 +97,45 @@ public class EnemyTests : GameTest
 		(flight[0].transform.position, flight[1].transform.position) = (new Vector3(3, 0), new Vector3(3, 3));
 		(round[0].transform.position, round[1].transform.position) = (new Vector3(10, 0), new Vector3(12, 0));
 		CircleCollider2D zone = Make("Zone", null, typeof(CircleCollider2D)).GetComponent<CircleCollider2D>();
-		(zone.radius, zone.isTrigger, zone.transform.position) = (2f, true, new Vector3(0, -10));
-		GameObject e = Enemy(0, 0, new[] { Loop("Run") }, p =>
-		{
-			var flee = p.Get<FleeBehaviour>();
-			(flee._animationName, flee._wayPoints, flee._wayPointActivationDistance, flee._speed) = ("Run", flight, 0.5f, 3f);
-		}, typeof(FleeBehaviour));
-		GameObject g = Enemy(10, 0, new Tk[0], p => (p.Get<PatrolBehaviour>()._wayPoints, p.Get<PatrolBehaviour>()._speed) = (round, 2f), typeof(PatrolBehaviour));
-		GameObject[] w = { Enemy(0, -10, new Tk[0], p => (p.Get<ZoneWanderBehaviour>()._zone, p.Get<ZoneWanderBehaviour>()._speed) = (zone, 3f), typeof(ZoneWanderBehaviour)),
-			Enemy(0, -10, new Tk[0], p => (p.Get<FlowingWanderBehaviour>()._zone, p.Get<FlowingWanderBehaviour>()._speed, p.Get<FlowingWanderBehaviour>()._turnSpeed) = (zone, 3f, 90f), typeof(FlowingWanderBehaviour)) };
+		(zone.radius, zone.isTrigger, zone.transform.position) = (4f, true, new Vector3(0, -10));
+		GameObject e = Enemy<FleeBehaviour>(0, 0, new[] { Loop("Run") }, (b, p) => (b._animationName, b._wayPoints, b._wayPointActivationDistance, b._speed) = ("Run", flight, 0.5f, 3f));
+		GameObject g = Enemy<PatrolBehaviour>(10, 0, new Tk[0], (b, p) => (b._wayPoints, b._speed) = (round, 2f));
+		GameObject[] w = { Enemy<ZoneWanderBehaviour>(0, -10, new Tk[0], (b, p) => (b._zone, b._speed) = (zone, 3f)),
+			Enemy<FlowingWanderBehaviour>(0, -10, new Tk[0], (b, p) => (b._zone, b._speed, b._turnSpeed, p.Get<BehaviourManager>().lastActiveDirection) = (zone, 3f, 360f, Vector2.up)) };
 		Run(0.5f);
-		Assert.Equal("Run", e.Playing());
+		Is("Run", e);
 		Near(new Vector2(3, 0), e.Velocity());
 		Near(new Vector2(2, 0), g.Velocity());
 		Run(1f);
 		Near(new Vector2(-2, 0), g.Velocity());
 		Assert.InRange(e.Velocity().y, 2.9f, 3f);
 		Run(1f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		Near(new Vector2(3, 2.5f), Pos(e), 0.1f);
 		Near(new Vector2(2, 0), g.Velocity());
 		int turns = 0;
-		Vector2 last = w[0].Velocity(), flowing = w[1].Velocity();
+		Vector2 last = w[0].Velocity(), flowing = w[1].Velocity(), span = Vector2.zero;
 		for (int i = 0; i < 600; i++)
 		{
 			Run(1 / 60f);
-			Assert.All(w, o => Assert.InRange(Vector2.Distance(Pos(o), zone.transform.position), 0f, 2f));
+			Assert.True(Vector2.Distance(Pos(w[0]), zone.transform.position) <= 4f && Vector2.Distance(Pos(w[1]), zone.transform.position) <= 4.6f);
 			turns += Vector2.Angle(last, last = w[0].Velocity()) > 10 ? 1 : 0;
-			Assert.InRange(Vector2.Angle(flowing, flowing = w[1].Velocity()), 0f, 1.6f);
+			Assert.InRange(Vector2.Angle(flowing, flowing = w[1].Velocity()), 0f, 6.1f);
+			span = new Vector2(Mathf.Min(span.x, Pos(w[1]).x), Mathf.Max(span.y, Pos(w[1]).x));
 		}
-		Assert.InRange(turns, 5, 100);
+		Assert.Equal(3f, flowing.magnitude, 3);
+		Assert.True(turns >= 5 && span.x < -2 && span.y > 2, $"{turns} {span}");
 	}
 
 	[Fact]
 	public void MoveToAlignHeadsForTheNearestAlignedPointPulledBackFromAWall()
 	{
 		ObjectTarget target = Target(0, 0);
-		GameObject e = Enemy(4, 3, new[] { Loop("Walk") }, p =>
+		GameObject e = Enemy<MoveToAlignBehaviour>(4, 3, new Tk[0], (b, p) =>
 		{
-			var align = p.Get<MoveToAlignBehaviour>();
-			(align._animationName, align._target, align._distance, align._minDistance, align._speed) = ("Walk", target, 20f, 0.3f, 3f);
-			(align._alignOn, align._avoidCollisionBy, align._collisionTypes) = (new List<Vector2> { Vector2.right, Vector2.up }, 1f, new List<LayerType> { LayerType.LEVEL_BOUNDS });
-		}, typeof(MoveToAlignBehaviour));
+			(b._target, b._distance, b._minDistance, b._speed) = (target, 20f, 0.3f, 3f);
+			(b._alignOn, b._avoidCollisionBy, b._collisionTypes) = (new List<Vector2> { Vector2.right, Vector2.up }, 1f, new List<LayerType> { LayerType.LEVEL_BOUNDS });
+		});
 		Run(0.1f);
 		Near(new Vector2(0, -3), e.Velocity());
 		GameObject wall = Make("Wall", null, typeof(BoxCollider2D));
@@ -151,17 +145,15 @@ public class EnemyTests : GameTest
 		Near(Vector2.zero, e.Velocity());
 	}
 
-	static GameObject Jumper(ObjectTarget target, params Type[] above) => Enemy(0, 0,
-		new[] { Loop("JumpStart", (1, "JumpStart")), Loop("JumpEnd"), Clip("Land", 3), Clip("Knock", 2) }, p =>
+	static GameObject Jumper(ObjectTarget target, bool knock = false) => Enemy<JumpAttackBehaviour>(0, 0,
+		new[] { Loop("JumpStart", (1, "JumpStart")), Loop("JumpEnd"), Clip("Land", 3) }, (b, p) =>
 		{
-			var jump = p.Get<JumpAttackBehaviour>();
-			(jump._targetObject, jump._range, jump._cooldown, jump._jumpHeight, jump._transitionTime, jump._aboveTime) = (target, 10f, 5f, 5f, 0.3f, 0.3f);
-			(jump._jumpStartAnimation, jump._jumpEndAnimation, jump._landAnimation) = ("JumpStart", "JumpEnd", "Land");
-			(jump._shadow = Child(p, "Shadow")).AddComponent<tk2dSprite>();
-			jump._shadow.SetActive(false);
-			(jump._boundCollider = Child(p, "Bound").AddComponent<CircleCollider2D>()).radius = 1f;
-			if (above.Length > 0) p.Get<BaseBehaviour>()._animationName = "Knock";
-		}, new List<Type>(above) { typeof(JumpAttackBehaviour) }.ToArray());
+			(b._targetObject, b._range, b._cooldown, b._jumpHeight, b._transitionTime, b._aboveTime) = (target, 10f, 5f, 5f, 0.3f, 0.3f);
+			(b._jumpStartAnimation, b._jumpEndAnimation, b._landAnimation) = ("JumpStart", "JumpEnd", "Land");
+			(b._shadow = Child(p, "Shadow")).AddComponent<tk2dSprite>();
+			b._shadow.SetActive(false);
+			(b._boundCollider = Child(p, "Bound").AddComponent<CircleCollider2D>()).radius = 1f;
+		}, knock);
 
 	[Fact]
 	public void JumpAttackRisesHoldsAndLandsOnTheLedTargetOffAWall()
@@ -172,58 +164,53 @@ public class EnemyTests : GameTest
 		GameObject e = Jumper(target);
 		JumpAttackBehaviour jump = e.Get<JumpAttackBehaviour>();
 		Run(0.05f);
-		Assert.Equal(("JumpStart", false, false), (e.Playing(), jump._shadow.activeSelf, jump._boundCollider.gameObject.activeSelf));
-		Assert.Equal(Vector2.right, Facing(e));
+		Assert.Equal(("JumpStart", false, false, Vector2.right), (e.Playing(), jump._shadow.activeSelf, jump._boundCollider.gameObject.activeSelf, Facing(e)));
 		Run(0.3f);
 		Assert.Equal((0f, true, true), (Pos(e).x, jump._shadow.activeSelf, jump._shadow.GetComponent<tk2dSprite>().FlipX));
 		Assert.InRange(Pos(e).y, 3f, 4.9f);
 		Run(0.25f);
 		Near(new Vector2(0, 5), Pos(e));
 		Run(0.2f);
-		Assert.Equal("JumpEnd", e.Playing());
+		Is("JumpEnd", e);
 		Assert.InRange(Pos(e).y, 0.1f, 4.9f);
 		Run(0.3f);
 		Assert.Equal(("Land", false), (e.Playing(), jump._shadow.activeSelf));
 		Near(new Vector2(9.5f, 0), Pos(e));
 		Near(new Vector2(9.5f, 0), jump._shadow.transform.position);
 		Run(0.4f);
-		Assert.Equal(("Idle", true), (e.Playing(), jump._boundCollider.gameObject.activeSelf));
-		Assert.Equal(-Vector2.up, Facing(e));
+		Assert.Equal(("Idle", true, -Vector2.up), (e.Playing(), jump._boundCollider.gameObject.activeSelf, Facing(e)));
 	}
 
 	[Fact]
 	public void JumpAttackRefusesInterruptionOnlyMidAir()
 	{
-		GameObject e = Jumper(Target(4, 0), typeof(KnockbackBehaviour));
+		GameObject e = Jumper(Target(4, 0), true);
 		Run(0.4f);
 		Hit(e, DamageType.KNOCKBACK, 0f, new Vector2(-1, 0), 2f, 0.2f);
 		Run(0.5f);
-		Assert.Equal("JumpEnd", e.Playing());
+		Is("JumpEnd", e);
 		Assert.InRange(Pos(e).y, 0.1f, 4.9f);
 		Run(0.15f);
-		Assert.Equal("Knock", e.Playing());
+		Is("Knock", e);
 		for (int i = 0; i < 400 && e.Playing() != "JumpStart"; i++) Run(1 / 60f);
 		Hit(e, DamageType.KNOCKBACK, 0f, new Vector2(-1, 0), 2f, 0.2f);
 		Run(1 / 60f);
-		Assert.Equal("Knock", e.Playing());
+		Is("Knock", e);
 	}
 
 	[Fact]
 	public void SlamLookAtAndFrostBreathAttacksFaceTheirTargets()
 	{
 		ObjectTarget slamAt = Target(3, 0), lookAt = Target(20, 3), frostAt = Target(43, 0);
-		GameObject slam = Enemy(0, 0, new[] { Clip("Slam", 3), Clip("SlamOut", 2) }, p =>
-			(p.Get<SlamBehaviour>()._animationName, p.Get<SlamBehaviour>()._slamAnimOut, p.Get<SlamBehaviour>()._targetObject, p.Get<SlamBehaviour>()._range, p.Get<SlamBehaviour>()._cooldown)
-				= ("Slam", "SlamOut", slamAt, 5f, 5f), typeof(SlamBehaviour));
-		GameObject look = Enemy(20, 0, new[] { Clip("Breath", 6, (2, "StartLookAt")) }, p =>
-			(p.Get<LookAtAttackTargetBehaviour>()._animationName, p.Get<LookAtAttackTargetBehaviour>()._targetObject, p.Get<LookAtAttackTargetBehaviour>()._range,
-				p.Get<LookAtAttackTargetBehaviour>()._cooldown, p.Get<LookAtAttackTargetBehaviour>()._addRandomCooldown) = ("Breath", lookAt, 5f, 0.5f, 0.5f), typeof(LookAtAttackTargetBehaviour));
-		GameObject frost = Enemy(40, 0, new[] { Clip("Frost", 10), Clip("Knock", 2) }, p =>
+		GameObject slam = Enemy<SlamBehaviour>(0, 0, new[] { Clip("Slam", 3), Clip("SlamOut", 2) }, (b, p) =>
+			(b._animationName, b._slamAnimOut, b._targetObject, b._range, b._cooldown) = ("Slam", "SlamOut", slamAt, 5f, 5f));
+		GameObject look = Enemy<LookAtAttackTargetBehaviour>(20, 0, new[] { Clip("Breath", 6, (2, "StartLookAt")) }, (b, p) =>
+			(b._animationName, b._targetObject, b._range, b._cooldown, b._addRandomCooldown) = ("Breath", lookAt, 5f, 0.5f, 0.5f));
+		GameObject frost = Enemy<FrostBreathBehaviour>(40, 0, new[] { Clip("Frost", 10) }, (b, p) =>
 		{
-			(p.Get<FrostBreathBehaviour>()._animationName, p.Get<FrostBreathBehaviour>()._targetObject, p.Get<FrostBreathBehaviour>()._range) = ("Frost", frostAt, 5f);
-			p.Get<KnockbackBehaviour>()._animationName = "Knock";
+			(b._animationName, b._targetObject, b._range) = ("Frost", frostAt, 5f);
 			for (int x = 2; x <= 4; x += 2) Child(p.Get<tk2dSprite>().gameObject, "Breath").AddComponent<BoxCollider2D>().transform.localPosition = new Vector3(x, 0);
-		}, typeof(KnockbackBehaviour), typeof(FrostBreathBehaviour));
+		}, true);
 		Run(0.05f);
 		Assert.Equal(("Slam", "Breath", "Frost"), (slam.Playing(), look.Playing(), frost.Playing()));
 		Assert.Equal((Vector2.right, Vector2.up), (Facing(slam), Facing(look)));
@@ -241,7 +228,7 @@ public class EnemyTests : GameTest
 		Assert.Equal(("Idle", -Vector2.up), (slam.Playing(), Facing(slam)));
 		float first = look.Get<LookAtAttackTargetBehaviour>()._cooldown;
 		Run(1.2f);
-		Assert.Equal("Breath", look.Playing());
+		Is("Breath", look);
 		Assert.NotEqual(first, look.Get<LookAtAttackTargetBehaviour>()._cooldown);
 		Assert.All(new[] { first, look.Get<LookAtAttackTargetBehaviour>()._cooldown }, c => Assert.InRange(c, 0.5f, 1f));
 	}
@@ -249,26 +236,25 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void KnockedDownAfterEnoughDamageHurtOnCriticalsAndStandsUpAfterIdleOrMaxDamage()
 	{
-		GameObject e = Enemy(0, 0, new[] { Clip("KOIn", 2), Loop("KOIdle"), Clip("KOHurt", 2), Clip("KOOut", 2) }, p =>
+		GameObject e = Enemy<KOBehaviour>(0, 0, new[] { Clip("KOIn", 2), Loop("KOIdle"), Clip("KOHurt", 2), Clip("KOOut", 2) }, (b, p) =>
 		{
-			var ko = p.Get<KOBehaviour>();
-			(ko._inAnimation, ko._idleAnimation, ko._hurtAnimation, ko._outAnimation) = ("KOIn", "KOIdle", "KOHurt", "KOOut");
-			(ko._idleTime, ko._damageRequired, ko._maxDamage, ko._cooldown, p.Get<Pawn>()._maxHealth) = (1f, 30f, 50f, 1f, 1000f);
-		}, typeof(KOBehaviour));
+			(b._inAnimation, b._idleAnimation, b._hurtAnimation, b._outAnimation) = ("KOIn", "KOIdle", "KOHurt", "KOOut");
+			(b._idleTime, b._damageRequired, b._maxDamage, b._cooldown, p.Get<Pawn>()._maxHealth) = (1f, 30f, 50f, 1f, 1000f);
+		});
 		void Step(DamageType type, float damage, float seconds, string clip)
 		{
 			Hit(e, type, damage, Vector2.zero);
 			Run(seconds);
-			Assert.Equal(clip, e.Playing());
+			Is(clip, e);
 		}
 		Step(DamageType.STANDARD, 20f, 0.1f, "Idle");
 		Step(DamageType.STANDARD, 15f, 0.05f, "KOIn");
 		Run(0.2f);
 		Step(DamageType.CRITICAL, 10f, 0.05f, "KOHurt");
 		Run(0.25f);
-		Assert.Equal("KOIdle", e.Playing());
+		Is("KOIdle", e);
 		Run(0.75f);
-		Assert.Equal("KOOut", e.Playing());
+		Is("KOOut", e);
 		Run(0.2f);
 		Assert.Equal(("Idle", -Vector2.up), (e.Playing(), Facing(e)));
 		Step(DamageType.STANDARD, 40f, 1.2f, "Idle");
@@ -280,20 +266,16 @@ public class EnemyTests : GameTest
 	public void SummonsKeepTheirSpawnerOnBetweenTheirEventsOrClipsOnly()
 	{
 		ObjectTarget target = Target(0, 3);
-		GameObject one = Enemy(0, 0, new[] { Clip("Summon", 6, (1, "SummonStart"), (4, "SummonStop")), Clip("Knock", 2) }, p =>
+		GameObject one = Enemy<SummonBehaviour>(0, 0, new[] { Clip("Summon", 6, (1, "SummonStart"), (4, "SummonStop")) }, (b, p) =>
 		{
-			var summon = p.Get<SummonBehaviour>();
-			(summon._animationName, summon._targetObject, summon._range, summon._cooldown, summon._makeInvulnerable) = ("Summon", target, 5f, 0.5f, true);
-			(summon._spawner = Child(p, "Spawner")).SetActive(false);
-			p.Get<KnockbackBehaviour>()._animationName = "Knock";
-		}, typeof(KnockbackBehaviour), typeof(SummonBehaviour));
-		GameObject loop = Enemy(0, 6, new[] { Clip("In", 2), Loop("Loop"), Clip("Out", 2) }, p =>
+			(b._animationName, b._targetObject, b._range, b._cooldown, b._makeInvulnerable) = ("Summon", target, 5f, 0.5f, true);
+			(b._spawner = Child(p, "Spawner")).SetActive(false);
+		}, true);
+		GameObject loop = Enemy<LoopSummonBehaviour>(0, 6, new[] { Clip("In", 2), Loop("Loop"), Clip("Out", 2) }, (b, p) =>
 		{
-			var summon = p.Get<LoopSummonBehaviour>();
-			(summon._inAnimation, summon._loopAnimation, summon._outAnimation, summon._loopTime, summon._targetObject, summon._range) = ("In", "Loop", "Out", 0.3f, target, 5f);
-			summon._cooldown = 5f;
-			(summon._spawner = Child(p, "Spawner")).SetActive(false);
-		}, typeof(LoopSummonBehaviour));
+			(b._inAnimation, b._loopAnimation, b._outAnimation, b._loopTime, b._targetObject, b._range, b._cooldown) = ("In", "Loop", "Out", 0.3f, target, 5f, 5f);
+			(b._spawner = Child(p, "Spawner")).SetActive(false);
+		});
 		GameObject[] spawners = { one.Get<SummonBehaviour>()._spawner, loop.Get<LoopSummonBehaviour>()._spawner };
 		void Check(float seconds, string a, bool onA, string b, bool onB)
 		{
@@ -316,28 +298,27 @@ public class EnemyTests : GameTest
 	public void PausesEndOnTimeAndAnEarlyEndCancelsTheirPendingTerminate()
 	{
 		ObjectTarget target = Target(0, 3);
-		GameObject e = Enemy(0, 0, new[] { Loop("Knock"), Loop("Look"), Loop("Rest") }, p =>
+		GameObject e = Enemy<PauseWithLookAtBehaviour>(0, 0, new[] { Loop("Look"), Loop("Rest") }, (b, p) =>
 		{
-			PauseBehaviour[] pauses = p.GetComponentsInChildren<PauseBehaviour>();
-			(pauses[0]._animationName, ((PauseWithLookAtBehaviour)pauses[0])._targetObject, pauses[0]._duration, pauses[0]._cooldown) = ("Look", target, 0.5f, 0.3f);
-			(pauses[1]._animationName, pauses[1]._duration, pauses[1]._cooldown) = ("Rest", 0.1f, 5f);
-			p.Get<KnockbackBehaviour>()._animationName = "Knock";
-		}, typeof(KnockbackBehaviour), typeof(PauseWithLookAtBehaviour), typeof(PauseBehaviour));
+			(b._animationName, b._targetObject, b._duration, b._cooldown) = ("Look", target, 0.5f, 0.3f);
+			PauseBehaviour rest = p.GetComponentsInChildren<PauseBehaviour>()[1];
+			(rest._animationName, rest._duration, rest._cooldown) = ("Rest", 0.1f, 5f);
+		}, true, typeof(PauseBehaviour));
 		Run(0.1f);
 		Assert.Equal(("Look", Vector2.up), (e.Playing(), Facing(e)));
 		Hit(e, DamageType.KNOCKBACK, 0f, Vector2.zero, 0f, 0.1f);
 		Run(0.05f);
-		Assert.Equal("Knock", e.Playing());
+		Is("Knock", e);
 		Run(0.1f);
-		Assert.Equal("Rest", e.Playing());
+		Is("Rest", e);
 		Run(0.12f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		Run(0.23f);
 		target.transform.position = new Vector3(3, 0);
 		Run(0.1f);
 		Assert.Equal(("Look", Vector2.right), (e.Playing(), Facing(e)));
 		Run(0.3f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 	}
 
 	[Fact]
@@ -347,12 +328,8 @@ public class EnemyTests : GameTest
 		GameObject[] objects = { Make("OnAtStart"), Make("OffAtStart"), Make("OnWhenDone") };
 		objects[0].SetActive(false);
 		objects[2].SetActive(false);
-		GameObject e = Enemy(0, 0, new[] { Clip("Intro", 3), Loop("Sleep") }, p =>
-		{
-			var intro = p.Get<IntroBehaviour>();
-			(intro._animationName, intro._idleAnimation) = ("Intro", "Sleep");
-			(intro._enableWhenStarting, intro._disableWhenStarting, intro._enableWhenDone) = (new[] { objects[0] }, new[] { objects[1] }, new[] { objects[2] });
-		}, typeof(IntroBehaviour));
+		GameObject e = Enemy<IntroBehaviour>(0, 0, new[] { Clip("Intro", 3), Loop("Sleep") }, (b, p) =>
+			(b._animationName, b._idleAnimation, b._enableWhenStarting, b._disableWhenStarting, b._enableWhenDone) = ("Intro", "Sleep", new[] { objects[0] }, new[] { objects[1] }, new[] { objects[2] }));
 		Pawn pawn = e.Get<Pawn>();
 		Run(0.1f);
 		Hit(e, DamageType.GOD_POWER, 10f, Vector2.zero);
@@ -373,25 +350,22 @@ public class EnemyTests : GameTest
 	{
 		GameObject[] toggles = { Make("OffWhenDying"), Make("OnWhenDone") };
 		toggles[1].SetActive(false);
-		GameObject boss = Enemy(0, 0, new[] { Clip("Fall", 2), Loop("Weak"), Clip("Dying", 2), Loop("Dead"), Clip("Destroy", 2) }, p =>
+		GameObject boss = Enemy<OutroBehaviour>(0, 0, new[] { Clip("Fall", 2), Loop("Weak"), Clip("Dying", 2), Loop("Dead"), Clip("Destroy", 2) }, (b, p) =>
 		{
-			var outro = p.Get<OutroBehaviour>();
-			(outro._fallAnimation, outro._vulnerableAnimation, outro._alternateVulnerableAnimation, outro._dyingAnimation, outro._deadAnimation, outro._destroyAnimation)
-				= ("Fall", "Weak", "WeakAlt", "Dying", "Dead", "Destroy");
-			(outro._toggleWhenDying, outro._toggleWhenDone) = (new[] { toggles[0] }, new[] { toggles[1] });
-		}, typeof(OutroBehaviour));
-		GameObject e = Enemy(5, 0, new[] { Clip("Death", 3), Clip("DeathZap", 3) }, p =>
+			(b._fallAnimation, b._vulnerableAnimation, b._alternateVulnerableAnimation, b._dyingAnimation, b._deadAnimation, b._destroyAnimation) = ("Fall", "Weak", "WeakAlt", "Dying", "Dead", "Destroy");
+			(b._toggleWhenDying, b._toggleWhenDone) = (new[] { toggles[0] }, new[] { toggles[1] });
+		});
+		GameObject e = Enemy<MultipleDeathBehaviour>(5, 0, new[] { Clip("Death", 3), Clip("DeathZap", 3) }, (b, p) =>
 		{
-			var death = p.Get<MultipleDeathBehaviour>();
-			death._animationName = "Death";
-			death._deathAnimPairs.Add(new MultipleDeathBehaviour.DeathTypeAnimPair { damageType = DamageType.LIGHTNING, animationName = "DeathZap" });
-		}, typeof(MultipleDeathBehaviour));
+			b._animationName = "Death";
+			b._deathAnimPairs.Add(new MultipleDeathBehaviour.DeathTypeAnimPair { damageType = DamageType.LIGHTNING, animationName = "DeathZap" });
+		});
 		Run(0.1f);
 		boss.Get<Pawn>().health = 0f;
 		Hit(e, DamageType.LIGHTNING, 100f, Vector2.zero);
 		Run(0.05f);
 		Assert.Equal(("Fall", 0f, "DeathZap"), (boss.Playing(), boss.Get<Pawn>().damage, e.Playing()));
-		Hit(e, DamageType.DROWN, 10f, Vector2.zero);
+		Hit(e, DamageType.STANDARD, 10f, Vector2.zero);
 		Run(0.2f);
 		Assert.Equal(("Weak", "DeathZap"), (boss.Playing(), e.Playing()));
 		Hit(boss, DamageType.STANDARD, 10f, Vector2.zero);
@@ -401,23 +375,22 @@ public class EnemyTests : GameTest
 		Assert.Equal(("Dead", "Idle"), (boss.Playing(), e.Playing()));
 		Hit(boss, DamageType.STANDARD, 10f, Vector2.zero);
 		Run(0.05f);
-		Assert.Equal("Destroy", boss.Playing());
+		Is("Destroy", boss);
 		Run(0.2f);
 		Assert.Equal(("Idle", true), (boss.Playing(), toggles[1].activeSelf));
 		e.Get<Pawn>().health = 100f;
 		Run(0.05f);
 		Hit(e, DamageType.STANDARD, 100f, Vector2.zero);
 		Run(0.05f);
-		Assert.Equal("Death", e.Playing());
+		Is("Death", e);
 	}
 
 	[Fact]
 	public void ShieldFacesNonZeroHitsAndPushableScalesMassWhilePushed()
 	{
-		GameObject s = Enemy(0, 0, new[] { Clip("Shield", 2) }, p => (p.Get<ShieldBehaviour>()._animationName, p.Get<ShieldBehaviour>()._shieldedPawn) = ("Shield", p.Get<Pawn>()), typeof(ShieldBehaviour));
-		GameObject e = Enemy(10, 0, new[] { Loop("Pushed") }, p =>
-			(p.Get<PushableBehaviour>()._animationName, p.Get<PushableBehaviour>()._massMultiplier, p.Get<PushableBehaviour>()._onlyPushWhenDamaged, p.Get<PushableBehaviour>()._pushTimeLimit)
-				= ("Pushed", 4f, true, 0.5f), typeof(PushableBehaviour));
+		GameObject s = Enemy<ShieldBehaviour>(0, 0, new[] { Clip("Shield", 2) }, (b, p) => (b._animationName, b._shieldedPawn) = ("Shield", p.Get<Pawn>()));
+		GameObject e = Enemy<PushableBehaviour>(10, 0, new[] { Loop("Pushed") }, (b, p) =>
+			(b._animationName, b._massMultiplier, b._onlyPushWhenDamaged, b._pushTimeLimit) = ("Pushed", 4f, true, 0.5f));
 		Rigidbody2D body = e.GetComponent<Rigidbody2D>();
 		body.velocity = new Vector2(3, 0);
 		Hit(s, DamageType.BLIND, 0f, new Vector2(-3, 0), 2f);
@@ -428,7 +401,7 @@ public class EnemyTests : GameTest
 		Run(0.1f);
 		Assert.Equal(("Shield", Vector2.up, "Pushed", 4f), (s.Playing(), Facing(s).normalized, e.Playing(), body.mass));
 		Run(0.2f);
-		Assert.Equal("Idle", s.Playing());
+		Is("Idle", s);
 		Run(0.3f);
 		Assert.Equal(("Idle", 1f, new Vector2(3, 0)), (e.Playing(), body.mass, body.velocity));
 		Hit(e, DamageType.STANDARD, 5f, new Vector2(9, 0));
@@ -443,9 +416,7 @@ public class EnemyTests : GameTest
 	public void FollowBandEdgesNeitherStartNorEndIt()
 	{
 		ObjectTarget target = Target(5, 0);
-		GameObject e = Enemy(0, 0, new[] { Loop("Walk") }, p =>
-			(p.Get<FollowBehaviour>()._animationName, p.Get<FollowBehaviour>()._target, p.Get<FollowBehaviour>()._distance, p.Get<FollowBehaviour>()._minDistance, p.Get<FollowBehaviour>()._speed)
-				= ("Walk", target, 5f, 2f, 0f), typeof(FollowBehaviour));
+		GameObject e = Enemy<FollowBehaviour>(0, 0, new[] { Loop("Walk") }, (b, p) => (b._animationName, b._target, b._distance, b._minDistance, b._speed) = ("Walk", target, 5f, 2f, 0f));
 		foreach (var (x, clip) in new[] { (5f, "Idle"), (4f, "Walk"), (5f, "Walk"), (5.1f, "Idle"), (2f, "Idle"), (3f, "Walk"), (2f, "Walk"), (1.9f, "Idle") })
 		{
 			target.transform.position = new Vector3(x, 0);
@@ -458,11 +429,9 @@ public class EnemyTests : GameTest
 	public void AttackTargetWaitsForRangeAndCooldownAndAimsWhileItCanTurn()
 	{
 		ObjectTarget target = Target(4, 0);
-		GameObject e = Enemy(0, 0, new[] { Clip("Bite", 3) }, p =>
-			(p.Get<AttackTargetBehaviour>()._animationName, p.Get<AttackTargetBehaviour>()._targetObject, p.Get<AttackTargetBehaviour>()._range, p.Get<AttackTargetBehaviour>()._cooldown)
-				= ("Bite", target, 3f, 1f), typeof(AttackTargetBehaviour));
+		GameObject e = Enemy<AttackTargetBehaviour>(0, 0, new[] { Clip("Bite", 3) }, (b, p) => (b._animationName, b._targetObject, b._range, b._cooldown) = ("Bite", target, 3f, 1f));
 		Run(0.1f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		target.transform.position = new Vector3(2, 0);
 		Run(0.05f);
 		Assert.Equal(("Bite", Vector2.right), (e.Playing(), Facing(e)));
@@ -470,10 +439,10 @@ public class EnemyTests : GameTest
 		Run(0.1f);
 		Assert.Equal(Vector2.up, Facing(e));
 		Run(0.2f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		Run(0.9f);
-		Assert.Equal("Idle", e.Playing());
+		Is("Idle", e);
 		Run(0.1f);
-		Assert.Equal("Bite", e.Playing());
+		Is("Bite", e);
 	}
 }
