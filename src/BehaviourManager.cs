@@ -23,7 +23,8 @@ public class BehaviourManager : MonoBehaviour
 
 	private string _playedAnimation;
 
-	public Vector2 lastActiveDirection { get; set; }
+	// A character that has not moved yet faces down, as a level start point does by default.
+	public Vector2 lastActiveDirection { get; set; } = new Vector2(0f, -1f);
 
 	public Vector2 behaviourTarget { get; set; }
 
