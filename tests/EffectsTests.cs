@@ -33,6 +33,16 @@ public class EffectsTests : GameTest
 		d.spriteDefinitions = frames.Select(f => new tk2dSpriteDefinition { name = f }).ToArray();
 	});
 
+	// A booted loader with level "L" loaded, its start (and the player) out of the way.
+	static LevelSettings Level()
+	{
+		LevelLoader loader = LevelScene.Boot();
+		LevelScene.Level("L", l => l._startPoint.transform.position = V(100f, 100f));
+		loader.CleanLoadLevel("L");
+		Run(1f);
+		return loader.CurrentLevel;
+	}
+
 	// Twice the signed area of each triangle: negative when clockwise.
 	static float[] Windings(Vector2[] p, int[] t) => Enumerable.Range(0, t.Length / 3).Select(i =>
 		(p[t[3 * i + 1]].x - p[t[3 * i]].x) * (p[t[3 * i + 2]].y - p[t[3 * i]].y) - (p[t[3 * i + 1]].y - p[t[3 * i]].y) * (p[t[3 * i + 2]].x - p[t[3 * i]].x)).ToArray();
@@ -41,6 +51,7 @@ public class EffectsTests : GameTest
 	[Fact]
 	public void CollidersSpawnerSpawnsInItsZoneLaunchedAndAnnounced()
 	{
+		LevelSettings level = Level();
 		CollidersSpawner spawner = null;
 		GameObject flag = null, wall = null, blocker = null;
 		Engine.Build(() =>
@@ -64,7 +75,7 @@ public class EffectsTests : GameTest
 		spawner.SpawnedObject += () => at.Add(Clones("Orb").Last().transform.position);
 		Run(1.05f);
 		GameObject[] orbs = Clones("Orb");
-		Assert.True(orbs.Length == 2 && flag.activeSelf);
+		Assert.True(orbs.Length == 2 && flag.activeSelf && orbs.All(o => o.transform.parent == level.spawnedObjectHolder));
 		for (int i = 0; i < 2; i++)
 		{
 			Assert.True(Mathf.Abs(at[i].x - 10f) <= 1f && Mathf.Abs(at[i].y) <= 1f);
@@ -122,6 +133,7 @@ public class EffectsTests : GameTest
 	[Fact]
 	public void CollideTriggersAddAndHideObjects()
 	{
+		LevelSettings level = Level();
 		AddObjectOnCollide add = null;
 		GameObject room = null, hidden = null, body = null;
 		Engine.Build(() =>
@@ -131,16 +143,23 @@ public class EffectsTests : GameTest
 			add = Add<AddObjectOnCollide>(trigger, a => { a._objectPrefab = prefab; a._lifeTime = 1f; a._reuseObject = true; });
 			Add<DisableOnCollide>(trigger, d => { d._objectToDisable = hidden = Make("Hidden"); d._reenableTime = 2f; });
 			body = At("Body", 5f, 0f);
+			body.layer = (int)LayerType.JOTUN_ATTACK;
 			body.AddComponent<Rigidbody2D>();
 			body.AddComponent<BoxCollider2D>();
+			Sprite(Make("Art", body.transform));
+			Add<SpawnCollisionFXOnCollide>(body, s => s._objectPrefab = Off(Make("Spark")));
 		});
-		System.Action hit = () => { body.transform.position = Vector3.zero; Step(); body.transform.position = V(5f, 0f); Step(); };
-		hit();
-		GameObject fx = Clones("Fx").Single();
+		System.Action<float> hit = x => { body.transform.position = V(x, 0f); Step(); body.transform.position = V(5f, 0f); Step(); };
+		hit(0.9f);
+		GameObject fx = Clones("Fx").Single(), spark = Clones("Spark").Single();
 		Assert.True(fx.activeSelf && fx.transform.parent == room.transform && !hidden.activeSelf);
+		// The spark at the contact, just behind the sprite, in the level's spawned objects.
+		Assert.True(spark.activeSelf && spark.transform.parent == level.spawnedObjectHolder);
+		Near(V(0.5f, 0f, -0.0001f), P(spark), 0.00001f);
 		// A second hit restarts the lifetime; at its end the object is kept, off, for reuse.
 		Run(0.6f);
-		hit();
+		hit(0f);
+		Near(V(0.5f, 0f, -0.0001f), P(spark), 0.00001f);
 		Run(0.9f);
 		Assert.True(fx.activeSelf);
 		Run(0.2f);
@@ -148,8 +167,10 @@ public class EffectsTests : GameTest
 		Run(0.3f);
 		Assert.True(hidden.activeSelf);
 		add._reuseObject = false;
-		hit();
-		Assert.True(fx.activeSelf);
+		spark.SetActive(false);
+		hit(0f);
+		Assert.True(fx.activeSelf && spark.activeSelf && Clones("Spark").Length == 1);
+		Near(V(0f, 0f, -0.0001f), P(spark), 0.00001f);
 		Run(1.1f);
 		Assert.True(fx == null);
 	}
@@ -281,8 +302,8 @@ public class EffectsTests : GameTest
 		Assert.True(first != null && GameObject.Find("NextLevel") != null);
 	}
 
-	// Job 4. Verified with issue 6's ObjectTarget; the placeholder's GetClosestTarget(transform) gives null.
-	[Fact(Skip = "Needs ObjectTarget (issue 6)")]
+	// Job 4
+	[Fact]
 	public void FollowLeadAndLeashHelpersTrackThePlayer()
 	{
 		GameObject player = null, follower = null, lead = null, leash = null;
@@ -430,6 +451,7 @@ public class EffectsTests : GameTest
 	public void FadeAndDestroyFadesEverySpriteThenDestroysTheTarget()
 	{
 		GameObject target = null;
+		FadeAndDestroy fader = null;
 		tk2dSprite sprite = null;
 		SpriteRenderer renderer = null;
 		MeshFilter filter = null;
@@ -438,43 +460,51 @@ public class EffectsTests : GameTest
 			sprite = Sprite(Make("Body", (target = Make("Corpse")).transform));
 			renderer = Add<SpriteRenderer>(Make("Shadow", target.transform));
 			filter = Add<MeshFilter>(Make("Blood", target.transform), f => f.sharedMesh = new Mesh { vertices = new Vector3[2], colors = new[] { Red, Red } });
-			Add<FadeAndDestroy>(Make("Fader"), f => { f._target = target; f._timeBeforeFade = 0.5f; f._fadeTime = 1f; });
+			fader = Add<FadeAndDestroy>(Make("Fader"), f => { f._target = target; f._timeBeforeFade = 0.5f; f._fadeTime = 1f; });
 		});
+		int ended = 0;
+		fader.SequenceCompleted += s => ended++;
 		Run(0.45f);
 		Assert.Equal(1f, sprite.color.a);
 		Run(0.55f);
 		Near(0.5f, sprite.color.a);
 		Near(0.5f, renderer.color.a);
 		Assert.All(filter.mesh.colors, c => Near(V(1f, 0f, 0.5f), V(c.r, c.g, c.a)));
+		Assert.Equal(0, ended);
 		Run(0.55f);
-		Assert.True(sprite.color.a == 0f && target == null);
+		Assert.True(sprite.color.a == 0f && target == null && ended > 0);
 	}
 
 	[Fact]
 	public void FadeEverythingRunsEachFadeType()
 	{
 		var types = (FadeEverything.FadeType[])System.Enum.GetValues(typeof(FadeEverything.FadeType));
-		tk2dSprite[] sprites = new tk2dSprite[types.Length];
+		tk2dSprite[] sprites = new tk2dSprite[5];
+		FadeEverything[] fades = new FadeEverything[5];
 		Text text = null;
 		Engine.Build(() =>
 		{
-			for (int i = 0; i < types.Length; i++)
+			for (int i = 0; i < 5; i++)
 			{
 				GameObject target = Make("Target" + i);
 				FadeEverything.FadeType type = types[i];
 				sprites[i] = Sprite(target, 0.8f);
-				Add<FadeEverything>(Make("Fade" + i), f => { f._targets.Add(target); f._fadeTime = 1f; f._fadeType = type; });
+				fades[i] = Add<FadeEverything>(Make("Fade" + i), f => { f._targets.Add(target); f._fadeTime = 1f; f._fadeType = type; });
 			}
 			text = Add<Text>(Make("Label", sprites[0].transform));
 		});
+		var ended = new HashSet<SequentiableBehaviour>();
+		foreach (FadeEverything f in fades) f.SequenceCompleted += s => ended.Add(s);
+		System.Func<float[]> alphas = () => sprites.Select(s => (float)System.Math.Round(s.color.a, 3)).ToArray();
 		// FADE_IN, FADE_OUT, FADE_IN_ALPHA_ONE, FADE_IN_ZERO_TO_ONE, FADE_OUT_ONE_TO_ZERO.
-		Assert.Equal(new[] { 0f, 0.8f, 0.8f, 0f, 1f }, sprites.Select(s => (float)System.Math.Round(s.color.a, 3)));
+		Assert.Equal(new[] { 0f, 0.8f, 0.8f, 0f, 1f }, alphas());
 		Assert.Equal(0f, text.color.a);
 		Run(0.5f);
 		Near(0.4f, sprites[0].color.a);
+		Assert.Empty(ended);
 		Run(0.55f);
-		Assert.Equal(new[] { 0.8f, 0f, 1f, 1f, 0f }, sprites.Select(s => (float)System.Math.Round(s.color.a, 3)));
-		Assert.Equal(1f, text.color.a);
+		Assert.Equal(new[] { 0.8f, 0f, 1f, 1f, 0f }, alphas());
+		Assert.True(text.color.a == 1f && ended.Count == 5);
 	}
 
 	[Fact]
