@@ -88,6 +88,18 @@ public class EffectsTests : GameTest
 	}
 
 	[Fact]
+	public void CollidersArePickedByAreaAndPointsLieInside()
+	{
+		GameObject zone = Make("Zone");
+		Add<BoxCollider2D>(At("Box", -10f, 0f, zone.transform));
+		Add<CircleCollider2D>(At("Circle", 10f, 0f, zone.transform), c => c.radius = 1f);
+		Vector3[] points = Enumerable.Range(0, 400).Select(i => CollidersSpawner.FindRandomPointInColliders(zone.transform)).ToArray();
+		// Areas 1 and pi: about 76% land in the circle.
+		Assert.InRange(points.Count(p => p.x > 0f), 270, 335);
+		Assert.All(points, p => Assert.True(p.x > 0f ? (p - V(10f, 0f)).magnitude <= 1f : Mathf.Abs(p.x + 10f) <= 0.5f && Mathf.Abs(p.y) <= 0.5f));
+	}
+
+	[Fact]
 	public void ExpandingCircleSpawnsOnAGrowingRing()
 	{
 		ExpandingCircleSpawner ring = null;
