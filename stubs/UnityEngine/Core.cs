@@ -67,7 +67,6 @@ namespace UnityEngine
 
 		public Transform transform => _gameObject?.transform;
 		public GameObject gameObject => _gameObject;
-		public string tag { get => _gameObject.tag; set => _gameObject.tag = value; }
 
 		public T GetComponent<T>() => _gameObject.GetComponent<T>();
 		public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
@@ -109,7 +108,6 @@ namespace UnityEngine
 		}
 
 		public Coroutine StartCoroutine(string methodName) => StartCoroutine((IEnumerator)Engine.FindMethod(GetType(), methodName, 0).Invoke(this, null));
-		public void StopAllCoroutines() => Engine._coroutines.RemoveAll(c => c.owner == (object)this);
 	}
 
 	public sealed class GameObject : Object
@@ -213,10 +211,8 @@ namespace UnityEngine
 		public Vector3 lossyScale => _parent != null ? Vector3.Scale(_parent.lossyScale, _localScale) : _localScale;
 		public Vector3 position { get => _parent != null ? _parent.TransformPoint(_localPosition) : _localPosition; set => _localPosition = _parent != null ? _parent.InverseTransformPoint(value) : value; }
 		public Quaternion rotation { get => _parent != null ? _parent.rotation * _localRotation : _localRotation; set => _localRotation = _parent != null ? Quaternion.Inverse(_parent.rotation) * value : value; }
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value.x, value.y, value.z); }
+		public Vector3 eulerAngles => rotation.eulerAngles;
 		public Transform parent { get => _parent; set => SetParent(value, true); }
-		public Transform root => _parent != null ? _parent.root : this;
-		public int childCount => _children.Count;
 		public Transform GetChild(int index) => _children[index];
 		public Transform Find(string name) => _children.FirstOrDefault(c => c.name == name);
 
@@ -256,9 +252,7 @@ namespace UnityEngine
 		}
 
 		public void Rotate(Vector3 axis, float angle) => _localRotation = _localRotation * Quaternion.AngleAxis(angle, axis);
-		public void Translate(Vector3 translation) => position = position + translation;
 		public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
-		public Vector3 InverseTransformDirection(Vector3 direction) => Quaternion.Inverse(rotation) * direction;
 
 		public Vector3 TransformPoint(Vector3 position)
 		{
@@ -351,7 +345,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledDeltaTime { get; internal set; }
 		public static float realtimeSinceStartup { get; internal set; }
 		public static int frameCount { get; internal set; }
 		static float _timeScale = 1f;
@@ -359,7 +352,7 @@ namespace UnityEngine
 
 		internal static void ResetState()
 		{
-			time = deltaTime = unscaledDeltaTime = realtimeSinceStartup = 0f;
+			time = deltaTime = realtimeSinceStartup = 0f;
 			frameCount = 0;
 			_timeScale = 1f;
 		}
@@ -420,18 +413,15 @@ namespace UnityEngine
 	public static class Input
 	{
 		static HashSet<KeyCode> _held = new HashSet<KeyCode>(), _previous = new HashSet<KeyCode>();
-		public static Vector3 mousePosition { get; private set; }
 
 		public static void SetKey(KeyCode key, bool down) { if (down) _held.Add(key); else _held.Remove(key); }
 		public static void SetMouseButton(int button, bool down) => SetKey(KeyCode.Mouse0 + button, down);
-		public static void SetMousePosition(Vector3 position) => mousePosition = position;
 		public static bool GetKey(KeyCode key) => _held.Contains(key);
 		public static bool GetKeyDown(KeyCode key) => _held.Contains(key) && !_previous.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => !_held.Contains(key) && _previous.Contains(key);
 		public static bool GetMouseButton(int button) => GetKey(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonDown(int button) => GetKeyDown(KeyCode.Mouse0 + button);
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
-		public static bool anyKey => _held.Count > 0;
 		public static bool anyKeyDown => _held.Any(k => !_previous.Contains(k));
 		internal static void EndFrame() => _previous = new HashSet<KeyCode>(_held);
 
@@ -439,7 +429,6 @@ namespace UnityEngine
 		{
 			_held.Clear();
 			_previous.Clear();
-			mousePosition = Vector3.zero;
 		}
 	}
 
@@ -510,7 +499,6 @@ namespace UnityEngine
 		public static void Step(float seconds = 1f / 60f)
 		{
 			_inFrame = true;
-			Time.unscaledDeltaTime = seconds;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;

@@ -78,9 +78,8 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		internal Collision2D(Collider2D other, Rigidbody2D body, Vector2 point) => (collider, rigidbody, contacts) = (other, body, new[] { new ContactPoint2D(point) });
+		internal Collision2D(Rigidbody2D body, Vector2 point) => (rigidbody, contacts) = (body, new[] { new ContactPoint2D(point) });
 
-		public Collider2D collider { get; }
 		public Rigidbody2D rigidbody { get; }
 		public ContactPoint2D[] contacts { get; }
 	}
@@ -274,8 +273,6 @@ namespace UnityEngine
 			table[b] = ignore ? table[b] | 1 << a : table[b] & ~(1 << a);
 		}
 
-		public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true) => _ = ignore ? ignoredPairs.Add(new Pair(collider1, collider2)) : ignoredPairs.Remove(new Pair(collider1, collider2));
-
 		public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2) => ignoredPairs.Contains(new Pair(collider1, collider2));
 
 		static bool Collide(Collider2D a, Collider2D b) => !GetIgnoreLayerCollision(a.gameObject.layer, b.gameObject.layer) && !GetIgnoreCollision(a, b);
@@ -350,8 +347,8 @@ namespace UnityEngine
 		static void Send(string msg, Pair p, Contact c)
 		{
 			bool coll = msg == "OnCollisionEnter2D";
-			Deliver(msg, p.a, c.ra, coll ? new Collision2D(p.b, c.rb, c.point) : p.b);
-			Deliver(msg, p.b, c.rb, coll ? new Collision2D(p.a, c.ra, c.point) : p.a);
+			Deliver(msg, p.a, c.ra, coll ? new Collision2D(c.rb, c.point) : p.b);
+			Deliver(msg, p.b, c.rb, coll ? new Collision2D(c.ra, c.point) : p.a);
 		}
 
 		// To the collider's object and, if different, its body's object; skips destroyed or inactive receivers.

@@ -124,7 +124,6 @@ namespace UnityEngine
 	public sealed class Mesh : Object
 	{
 		Vector3[] _vertices = new Vector3[0];
-		Vector3[] _normals = new Vector3[0];
 		Vector2[] _uv = new Vector2[0];
 		Color[] _colors = new Color[0];
 		int[] _triangles = new int[0];
@@ -146,7 +145,6 @@ namespace UnityEngine
 
 		public Vector2[] uv { get => (Vector2[])_uv.Clone(); set => _uv = (Vector2[])value.Clone(); }
 		public int[] triangles { get => (int[])_triangles.Clone(); set => _triangles = (int[])value.Clone(); }
-		public Vector3[] normals => (Vector3[])_normals.Clone();
 		public Bounds bounds { get; set; }
 
 		// Empty when the mesh has no vertex colours, as in the engine.
@@ -154,7 +152,6 @@ namespace UnityEngine
 
 		public Color32[] colors32
 		{
-			get => Array.ConvertAll(_colors, c => (Color32)c);
 			set => _colors = Array.ConvertAll(value, c => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f));
 		}
 
@@ -163,27 +160,12 @@ namespace UnityEngine
 			bounds = BoundsOf(_vertices);
 		}
 
-		// Per-vertex sum of the face normals of the triangles it belongs to, normalized.
+		// Normals are not kept: nothing reads them.
 		public void RecalculateNormals()
 		{
-			_normals = new Vector3[_vertices.Length];
-			for (int i = 0; i + 2 < _triangles.Length; i += 3)
-			{
-				Vector3 a = _vertices[_triangles[i + 1]] - _vertices[_triangles[i]];
-				Vector3 b = _vertices[_triangles[i + 2]] - _vertices[_triangles[i]];
-				Vector3 n = new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-				for (int k = 0; k < 3; k++)
-				{
-					_normals[_triangles[i + k]] = _normals[_triangles[i + k]] + n;
-				}
-			}
-			for (int i = 0; i < _normals.Length; i++)
-			{
-				_normals[i] = _normals[i].normalized;
-			}
 		}
 
-		internal Mesh Copy() => new Mesh { _vertices = _vertices, _normals = _normals, _uv = _uv, _colors = _colors, _triangles = _triangles, bounds = bounds };
+		internal Mesh Copy() => new Mesh { _vertices = _vertices, _uv = _uv, _colors = _colors, _triangles = _triangles, bounds = bounds };
 
 		internal static Bounds BoundsOf(Vector3[] points)
 		{
@@ -210,8 +192,7 @@ namespace UnityEngine
 	// Orthographic only: the view is 2 * orthographicSize high and that times aspect wide, centred on the camera.
 	public sealed class Camera : Behaviour
 	{
-		public bool orthographic { get; set; } = true;
-		public float orthographicSize { get; set; } = 5f;
+		public float orthographicSize { get; } = 5f;
 		public float aspect => (float)Screen.width / Screen.height;
 
 		public static Camera main
@@ -269,7 +250,7 @@ namespace UnityEngine
 
 		public Texture mainTexture { get; set; }
 		public Vector2 mainTextureOffset { get; set; }
-		public Color color { get => GetColor("_Color"); set => SetColor("_Color", value); }
+		public Color color => GetColor("_Color");
 
 		public void SetColor(string propertyName, Color color)
 		{
@@ -339,7 +320,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public Audio.AudioMixerGroup outputAudioMixerGroup { get; set; }
 
 		public void Play() => PlayDelayed(0f);
 

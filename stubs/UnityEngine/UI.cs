@@ -25,29 +25,24 @@ namespace UnityEngine.UI
 
 	public class Image : MaskableGraphic
 	{
-		public Sprite sprite { get; set; }
 	}
 
 	public struct ColorBlock
 	{
 		public Color normalColor { get; set; }
-		public Color highlightedColor { get; set; }
-		public Color pressedColor { get; set; }
 		public Color disabledColor { get; set; }
 
 		public static ColorBlock defaultColorBlock => new ColorBlock
 		{
 			normalColor = Color.white,
-			highlightedColor = new Color(245 / 255f, 245 / 255f, 245 / 255f, 1f),
-			pressedColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 1f),
 			disabledColor = new Color(200 / 255f, 200 / 255f, 200 / 255f, 128 / 255f)
 		};
 	}
 
 	public class Selectable : UIBehaviour
 	{
-		public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-		public bool interactable { get; set; } = true;
+		public ColorBlock colors { get; } = ColorBlock.defaultColorBlock;
+		public bool interactable { get; } = true;
 
 		// Asks the current EventSystem to select this object.
 		public virtual void Select()
@@ -65,10 +60,6 @@ namespace UnityEngine.UI
 		}
 
 		public virtual void OnPointerEnter(PointerEventData eventData)
-		{
-		}
-
-		public virtual void OnPointerExit(PointerEventData eventData)
 		{
 		}
 
