@@ -8,8 +8,6 @@ public class tk2dSpriteAnimationFrame
 	public int spriteId;
 	public bool triggerEvent;
 	public string eventInfo = "";
-	public int eventInt;
-	public float eventFloat;
 
 	public tk2dSpriteAnimationFrame Copy() => (tk2dSpriteAnimationFrame)MemberwiseClone();
 }
@@ -41,12 +39,10 @@ public class tk2dSpriteAnimationClip
 	}
 
 	// Marks a frame as raising AnimationEventTriggered with eventInfo info.
-	public tk2dSpriteAnimationClip SetEvent(int frame, string info, int eventInt = 0, float eventFloat = 0f)
+	public tk2dSpriteAnimationClip SetEvent(int frame, string info)
 	{
 		frames[frame].triggerEvent = true;
 		frames[frame].eventInfo = info;
-		frames[frame].eventInt = eventInt;
-		frames[frame].eventFloat = eventFloat;
 		return this;
 	}
 
@@ -108,12 +104,10 @@ public class tk2dSpriteAnimator : MonoBehaviour
 
 	public bool IsPlaying(tk2dSpriteAnimationClip clip) => Playing && clip != null && CurrentClip == clip;
 	public bool IsPlaying(string name) => Playing && CurrentClip != null && CurrentClip.name == name;
-	public tk2dSpriteAnimationFrame GetFrame(int frame) => CurrentClip.frames[frame];
 	public void Play(string name) => Play(Library != null ? Library.GetClipByName(name) : null);
 	public void Play(tk2dSpriteAnimationClip clip) => PlayFromFrame(clip, 0);
 	public void PlayFromFrame(int frame) => PlayFromFrame(CurrentClip ?? DefaultClip, frame);
 	public void PlayFromFrame(string name, int frame) => PlayFromFrame(Library != null ? Library.GetClipByName(name) : null, frame);
-	public void Stop() => Playing = false;
 
 	// Restarts clip at frame (an unknown clip is ignored), at the clip's fps.
 	public void PlayFromFrame(tk2dSpriteAnimationClip clip, int frame)

@@ -4,7 +4,6 @@ using UnityEngine;
 public class tk2dCamera : MonoBehaviour
 {
 	public float ZoomFactor { get; set; } = 1f;
-	public Camera ScreenCamera => GetComponent<Camera>();
 }
 
 // Keeps its transform at an anchor point of AnchorCamera's view, offset in screen pixels.
