@@ -43,8 +43,6 @@ namespace SmartLocalization
 
 		public string GetTextValue(string key) => _texts.TryGetValue(key, out string text) ? text : null;
 
-		public bool HasKey(string key) => _texts.ContainsKey(key);
-
 		internal static void ResetState() => _instance = null;
 
 		private bool Load(string languageName)
