@@ -474,7 +474,6 @@ namespace UnityEngine
 		internal static List<AsyncOperation> _loads = new List<AsyncOperation>();
 		static Dictionary<(Type, string), MethodInfo> _methods = new Dictionary<(Type, string), MethodInfo>();
 		static int _building;
-		static bool _inFrame;
 
 		internal static IEnumerable<GameObject> AllObjects() => _objects.Where(go => !go._destroyed).ToList();
 
@@ -498,7 +497,6 @@ namespace UnityEngine
 		/// <summary>Advances the game by one frame of the given length (unscaled seconds).</summary>
 		public static void Step(float seconds = 1f / 60f)
 		{
-			_inFrame = true;
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.time += Time.deltaTime;
 			Time.realtimeSinceStartup += seconds;
@@ -535,7 +533,6 @@ namespace UnityEngine
 			}
 			if (Application.quitRequested) Quit();
 			Input.EndFrame();
-			_inFrame = false;
 		}
 
 		/// <summary>Steps frames of the given length until the given game time has passed.</summary>
@@ -561,7 +558,6 @@ namespace UnityEngine
 			_coroutines.Clear();
 			_loads.Clear();
 			_building = 0;
-			_inFrame = false;
 			foreach (Type t in typeof(Engine).Assembly.GetTypes())
 				t.GetMethod("ResetState", BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public, null, Type.EmptyTypes, null)?.Invoke(null, null);
 		}
@@ -570,7 +566,7 @@ namespace UnityEngine
 		{
 			foreach (GameObject go in AllObjects())
 				foreach (MonoBehaviour mb in go._components.OfType<MonoBehaviour>().ToList())
-					if (mb._onEnabled && mb._started && Object.Alive(mb) && mb.isActiveAndEnabled || message == "OnApplicationQuit" && Object.Alive(mb))
+					if (Object.Alive(mb) && (message == "OnApplicationQuit" || mb._started && mb.isActiveAndEnabled))
 						Send(mb, message, null);
 		}
 
