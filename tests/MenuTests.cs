@@ -374,14 +374,16 @@ public class MenuTests : GameTest
 		Assert.True(platform.isReady);
 		Assert.NotNull(SteamClient.warningMessageHook);
 		Assert.False(Application.quitRequested);
+		int runs = SteamAPI.callbacksRun;
 		Run(0.1f);
+		Assert.Equal(runs + 6, SteamAPI.callbacksRun);
 		platform.AddAchievement("valhalla_no_damage");
 		Assert.True(SteamUserStats.GetAchievement("valhalla_no_damage", out bool achieved) && achieved);
 		new SteamPlatformSpecifics().ClearAllAchievements();
 		SteamUserStats.GetAchievement("valhalla_no_damage", out achieved);
 		Assert.False(achieved);
 		Engine.Quit();
-		Assert.True(JotunUtil.isQuitting);
+		Assert.True(JotunUtil.isQuitting && SteamAPI.isShutDown);
 
 		Application.platform = RuntimePlatform.WiiU;
 		platform = PlatformManager.Instance;

@@ -42,22 +42,24 @@ namespace Steamworks
 	{
 		public static bool Init() => false;
 
+		// Stand-in only: how often the host ran the client's callbacks, and whether it shut the client down.
+		public static int callbacksRun { get; private set; }
+		public static bool isShutDown { get; private set; }
+
 		internal static void ResetState()
 		{
+			callbacksRun = 0;
+			isShutDown = false;
 			SteamClient.warningMessageHook = null;
 			SteamUserStats.achieved.Clear();
 		}
 
-		public static void Shutdown()
-		{
-		}
+		public static void Shutdown() => isShutDown = true;
 
 		// Without an app id there is nothing to check; with one, the game would have to be relaunched through the client.
 		public static bool RestartAppIfNecessary(AppId_t unOwnAppID) => unOwnAppID.m_AppId != AppId_t.Invalid.m_AppId;
 
-		public static void RunCallbacks()
-		{
-		}
+		public static void RunCallbacks() => callbacksRun++;
 	}
 
 	public static class SteamClient
