@@ -273,12 +273,22 @@ public class LevelTests : GameTest
 		Assert.True(a._levelObjects.activeSelf);
 		Assert.False(b._levelObjects.activeSelf);
 
+		// Leaving back out on the down side changes nothing (B's way back, on the same spot, is off).
+		LevelScene.Exit(b, "A").enabled = false;
+		Player.transform.position = new Vector3(3, 0, 0);
+		Run(0.05f);
+		Player.transform.position = Vector3.zero;
+		Run(0.05f);
+		Assert.Equal("A", Current(loader));
+		LevelScene.Exit(b, "A").enabled = true;
+
 		GameObject hint = Starter<DisableOnLoading>().gameObject;
 		GameObject hud = new GameObject("Hud");
 		Starter<EnableOnLevelLoad>(e => SetField(e, "_root", hud));
 		Run(0.05f);
 		Save.AddFlag(JotunFlag.TEMP_BOSS_FIGHT, true);
 		File.Delete(SavePath);
+		Assert.True(hint.activeSelf);
 
 		Walk(loader, 10f, "B");
 		Assert.False(hud.activeSelf);
@@ -334,14 +344,20 @@ public class LevelTests : GameTest
 	{
 		LevelLoader loader = LevelScene.Boot();
 		foreach (string name in new[] { "Intro_VideoTransition", "Nature_Draugr", "Hub", "Forge" }) LevelScene.Level(name, null);
-		Starter<LoadGameMenuAction>().Activate();
-		Until(() => Current(loader) == "Intro_VideoTransition");
+		void Load(string to)
+		{
+			Starter<LoadGameMenuAction>().Activate();
+			Until(() => Current(loader) == null);
+			Until(() => Current(loader) == to);
+		}
+		Load("Intro_VideoTransition");
+		Save.AddFlag(JotunFlag.INTRO_DONE, true);
+		Load("Nature_Draugr");
+		Save.ClearTemporaryFlags();
 		Save.AddFlag(JotunFlag.INTRO_VIDEO_DONE, false);
-		Starter<LoadGameMenuAction>().Activate();
-		Until(() => Current(loader) == "Nature_Draugr");
+		Load("Nature_Draugr");
 		Save.AddFlag(JotunFlag.NATURE_DRAUGR_RUNE, false);
-		Starter<LoadGameMenuAction>().Activate();
-		Until(() => Current(loader) == "Hub");
+		Load("Hub");
 
 		Save.AddGodPowerCharge(GodPowerType.SHIELD);
 		Starter<ChangeLevelPreviewMenuAction>(p =>
