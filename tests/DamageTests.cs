@@ -115,7 +115,12 @@ public class DamageTests : GameTest
 			if (volume is SpecialDamageOnCollide special) (special._damageType, special._bonusDamage, special._pawnDamageMultiplier) = (DamageType.LIGHTNING, 2, 1.5f);
 			Victim(i * 10, hits[i] = new List<DamageDefine>());
 		}
+		Pawn slow = Body(100);
+		slow.transform.parent.GetComponent<Rigidbody2D>().velocity = Vector2.up;
+		Volume<SpeedBasedDamageOnCollide>(slow)._requiredSpeed = 1.5f;
+		Pawn spared = Victim(100);
 		Engine.Step();
+		Assert.Equal(100f, spared.health);
 		for (int i = 0; i < cases.Length; i++)
 		{
 			Is(hits[i][0], cases[i].flags, cases[i].damage, cases[i].values);
@@ -314,8 +319,13 @@ public class DamageTests : GameTest
 		Assert.Equal(new Vector3(5, 5, 0), near.transform.position);
 		Assert.Same(near, target.GetClosestTarget(mover.transform, 1));
 		Assert.Same(far, target.GetTarget());
+		Assert.Same(near, target.GetClosestTarget(mover.transform, 10));
+		mover.transform.position = far.transform.position;
 		UnityEngine.Object.DestroyImmediate(far);
 		Assert.Same(near, target.GetTarget());
+		// A destroyed target is skipped even when nearest and listed last.
+		Array.Reverse(target._targets);
+		Assert.Same(near, target.GetClosestTarget(mover.transform, 1));
 	}
 
 	[Fact]
@@ -352,8 +362,14 @@ public class DamageTests : GameTest
 		spirit._triggersCanBeDamaged = true;
 		Volume<DamageOnCollide>(Body(10));
 		Volume<DamageOnCollide>(Body(20));
+		// The owner's root sits in a holder with its own solid body over the volume.
+		Pawn self = Body(30);
+		Volume<DamageOnCollide>(self);
+		GameObject holder = Make("Holder", null, typeof(Rigidbody2D), typeof(BoxCollider2D));
+		holder.transform.position = new Vector3(30, 0, 0);
+		self.transform.parent.SetParent(holder.transform);
 		Engine.Step();
-		Assert.Equal((100f, 100f, 90f), (player.health, ghost.health, spirit.health));
+		Assert.Equal((100f, 100f, 90f, 100f), (player.health, ghost.health, spirit.health, self.health));
 	}
 
 	[Fact]
