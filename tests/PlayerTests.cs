@@ -211,6 +211,10 @@ public class PlayerTests : GameTest
 		Assert.Equal("Combo", p.Playing());
 		Run(0.4f);
 		Assert.Equal(("Attack", false), (p.Get<PlayerAttackBehaviour>()._animationName, p.Get<tk2dSpriteAnimator>().Playing));
+		Press(KeyCode.J, 0.05f, 0.4f);
+		Press(KeyCode.J, 0.05f, 0f);
+		Assert.Equal("Attack", p.Playing());
+		Run(0.3f);
 		Press(KeyCode.K, 0.1f, 0.05f);
 		Assert.Equal(("Charge", 0), (p.Playing(), events.Count));
 		Run(0.1f);
