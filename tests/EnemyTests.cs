@@ -60,23 +60,23 @@ public class EnemyTests : GameTest
 		Assert.Equal(("Idle", "Idle"), (e.Playing(), s.Playing()));
 		Near(new Vector2(4, 0), Pos(e), 0.1f);
 		Near(Vector2.zero, e.Velocity() + s.Velocity());
-		target.transform.position = new Vector3(13, 0);
-		Run(0.1f);
-		Is("Idle", e);
+		e.Get<FollowBehaviour>()._pathfinder = e.AddComponent<Detour>();
 		target.transform.position = new Vector3(10, 0);
 		Run(0.1f);
-		Is("Walk", e);
+		Near(new Vector2(0, 4), e.Velocity(), 0.1f);
+	}
+
+	/// <summary>Sends a follower by way of a point above it.</summary>
+	class Detour : BasePathfinder
+	{
+		public override Vector2 CalculateTargetPoint(Vector2 position, Vector2 targetPoint, Collider2D collider) => new Vector2(4, 4);
 	}
 
 	[Fact]
 	public void FlowingFollowTurnsAtItsCappedRateAndEvadeRunsToTheFarthestPoints()
 	{
 		ObjectTarget ahead = Target(25, 0), chaser = Target(3, 0);
-		GameObject f = Enemy<FlowingFollowBehaviour>(20, 0, new Tk[0], (b, p) =>
-		{
-			(b._target, b._distance, b._speed, b._turnSpeed) = (ahead, 10f, 2f, 90f);
-			p.Get<BehaviourManager>().lastActiveDirection = -Vector2.up;
-		});
+		GameObject f = Enemy<FlowingFollowBehaviour>(20, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._turnSpeed) = (ahead, 10f, 2f, 90f));
 		Transform[] points = { Make("A").transform, Make("B").transform };
 		(points[0].position, points[1].position) = (new Vector3(-6, 0), new Vector3(0, 6));
 		GameObject e = Enemy<EvadeBehaviour>(0, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._evadePoints) = (chaser, 12f, 4f, points));
