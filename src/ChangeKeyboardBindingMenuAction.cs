@@ -85,11 +85,11 @@ public class ChangeKeyboardBindingMenuAction : BaseMenuAction
                             ElementAssignment replacementElement = new ElementAssignment(pollInfo.keyboardKey, ModifierKeyFlags.None, actionToBind.actionId, actionToBind.axisContribution);
                             replacementElement.elementMapId = actionToBind.id;
 
-                            // The binding keeps the same element map id and is removed from the
-                            // other device, so the action is bound to only one of keyboard or
-                            // mouse.
+                            // The binding keeps the same element map id and the action's mouse
+                            // binding is removed, so the action is bound to only one of keyboard
+                            // or mouse.
                             keyboardMap.ReplaceOrCreateElementMap(replacementElement);
-                            mouseMap.DeleteElementMap(actionToBind.id);
+                            mouseMap.DeleteElementMap(actionElementMap2 != null ? actionElementMap2.id : -1);
 
                             shouldContinue = true;
                         }

@@ -335,6 +335,14 @@ public class MenuTests : GameTest
 		Press(KeyCode.K);
 		Assert.Equal("Middle Mouse Button", Label(row));
 		Assert.True(es.enabled);
+		// A key rebind of an action also on the mouse (Attack: J / left mouse) drops the mouse binding.
+		row.GetComponent<ChangeKeyboardBindingMenuAction>()._inputType = "Attack";
+		button.OnSubmit(new BaseEventData(es));
+		Run(0.2f);
+		Press(KeyCode.L);
+		Assert.Equal("L", Label(row));
+		Input.SetMouseButton(0, true);
+		Assert.False(JotunUtil.Input.GetButton("Attack"));
 	}
 
 	[Fact]
