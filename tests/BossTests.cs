@@ -334,6 +334,13 @@ public class BossTests : GameTest
 		Assert.NotSame(animator.DefaultClip, animator.CurrentClip);
 		Run(0.15f);
 		Assert.True(animator.IsPlaying(animator.DefaultClip));
+		// A god power gives the long pause too.
+		Run(0.5f);
+		Hit(pawn, DamageType.GOD_POWER);
+		Run(3.8f);
+		Assert.False(animator.Playing);
+		Run(0.3f);
+		Assert.True(animator.IsPlaying(animator.DefaultClip));
 	}
 
 	[Fact]
@@ -608,5 +615,14 @@ public class BossTests : GameTest
 		Assert.Equal((3f, 0), (save.damageTakenNature, save.powerNature));
 		Assert.False(recorder.IsHighScoreDamage || recorder.IsHighScoreTime || recorder.IsHighScorePower);
 		Assert.Equal((false, true), (Achieved("valhalla_no_damage"), Achieved("valhalla_no_power")));
+		// A worse fight after it keeps the best values.
+		float time = save.timeNature;
+		Object.Destroy(recorder.gameObject);
+		Engine.Build(() => (recorder = Add<ValhallaStatRecorder>("Stats"))._bossPawn = jotun = Body("Jotun"));
+		Run(1f);
+		Hit(JotunUtil.PlayerPawn, DamageType.THORA_NORMAL_ATTACK, 5);
+		Hit(jotun, DamageType.THORA_NORMAL_ATTACK, 100);
+		Assert.Equal((3f, time, 0), (save.damageTakenNature, save.timeNature, save.powerNature));
+		Assert.False(recorder.IsHighScoreDamage || recorder.IsHighScoreTime);
 	}
 }

@@ -212,6 +212,8 @@ public class EffectsTests : GameTest
 		Assert.False(heading(0, 1, 10));
 		heading(1, 0, 4);
 		Assert.True(On(near));
+		// Past 20 away it is off, heading or not.
+		Assert.False(heading(1, 0, 25));
 		// Every 0.5 s by distance to the camera, the range shrinking with zoom.
 		System.Func<float, float, bool> rootAt = (x, t) => { Put(root, x, 0); Run(t); return On(root); };
 		Assert.True(rootAt(40, 0.3f));
