@@ -63,6 +63,11 @@ public class BehaviourManager : MonoBehaviour
 	{
 		BaseBehaviour[] behaviours = GetComponentsInChildren<BaseBehaviour>();
 		BaseBehaviour next = null;
+		// A running behaviour whose object or component was switched off is let go.
+		if (_current != null && (!_current.enabled || Array.IndexOf(behaviours, _current) < 0))
+		{
+			_current.Interrupt();
+		}
 		foreach (BaseBehaviour behaviour in behaviours)
 		{
 			// Every enabled behaviour is asked every frame, as some count time inside CanExecute.

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Runs once when the pawn's health reaches 0, cannot be interrupted and ends with its clip; it can
-/// run again only after the pawn has had health again.
+/// Runs once when the pawn's health reaches 0 and cannot be interrupted; the body holds its clip's
+/// last frame until the pawn has health again, and it can then run again on the next death.
 /// </summary>
 public class DeathBehaviour : BaseBehaviour
 {
@@ -20,6 +20,19 @@ public class DeathBehaviour : BaseBehaviour
 	{
 		base.InitiateInternal();
 		_hasDied = true;
+	}
+
+	protected override void ExecuteInternal()
+	{
+		base.ExecuteInternal();
+		if (_pawn.health > 0f)
+		{
+			Terminate();
+		}
+	}
+
+	protected override void AnimationComplete()
+	{
 	}
 
 	public override bool CanExecute()

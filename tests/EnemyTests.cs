@@ -372,7 +372,7 @@ public class EnemyTests : GameTest
 		Run(0.05f);
 		Assert.Equal(("Dying", false), (boss.Playing(), toggles[0].activeSelf));
 		Run(0.2f);
-		Assert.Equal(("Dead", "Idle"), (boss.Playing(), e.Playing()));
+		Assert.Equal(("Dead", "DeathZap"), (boss.Playing(), e.Playing()));
 		Hit(boss, DamageType.STANDARD, 10f, Vector2.zero);
 		Run(0.05f);
 		Is("Destroy", boss);
@@ -382,6 +382,26 @@ public class EnemyTests : GameTest
 		Run(0.05f);
 		Hit(e, DamageType.STANDARD, 100f, Vector2.zero);
 		Run(0.05f);
+		Is("Death", e);
+	}
+
+	[Fact]
+	public void AChaseSwitchedOffByDeathHandsOverToADeathThatHoldsItsClip()
+	{
+		ObjectTarget target = Target(5, 0);
+		GameObject e = Enemy<DeathBehaviour>(0, 0, new[] { Clip("Death", 2), Loop("Walk") }, (d, p) =>
+		{
+			(d._animationName, p.Get<NothingBehaviour>().enabled) = ("Death", false);
+			GameObject chase = Child(p.Get<BehaviourManager>().gameObject, "Chase");
+			FollowBehaviour f = chase.AddComponent<FollowBehaviour>();
+			(f._animationName, f._target, f._distance, f._speed) = ("Walk", target, 8f, 4f);
+			p.AddComponent<ObjectTarget>()._targets = new[] { p };
+			(p.AddComponent<DisableOnPawnDeath>()._target, p.GetComponent<DisableOnPawnDeath>()._objects) = (p.GetComponent<ObjectTarget>(), new List<GameObject> { chase });
+		});
+		Run(0.1f);
+		Is("Walk", e);
+		Hit(e, DamageType.STANDARD, 100f, Vector2.zero);
+		Run(0.5f);
 		Is("Death", e);
 	}
 
