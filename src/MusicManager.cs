@@ -3,7 +3,8 @@ using UnityEngine;
 using UnityEngine.Audio;
 
 /// <summary>
-/// Plays one music track per layer: a track started on a layer stops the one playing there.
+/// Plays one music track per layer: a track started on a layer stops the one playing there, and
+/// leaves its object on, so the level that holds it plays it again when it is enabled.
 /// </summary>
 public class MusicManager : MonoBehaviour
 {
@@ -17,7 +18,7 @@ public class MusicManager : MonoBehaviour
 		ManagedMusic playing;
 		if (_layers.TryGetValue(music._musicLayer, out playing) && playing != null && playing != music)
 		{
-			StopMusic(playing, music._musicLayer);
+			playing._source.Stop();
 		}
 		_layers[music._musicLayer] = music;
 		music._source.Play();

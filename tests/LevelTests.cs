@@ -306,6 +306,22 @@ public class LevelTests : GameTest
 		Assert.True(File.Exists(SavePath));
 	}
 
+	[Fact]
+	public void ALevelsMusicPlaysAgainWhenThePlayerWalksBackIntoIt()
+	{
+		LevelLoader loader = LevelScene.Boot();
+		Object.DontDestroyOnLoad(new GameObject("Music", typeof(MusicManager)));
+		void Theme(LevelSettings l) => LevelScene.Child(l._levelObjects, "Theme", typeof(AudioSource), typeof(ManagedMusic));
+		LevelScene.Level("A", Theme, ("B", 3f, false));
+		LevelScene.Level("B", Theme, ("A", -3f, false));
+		loader.CleanLoadLevel("A");
+		Until(() => loader.IsLevelLoaded("B") && !loader._whiteScreen.activeSelf);
+		Walk(loader, 10f, "B");
+		Walk(loader, -10f, "A");
+		Assert.True(loader.CurrentLevel._levelObjects.GetComponentsInChildren<AudioSource>(true)[0].isPlaying);
+		Assert.False(LevelScene.Get("B")._levelObjects.GetComponentsInChildren<AudioSource>(true)[0].isPlaying);
+	}
+
 	/// <summary>A start point moved by the flags, with its flagged places under the parent.</summary>
 	static VariableStartPoint FlagStart(Transform parent, params (JotunFlag flag, float x)[] places)
 	{
