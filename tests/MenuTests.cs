@@ -184,8 +184,15 @@ public class MenuTests : GameTest
 	public void VideoOptionsStepThroughTheirValuesAndApplyToTheScreen()
 	{
 		Screen.SetResolution(1280, 720, false);
-		GameObject[] rows = Options(r => r[0].GetComponent<BaseMenuAction>()._cycleSound = "CycleSound",
-			typeof(ChangeResolutionMenuAction), typeof(ChangeScreenModeMenuAction), typeof(ChangeVSyncMenuAction), typeof(ChangeTextureQualityMenuAction));
+		ApplyVideoSettingsMenuAction apply = null;
+		GameObject[] rows = Options(r =>
+		{
+			r[0].GetComponent<BaseMenuAction>()._cycleSound = "CycleSound";
+			apply = r[0].transform.parent.gameObject.AddComponent<ApplyVideoSettingsMenuAction>();
+			r[0].transform.parent.gameObject.AddComponent<BackEventHandler>();
+			(apply._resolutionAction, apply._screenModeAction, apply._vsyncAction, apply._textureQualityAction) = (r[0].GetComponent<ChangeResolutionMenuAction>(),
+				r[1].GetComponent<ChangeScreenModeMenuAction>(), r[2].GetComponent<ChangeVSyncMenuAction>(), r[3].GetComponent<ChangeTextureQualityMenuAction>());
+		}, typeof(ChangeResolutionMenuAction), typeof(ChangeScreenModeMenuAction), typeof(ChangeVSyncMenuAction), typeof(ChangeTextureQualityMenuAction));
 		Assert.Equal(new[] { "1280x720", "Windowed", "Enabled", "High" }, rows.Select(Label));
 		Tap(rows[0], KeyCode.RightArrow);
 		Assert.Equal("1366x768", Label(rows[0]));
@@ -208,17 +215,12 @@ public class MenuTests : GameTest
 		Tap(rows[3], KeyCode.D);
 		Assert.Equal(new[] { "Full Screen", "Disabled", "Low" }, rows.Skip(1).Select(Label));
 
-		var resolution = rows[0].GetComponent<ChangeResolutionMenuAction>().resolution;
-		var options = new SaveOptions
-		{
-			screenWidth = resolution.width,
-			screenHeight = resolution.height,
-			fullScreenEnabled = rows[1].GetComponent<ChangeScreenModeMenuAction>().isFullScreen,
-			vsyncEnabled = rows[2].GetComponent<ChangeVSyncMenuAction>().isEnabled,
-			useHalfSizeTexture = rows[3].GetComponent<ChangeTextureQualityMenuAction>().useHalfSizeTexture
-		};
-		options.ApplyVideoSettings(true);
+		// The menu's back step applies the rows and writes the options.
+		((ICancelHandler)rows[0].GetComponent<MenuButton>()).OnCancel(null);
 		Assert.Equal((1920, 1080, true, 0, 1), (Screen.width, Screen.height, Screen.fullScreen, QualitySettings.vSyncCount, QualitySettings.masterTextureLimit));
+		SaveOptions options = SaveManager.GetInstance().saveOptions;
+		Assert.Equal((1920, 60, true, false, true), (options.screenWidth, options.refreshRate, options.fullScreenEnabled, options.vsyncEnabled, options.useHalfSizeTexture));
+		Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/options.sav"));
 
 		// Reopened in French, the labels follow the language; a console applies nothing.
 		LanguageManager.Instance.ChangeLanguage("fr");
@@ -230,7 +232,7 @@ public class MenuTests : GameTest
 		}
 		Assert.Equal(new[] { "Fenêtré", "Désactivé", "Basse" }, rows.Skip(1).Select(Label));
 		Application.platform = RuntimePlatform.WiiU;
-		options.ApplyVideoSettings(true);
+		apply.Activate();
 		Assert.Equal((1280, 720, 0), (Screen.width, Screen.height, QualitySettings.vSyncCount));
 	}
 
@@ -346,18 +348,27 @@ public class MenuTests : GameTest
 	}
 
 	[Fact]
-	public void SavedVolumesReachTheMusicMixerAsDecibelsThatConvertBack()
+	public void SavedVolumesReachTheMusicMixerAsDecibelsThatConvertBackAndVolumeRowsStepThem()
 	{
 		AudioMixer mixer = new AudioMixer();
-		Engine.Build(() => Make("Music", null, typeof(MusicManager)).GetComponent<MusicManager>()._musicMixerGroup = new AudioMixerGroup { audioMixer = mixer });
 		SaveOptions saved = SaveManager.GetInstance().saveOptions;
 		saved.musicVolume = 0.5f;
 		saved.SFXVolume = 0f;
 		saved.AmbienceVolume = 1f;
-		Engine.Step();
+		GameObject[] rows = Options(r =>
+		{
+			Make("Music", null, typeof(MusicManager)).GetComponent<MusicManager>()._musicMixerGroup = new AudioMixerGroup { audioMixer = mixer };
+			(r[0].GetComponent<ChangeVolumeMenuAction>()._slider, r[1].GetComponent<ChangeVolumeMenuAction>()._slider) = (SoundSlider.SFX, SoundSlider.AMBIENCE);
+		}, typeof(ChangeVolumeMenuAction), typeof(ChangeVolumeMenuAction));
 		float[] db = new[] { "MasterVolume", "MusicVolume", "SFXVolume", "AmbienceVolume" }.Select(n => mixer.GetFloat(n, out float v) ? v : float.NaN).ToArray();
 		Assert.Equal(new[] { 0f, -19.25f, -80f, 1f }, db.Select(v => (float)Math.Round(v, 2)));
 		Assert.Equal(new[] { 0.8889f, 0.5f, 0f, 1f }, db.Select(v => (float)Math.Round(SaveOptions.ConvertAudioVolumeToFloat(v), 4)));
+		Assert.Equal(new[] { "0%", "100%" }, rows.Select(Label));
+		Tap(rows[0], KeyCode.RightArrow);
+		Tap(rows[1], KeyCode.RightArrow);
+		Assert.Equal(new[] { "11%", "100%" }, rows.Select(Label));
+		Assert.True(mixer.GetFloat("SFXVolume", out float sfx) && Math.Abs(sfx - SaveOptions.ConvertAudioFloatToVolume(0.1111f)) < 1e-3f);
+		Assert.True(System.IO.File.Exists(Application.persistentDataPath + "/options.sav"));
 	}
 
 	[Fact]
@@ -445,13 +456,14 @@ public class MenuTests : GameTest
 		Assert.True(first._source.isPlaying);
 		// A track started on a layer stops the one there, not those on other layers.
 		second.gameObject.SetActive(true);
-		Assert.Equal((false, false, true, true), (first._source.isPlaying, first.gameObject.activeSelf, second._source.isPlaying, wind._source.isPlaying));
+		Assert.Equal((false, true, true, true), (first._source.isPlaying, first.gameObject.activeSelf, second._source.isPlaying, wind._source.isPlaying));
 		JotunUtil.MusicManager.StopMusic(second, second._musicLayer);
 		Assert.Equal((false, false), (second._source.isPlaying, second.gameObject.activeSelf));
 		second.gameObject.SetActive(true);
 		Assert.True(second._source.isPlaying);
 		// Without a music manager a track plays by itself.
 		UnityEngine.Object.DestroyImmediate(JotunUtil.MusicManager.gameObject);
+		first.gameObject.SetActive(false);
 		first.gameObject.SetActive(true);
 		Assert.True(first._source.isPlaying && second._source.isPlaying);
 	}
