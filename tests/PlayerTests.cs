@@ -290,6 +290,25 @@ public class PlayerTests : GameTest
 	}
 
 	[Fact]
+	public void IceSlidesThePlayerThatWalksOntoItAndTheSlideFadesAfterLeaving()
+	{
+		GameObject p = Slider();
+		Engine.Build(() =>
+		{
+			GameObject ice = Make("Ice", null, typeof(BoxCollider2D), typeof(SlideOnCollide));
+			(ice.transform.position, ice.GetComponent<BoxCollider2D>().size, ice.GetComponent<BoxCollider2D>().isTrigger, ice.GetComponent<SlideOnCollide>()._velocity) = (new Vector3(3, 0), new Vector2(4, 6), true, new Vector2(4, 0));
+		});
+		Input.SetKey(KeyCode.D, true);
+		Run(1f);
+		Input.SetKey(KeyCode.D, false);
+		Run(1f);
+		Assert.InRange(p.Velocity().x, 3f, 4f);
+		Run(1f);
+		Near(Vector2.zero, p.Velocity());
+		Assert.InRange(p.transform.position.x, 5.8f, 6.5f);
+	}
+
+	[Fact]
 	public void SlideKnockbackPushesThePlayer()
 	{
 		GameObject p = Slider();
