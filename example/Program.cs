@@ -68,7 +68,8 @@ static class Program
 	/// <summary>The persistent objects: level loader with its white fades, services, pause menu, camera and player.</summary>
 	static void Boot()
 	{
-		GameObject loaderObject = Obj("LevelLoader", null);
+		// The game keeps its LanguageManager through scene loads with a PersistentObject on the boot's persistent object.
+		GameObject loaderObject = Obj("LevelLoader", null, typeof(PersistentObject));
 		LevelLoader loader = loaderObject.AddComponent<LevelLoader>();
 		loader._whiteScreen = Obj("WhiteScreen", loaderObject.transform, typeof(Image));
 		foreach (var type in new[] { FadeEverything.FadeType.FADE_IN_ZERO_TO_ONE, FadeEverything.FadeType.FADE_OUT_ONE_TO_ZERO })
@@ -81,8 +82,9 @@ static class Program
 			if (type == FadeEverything.FadeType.FADE_IN_ZERO_TO_ONE) loader._whiteTransitionIn = fade; else loader._whiteTransitionOut = fade;
 		}
 		Obj("Services", loaderObject.transform, typeof(PlatformManager), typeof(SaveManager), typeof(MusicManager), typeof(EventSystem));
-		GameObject camera = Obj("MainCamera", loaderObject.transform, typeof(Camera), typeof(tk2dCamera), typeof(CameraController));
-		camera.tag = "MainCamera";
+		// CameraController moves the rig; the camera under it is left to ScreenShake's local offset.
+		GameObject rig = Obj("CameraRig", loaderObject.transform, typeof(CameraController));
+		Obj("MainCamera", rig.transform, typeof(Camera), typeof(tk2dCamera)).tag = "MainCamera";
 
 		Obj("MenuSounds", Obj("PauseScreen", loaderObject.transform, typeof(PauseScreen)).transform, typeof(AudioManager));
 		ChangeLevelPreviewMenuAction preview = Row(Canvas("BootMenu", null), "Preview", typeof(ChangeLevelPreviewMenuAction)).GetComponent<ChangeLevelPreviewMenuAction>();
@@ -103,7 +105,7 @@ static class Program
 		(healing._type, healing._healValue, healing._powerAnimation) = (GodPowerType.HEALING, 30f, "");
 		// Each new level turns the powers off for a frame, which refills their charges.
 		Set(Obj("LevelReset", player.transform, typeof(EnableOnLevelLoad)).GetComponent<EnableOnLevelLoad>(), "_root", powers);
-		camera.GetComponent<CameraController>()._target = player.transform;
+		rig.GetComponent<CameraController>()._target = player.transform;
 	}
 
 	/// <summary>A level: its root tagged "Level", its settings, a start point and a seamless exit to the neighbour.</summary>
