@@ -16,7 +16,7 @@ public class DamageAndKnockbackOnCollision : MonoBehaviour {
 	}
 	
 	private void OnCollisionEnter2D(Collision2D coll) {
-   		Pawn pawn = coll.rigidbody.GetComponentInChildren <Pawn>();
+   		Pawn pawn = coll.rigidbody != null ? coll.rigidbody.GetComponentInChildren <Pawn>() : null;
 		if(pawn != null){
 			// Knockback originates at the first contact point, with no owner pawn.
 			pawn.ApplyDamage (new DamageDefine(DamageType.KNOCKBACK, _damage, coll.contacts[0].point, _knockbackInfo, null));

@@ -51,8 +51,8 @@ public class DamageOnCollide : BaseOnCollide {
 				DamageType type = DamageType.STANDARD;
 				float damage = _ownerPawn.damage;
 				
-				// Reads the modifier from the hit collider's parent, so that parent must exist.
-				var modifier = other.transform.parent.GetComponent <ModifyDamageWhenHit>();
+				// Reads the modifier from the hit collider's parent; a collider on a root has none.
+				var modifier = other.transform.parent != null ? other.transform.parent.GetComponent <ModifyDamageWhenHit>() : null;
 				
 				DamagePawn(pawn, type, damage, modifier);
 			}

@@ -9,7 +9,7 @@ public class DotDamageOnTriggerStay : MonoBehaviour {
 	
 	private void OnTriggerStay2D(Collider2D other) {
 		
-		var pawn = other.attachedRigidbody.GetComponentInChildren <Pawn>();
+		var pawn = other.attachedRigidbody != null ? other.attachedRigidbody.GetComponentInChildren <Pawn>() : null;
 		if(pawn != null){
 			pawn.ApplyDamage(new DamageDefine(DamageType.STANDARD, _damagePerSecond * Time.deltaTime, Vector2.zero, null));
 		}

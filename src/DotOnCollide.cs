@@ -27,8 +27,8 @@ public class DotOnCollide : BaseOnCollide {
 				// Scaled by frame time so the damage value reads as per second.
 				float damage = _ownerPawn.damage * Time.deltaTime;
 				
-				// The parent of the hit collider must exist for this lookup.
-				var modifier = other.transform.parent.GetComponent <ModifyDamageWhenHit>();
+				// The modifier sits on the hit collider's parent; a collider on a root has none.
+				var modifier = other.transform.parent != null ? other.transform.parent.GetComponent <ModifyDamageWhenHit>() : null;
 				
 				DamagePawn(pawn, type, damage, modifier);
 			}

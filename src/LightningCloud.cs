@@ -19,7 +19,7 @@ public class LightningCloud : MonoBehaviour
 
 	private void OnCollisionEnter2D(Collision2D coll)
 	{
-		Pawn pawn = coll.rigidbody.GetComponentInChildren<Pawn>();
+		Pawn pawn = coll.rigidbody != null ? coll.rigidbody.GetComponentInChildren<Pawn>() : null;
 		if (pawn != null)
 		{
 			pawn.ApplyDamage(new DamageDefine(DamageType.KNOCKBACK, _damage, coll.contacts[0].point, _knockbackInfo, null));

@@ -163,7 +163,13 @@ public class DamageTests : GameTest
 		Pawn dot = Victim(0);
 		Volume<DotOnCollide>(Body(0));
 		Pawn stay = Victim(10);
-		Zone<DotDamageOnTriggerStay>(10, true)._damagePerSecond = 30;
+		var hot = Zone<DotDamageOnTriggerStay>(10, true);
+		hot._damagePerSecond = 30;
+		// A hit collider on the body's root; moving volumes touching level geometry with no body.
+		Pawn bare = Body(70);
+		bare.transform.parent.gameObject.AddComponent<BoxCollider2D>();
+		Volume<DotOnCollide>(Body(70));
+		Volume<DamageOnCollide>(Body(70));
 		Pawn burnt = Body(20);
 		GameObject burn = Make("Burn", burnt.transform.parent);
 		burn.SetActive(false);
@@ -183,11 +189,17 @@ public class DamageTests : GameTest
 		Victim(60.5f, cloud);
 		var storm = Zone<LightningCloud>(60, false);
 		(storm._damage, storm._knockbackSpeed, storm._knockbackTime, storm._blindDuration) = (5, 8, 0.3f, 4);
+		foreach (Component c in new Component[] { hot, roll, storm })
+		{
+			c.gameObject.AddComponent<Rigidbody2D>();
+			Make("Wall", null, typeof(BoxCollider2D)).transform.position = c.transform.position;
+		}
 
 		Run(1);
 		// The first frame is the enter; the 59 stays deal their per-second damage by frame time.
 		Assert.Equal(100 - 10 * 59 / 60f, dot.health, 3);
 		Assert.Equal(100 - 30 * 59 / 60f, stay.health, 3);
+		Assert.Equal(90 - 10 * 59 / 60f, bare.health, 3);
 		Assert.Equal(90f, burnt.health);
 		Assert.Equal(75f, lavaPawn.health, 3);
 		Is(lava[0], DamageType.KNOCKBACK, 15, 10, 0.5f, 10);
