@@ -35,6 +35,7 @@ public class ChangeResolutionMenuAction : BaseMenuAction
         _usedResolution = new Resolution();
         _usedResolution.width = Screen.width;
         _usedResolution.height = Screen.height;
+        _uiText.text = GetResolutionString();
     }
 
     public override void Activate()
@@ -44,12 +45,14 @@ public class ChangeResolutionMenuAction : BaseMenuAction
     public override void CycleRight()
     {
         bool foundRes = false;
-        // The loop stops one short of the end so i + 1 stays in range. At the last entry nothing
+        // The loop stops one short of the end so i + 1 stays in range. The same size listed at other
+        // refresh rates is passed over, so the step lands on the next size. At the last size nothing
         // matches and the fallback keeps the last entry.
         for (int i = 0; i < Screen.resolutions.Length - 1; ++i)
         {
             if (Screen.resolutions[i].width == _usedResolution.width
-                && Screen.resolutions[i].height == _usedResolution.height)
+                && Screen.resolutions[i].height == _usedResolution.height
+                && (Screen.resolutions[i + 1].width != _usedResolution.width || Screen.resolutions[i + 1].height != _usedResolution.height))
             {
                 foundRes = true;
                 _usedResolution = Screen.resolutions[i + 1];
@@ -71,12 +74,13 @@ public class ChangeResolutionMenuAction : BaseMenuAction
     public override void CycleLeft()
     {
         bool foundRes = false;
-        // Mirror of CycleRight: the loop stops above 0 so i - 1 stays in range, and an unknown or
-        // first size snaps to entry 0.
+        // Mirror of CycleRight: the loop stops above 0 so i - 1 stays in range, the same size at
+        // other refresh rates is passed over, and an unknown or first size snaps to entry 0.
         for (int i = Screen.resolutions.Length - 1; i > 0; --i)
         {
             if (Screen.resolutions[i].width == _usedResolution.width
-                && Screen.resolutions[i].height == _usedResolution.height)
+                && Screen.resolutions[i].height == _usedResolution.height
+                && (Screen.resolutions[i - 1].width != _usedResolution.width || Screen.resolutions[i - 1].height != _usedResolution.height))
             {
                 foundRes = true;
                 _usedResolution = Screen.resolutions[i - 1];

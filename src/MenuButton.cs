@@ -57,9 +57,10 @@ public class MenuButton : Button, ICancelHandler
             && EventSystem.current != null)
         {
             base.OnPointerDown(eventData);
-            // A press alone acts as a full click; the click and up overrides below are empty so it
-            // does not fire twice.
+            // A press alone acts as a full click and runs the actions as submit does; the click and
+            // up overrides below are empty so it does not fire twice.
             base.OnPointerClick(eventData);
+            Activate();
         }
     }
 

@@ -134,6 +134,7 @@ public class MenuTests : GameTest
 		Assert.Same(open, es.currentSelectedGameObject);
 		Run(0.25f);
 		backButton.OnPointerDown(new PointerEventData(es));
+		Assert.True(Playing("ActionSound"));
 		Assert.Same(back, es.currentSelectedGameObject);
 		Assert.Equal("BACK", Label(back));
 
@@ -207,6 +208,7 @@ public class MenuTests : GameTest
 		Screen.SetResolution(800, 600, false);
 		rows[0].SetActive(false);
 		rows[0].SetActive(true);
+		Assert.Equal("800x600", Label(rows[0]));
 		Tap(rows[0], KeyCode.RightArrow);
 		Assert.Equal("1920x1080", Label(rows[0]));
 

@@ -361,7 +361,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		static readonly Resolution[] modes = { Mode(1024, 768), Mode(1280, 720), Mode(1366, 768), Mode(1600, 900), Mode(1920, 1080) };
+		// The display's modes in the engine's order, by size and then refresh rate.
+		static readonly Resolution[] modes = { Mode(1024, 768), Mode(1280, 720, 50), Mode(1280, 720), Mode(1366, 768), Mode(1600, 900), Mode(1920, 1080) };
 
 		public static int width { get; private set; }
 		public static int height { get; private set; }
@@ -371,7 +372,7 @@ namespace UnityEngine
 
 		static Screen() => ResetState();
 
-		static Resolution Mode(int w, int h) => new Resolution { width = w, height = h, refreshRate = 60 };
+		static Resolution Mode(int w, int h, int rate = 60) => new Resolution { width = w, height = h, refreshRate = rate };
 
 		public static void SetResolution(int width, int height, bool fullscreen)
 		{
