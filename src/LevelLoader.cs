@@ -36,6 +36,8 @@ public class LevelLoader : MonoBehaviour
 
     List<LevelSettings> _disabledLevels = new List<LevelSettings>();
     List<LevelSettings> _loadedLevels = new List<LevelSettings>();
+    // Neighbours whose additive load has started but that have not registered yet.
+    List<string> _loadingLevels = new List<string>();
 
     void Awake()
     {
@@ -204,8 +206,8 @@ public class LevelLoader : MonoBehaviour
         }
 
         // Clean-load transitions are never preloaded. Seamless ones are loaded only if no loaded
-        // level already has that name.
-        List<LevelSettings.LevelTransitionDefine> levelsToPreload = _currentLevel._transitionDefines.FindAll(l => !l.cleanLevelLoad && _loadedLevels.All(loadedLevel => loadedLevel._levelName != l.levelName));
+        // level already has that name and it is not still loading.
+        List<LevelSettings.LevelTransitionDefine> levelsToPreload = _currentLevel._transitionDefines.FindAll(l => !l.cleanLevelLoad && _loadedLevels.All(loadedLevel => loadedLevel._levelName != l.levelName) && !_loadingLevels.Contains(l.levelName));
         foreach (LevelSettings.LevelTransitionDefine preloadLevel in levelsToPreload)
         {
             LoadLevel(preloadLevel.levelName);
@@ -244,6 +246,7 @@ public class LevelLoader : MonoBehaviour
 
     private void LoadLevel(string levelName)
     {
+        _loadingLevels.Add(levelName);
         SceneManager.LoadSceneAsync(levelName, LoadSceneMode.Additive);
     }
 
@@ -260,8 +263,9 @@ public class LevelLoader : MonoBehaviour
         if(level.gameObject != null)
             level.gameObject.SetActive(false);
 
-        // Destroying the level's root object leaves its additive scene loaded but empty.
+        // The level's scene is unloaded along with its root object.
         Destroy(level.gameObject);
+        SceneManager.UnloadSceneAsync(level._levelName);
     }
 
     private void UnloadLevel(string levelName)
@@ -299,6 +303,7 @@ public class LevelLoader : MonoBehaviour
     /// </summary>
     public void UpdateLevelPosition(string levelName)
     {
+        _loadingLevels.Remove(levelName);
         if(_loadedLevels.Count == 0)
         {
             UpdateLevelList();
@@ -347,7 +352,13 @@ public class LevelLoader : MonoBehaviour
             // (10,0) and theirs at (2,0), the new level moves by (8,0).
             LevelSettings newLevelSettings = _loadedLevels.First(l => l._levelName == levelName);
 
-            LevelSettings.LevelTransitionDefine nextLevelFromPreviousLevel = _currentLevel._transitionDefines.First(l => l.levelName == levelName);
+            LevelSettings.LevelTransitionDefine nextLevelFromPreviousLevel = _currentLevel._transitionDefines.FirstOrDefault(l => l.levelName == levelName);
+            if (nextLevelFromPreviousLevel == null)
+            {
+                // A neighbour of a level the player has already left is not linked from here.
+                UnloadLevel(newLevelSettings);
+                return;
+            }
             LevelSettings.LevelTransitionDefine previousLevelFromNextLevel = newLevelSettings._transitionDefines.First(l => l.levelName == _currentLevel._levelName);
             Vector3 differenceVector = nextLevelFromPreviousLevel.transitionObject.transform.position - previousLevelFromNextLevel.transitionObject.transform.position;
             newLevelSettings.gameObject.transform.position += differenceVector;
@@ -393,6 +404,7 @@ public class LevelLoader : MonoBehaviour
 
         _loadedLevels.Clear();
         _disabledLevels.Clear();
+        _loadingLevels.Clear();
         AudioManager.ClearGlobalSoundCooldown();
 
         Resources.UnloadUnusedAssets();

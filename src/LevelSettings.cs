@@ -120,12 +120,12 @@ public class LevelSettings : BaseOnCollide
     {
         foreach (var define in _transitionDefines)
         {
-            if (define.levelName == levelName)
+            if (define.levelName == levelName && !define.cleanLevelLoad)
             {
                 Collider2D[] colliders = define.transitionObject.GetComponentsInChildren<Collider2D>();
                 foreach (var col in colliders)
                 {
-                    // The exit becomes a solid wall again because the level behind it is gone.
+                    // A seamless exit becomes a solid wall again because the level behind it is gone.
                     col.isTrigger = false;
                 }
             }

@@ -42,9 +42,10 @@ public class SaveSystem<T> where T : new()
 		{
 			_savedData = new List<T>();
 		}
-		if (index >= _savedData.Count)
+		// Each new slot gets its own instance.
+		while (index >= _savedData.Count)
 		{
-			_savedData.AddRange(Enumerable.Repeat(default(T) != null ? default(T) : Activator.CreateInstance<T>(), index + 1 - _savedData.Count));
+			_savedData.Add(default(T) != null ? default(T) : Activator.CreateInstance<T>());
 		}
 		return _savedData[index];
 	}

@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using UnityEngine;
 
@@ -16,9 +18,10 @@ public class SteamSaveSystem<T> : SaveSystem<T> where T : new()
 	public override void Save()
 	{
 		BinaryFormatter binaryFormatter = new BinaryFormatter();
-		FileStream fileStream = File.Create(Application.persistentDataPath + _filepath);
-		binaryFormatter.Serialize(fileStream, _savedData);
-		fileStream.Close();
+		using (FileStream fileStream = File.Create(Application.persistentDataPath + _filepath))
+		{
+			binaryFormatter.Serialize(fileStream, _savedData);
+		}
 	}
 
 	public override void Load()
@@ -26,9 +29,17 @@ public class SteamSaveSystem<T> : SaveSystem<T> where T : new()
 		if (File.Exists(Application.persistentDataPath + _filepath))
 		{
 			BinaryFormatter binaryFormatter = new BinaryFormatter();
-			FileStream fileStream = File.Open(Application.persistentDataPath + _filepath, FileMode.Open);
-			_savedData = (List<T>)binaryFormatter.Deserialize(fileStream);
-			fileStream.Close();
+			using (FileStream fileStream = File.Open(Application.persistentDataPath + _filepath, FileMode.Open))
+			{
+				// A corrupt or incompatible file is read as no data, so a new save is made.
+				try
+				{
+					_savedData = (List<T>)binaryFormatter.Deserialize(fileStream);
+				}
+				catch (Exception e) when (e is SerializationException || e is InvalidCastException)
+				{
+				}
+			}
 		}
 		LoadingCompleted();
 	}

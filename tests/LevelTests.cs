@@ -307,6 +307,23 @@ public class LevelTests : GameTest
 	}
 
 	[Fact]
+	public void ANeighbourStillLoadingIsLoadedOnceAndDroppedWhenItsLevelIsLeft()
+	{
+		LevelLoader loader = LevelScene.Boot();
+		LevelScene.Level("A", null, ("B", 3f, false));
+		LevelScene.Level("B", null, ("A", -3f, false), ("C", 3f, false));
+		LevelScene.Level("C", null, ("B", -3f, false));
+		loader.CleanLoadLevel("A");
+		Until(() => loader.IsLevelLoaded("B") && !loader._whiteScreen.activeSelf);
+		foreach (string level in new[] { "B", "A", "B" }) loader.ChangeLevel(level);
+		Engine.Step();
+		Assert.Single(LevelScene.built, l => l._levelName == "C");
+		foreach (string level in new[] { "A", "B", "A" }) loader.ChangeLevel(level);
+		Engine.Step();
+		Assert.False(loader.IsLevelLoaded("C"));
+	}
+
+	[Fact]
 	public void ALevelsMusicPlaysAgainWhenThePlayerWalksBackIntoIt()
 	{
 		LevelLoader loader = LevelScene.Boot();
@@ -425,6 +442,12 @@ public class LevelTests : GameTest
 		Engine.Step();
 		Assert.Equal("fr", LanguageManager.Instance.LoadedLanguage);
 		Assert.Equal(0, QualitySettings.vSyncCount);
+		// A corrupt file loads as a new save; each new slot is its own.
+		Object.DestroyImmediate(second.gameObject);
+		File.WriteAllText(SavePath, "corrupt");
+		Assert.True(SaveManager.GetInstance().isSaveGameReady);
+		var slots = new SaveSystem<SaveGame>("slots");
+		Assert.NotSame(slots.GetData(2), slots.GetData(1));
 	}
 
 	[Fact]

@@ -816,6 +816,9 @@ namespace UnityEngine.SceneManagement
 
 		public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode) => Engine.LoadScene(sceneName, mode == LoadSceneMode.Single);
 
+		/// <summary>Stand-in only: a scene here is no more than the objects its builder made, which the caller destroys; nothing else is held.</summary>
+		public static AsyncOperation UnloadSceneAsync(string sceneName) => new AsyncOperation { isDone = true, progress = 1f };
+
 		internal static void ResetState() => _scenes.Clear();
 	}
 }
