@@ -92,12 +92,13 @@ public class FadeEverything : SequentiableBehaviour {
         }
 
         for (int i = 0; i < _meshFilters.Length; ++i) {
-            // Only the first vertex color is sampled, so a mesh with no vertex colors throws here.
-            Color finalColor = _meshFilters[i].mesh.colors[0];
+            // Only the first vertex color is sampled; a mesh with no vertex colors counts as white.
+            Color meshColor = _meshFilters[i].mesh.colors.Length > 0 ? _meshFilters[i].mesh.colors[0] : Color.white;
+            Color finalColor = meshColor;
             finalColor.a = GetFinalAlpha(finalColor);
             _finalColors.Add(finalColor);
 
-            Color initialColor = _meshFilters[i].mesh.colors[0];
+            Color initialColor = meshColor;
             initialColor.a = GetInitialAlpha(initialColor);
             _initialColors.Add(initialColor);
         }

@@ -31,9 +31,9 @@ public class GameObjectDisableDistance : MonoBehaviour {
             }
 
             if (_previousZoomFactor != _mainCamera.ZoomFactor) {
-                // After a zoom change the square root of the zoom is used, unlike in Start, so
-                // zoom 4 gives (30/2)^2 = 225, not (30/4)^2.
-                float zoomFactor = Mathf.Sqrt(_mainCamera.ZoomFactor);
+                // After a zoom change the distance is worked out as in Start, so zoom 4 gives
+                // (30/4)^2.
+                float zoomFactor = _mainCamera.ZoomFactor;
                 _maxDistance = _disableDistance / zoomFactor * (_disableDistance / zoomFactor);
                 _previousZoomFactor = _mainCamera.ZoomFactor;
             }

@@ -9,8 +9,8 @@ public class RandomEnable : MonoBehaviour
 
     void Awake()
     {
-        // Random.value can be 1, giving index Length, and then every entry is deactivated.
-        int selectedIndex = (int)(_selectFrom.Length * Random.value);
+        // The integer range excludes Length, so exactly one entry stays active.
+        int selectedIndex = Random.Range(0, _selectFrom.Length);
         for (int i = 0; i < _selectFrom.Length; i++)
         {
             _selectFrom[i].SetActive(i == selectedIndex);

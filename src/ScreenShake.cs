@@ -74,6 +74,7 @@ public class ScreenShake : MonoBehaviour {
 	protected void StopShaking() {
 		_isShaking = false;
 		CancelInvoke("ChangeTargetPos");
+		CancelInvoke("StopShaking");
 		// Skipped while quitting so the reset does not touch a camera being torn down.
 		if(_isQuitting == false && JotunUtil.ExplorationCamera != null){
 			JotunUtil.ExplorationCamera.transform.localPosition = Vector3.zero;

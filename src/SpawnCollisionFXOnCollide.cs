@@ -24,11 +24,13 @@ public class SpawnCollisionFXOnCollide : BaseOnCollide
 		if (placeFX)
 		{
 			tk2dSprite sprite = self.attachedRigidbody.GetComponentInChildren<tk2dSprite>();
+			// Without a sprite the cast starts from this object.
+			Vector3 origin = sprite != null ? sprite.transform.position : transform.position;
 
 			// The cast only looks at the layer of the collider that was hit.
 			int layerMask = 1 << other.gameObject.layer;
 			// delta from the collision contact point relative to the center of the object
-			Vector3 collisionDelta = (other.bounds.center - sprite.transform.position) * 2;
+			Vector3 collisionDelta = (other.bounds.center - origin) * 2;
 			if (sprite != null && other.OverlapPoint(sprite.transform.position))
 			{
 				// if the collider is coincident with the origin point of the projectile, just place it on top of the projectile
@@ -39,8 +41,8 @@ public class SpawnCollisionFXOnCollide : BaseOnCollide
 			}
 			else
 			{
-				// get the collision contact point by throwing a projectile size circle at the source until it hits the collider
-				RaycastHit2D result = Physics2D.CircleCast(sprite.transform.position, (self as CircleCollider2D)?.radius ?? 1f, self.bounds.center - sprite.transform.position, collisionDelta.magnitude, layerMask);
+				// get the collision contact point by throwing a projectile size circle at the hit collider until it hits it
+				RaycastHit2D result = Physics2D.CircleCast(origin, (self as CircleCollider2D)?.radius ?? 1f, collisionDelta, collisionDelta.magnitude, layerMask);
 				if (result.collider == null)
 				{
 					// catchall, start FX on the collider center

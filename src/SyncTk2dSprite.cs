@@ -46,6 +46,8 @@ public class SyncTk2dSprite : MonoBehaviour
 		if (!_leaderSprite.gameObject.activeInHierarchy || !_leaderSprite.GetComponent<MeshRenderer>().enabled)
 		{
 			_renderer.enabled = false;
+			// Forgetting the frame makes LateUpdate sync again once the leader shows.
+			_lastId = -1;
 			return;
 		}
 		tk2dSpriteCollectionData	arg;

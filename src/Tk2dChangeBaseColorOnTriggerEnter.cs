@@ -20,6 +20,7 @@ public class Tk2dChangeBaseColorOnTriggerEnter : MonoBehaviour
 				affectedSprite.RemoveBaseColor(_newBaseColor);
 			}
 		}
+		_affectedSprites.Clear();
 	}
 
 	private void

@@ -20,7 +20,7 @@ public class Tk2dCrossfadeAnimation : MonoBehaviour
 	Reset()
 	{
 		tk2dSprite[] componentsInChildren = GetComponentsInChildren<tk2dSprite>();
-		if (componentsInChildren.Length > 2)
+		if (componentsInChildren.Length >= 2)
 		{
 			_firstSprite = componentsInChildren[0];
 			_secondSprite = componentsInChildren[1];

@@ -151,6 +151,11 @@ public class EffectsTests : GameTest
 		Near(V(0, 0, -0.0001f), P(spark), 0.00001f);
 		Run(1.1f);
 		Assert.True(fx == null);
+		// With no sprite, the spark is placed from the body.
+		Object.DestroyImmediate(body.transform.GetChild(0).gameObject);
+		spark.SetActive(false);
+		hit(0.9f);
+		Near(V(0.5f, 0), P(spark), 0.00001f);
 	}
 
 	[Fact]
@@ -308,10 +313,10 @@ public class EffectsTests : GameTest
 			(cam = Make("Camera", Make("Rig").transform, typeof(Camera), typeof(tk2dCamera))).tag = "MainCamera";
 			Add<ScreenShake>(shaker = Off(Make("Shake")), s => { s._Time = 1; s._intensity = 0.5f; s._interval = 0.1f; });
 			Make("UICamera", null, typeof(Camera)).tag = "UICamera";
-			anchors = new[] { tk2dBaseSprite.Anchor.UpperLeft, tk2dBaseSprite.Anchor.MiddleCenter, tk2dBaseSprite.Anchor.LowerRight }
+			anchors = new[] { tk2dBaseSprite.Anchor.UpperLeft, tk2dBaseSprite.Anchor.MiddleCenter, tk2dBaseSprite.Anchor.LowerRight, tk2dBaseSprite.Anchor.MiddleLeft, tk2dBaseSprite.Anchor.UpperCenter }
 				.Select(a => Add<UICameraAnchor>(Make(a.ToString()), u => u.AnchorPoint = a)).ToArray();
 		});
-		Assert.Equal(new[] { new Vector2(30, -16.875f), Vector2.zero, new Vector2(-30, 16.875f) }, anchors.Select(a => a.AnchorOffsetPixels));
+		Assert.Equal(new[] { new Vector2(30, -16.875f), Vector2.zero, new Vector2(-30, 16.875f), new Vector2(30, 0), new Vector2(0, -16.875f) }, anchors.Select(a => a.AnchorOffsetPixels));
 		shaker.SetActive(true);
 		// Frames 1-20 vs 43-59: shrinking.
 		float[] m = Enumerable.Range(0, 59).Select(i => { Step(); return cam.transform.localPosition.magnitude; }).ToArray();
@@ -337,6 +342,7 @@ public class EffectsTests : GameTest
 				GameObject target = Make("Target" + i);
 				var type = (FadeEverything.FadeType)i;
 				sprites[i] = Sprite(target, 0.8f);
+				Add<MeshFilter>(Make("Plain", target.transform), f => f.sharedMesh = new Mesh { vertices = new Vector3[2] });
 				fades[i] = Add<FadeEverything>(Make("Fade" + i), f => { f._targets.Add(target); f._fadeTime = 1; f._fadeType = type; });
 			}
 		});
@@ -462,11 +468,12 @@ public class EffectsTests : GameTest
 	public void Tk2dColourEffectsAndManagers()
 	{
 		Tk2dColorManager manager = null;
+		Tk2dChangeBaseColorOnTriggerEnter zone = null;
 		Engine.Build(() =>
 		{
 			Add<Tk2dAlphaGlow>((glow = Sprite(Make("Glow"))).gameObject, g => g._animatedSprites = new[] { glow });
 			Add<Tk2dAnimationAdapter>((adapted = Sprite(Make("Adapted"))).gameObject, a => a.color = Red);
-			Add<Tk2dChangeBaseColorOnTriggerEnter>(Box(Make("Zone"), 1, 1, true).gameObject, c => c._newBaseColor = Color.black);
+			zone = Add<Tk2dChangeBaseColorOnTriggerEnter>(Box(Make("Zone"), 1, 1, true).gameObject, c => c._newBaseColor = Color.black);
 			walker = At("Walker", 5, 0, null, typeof(Rigidbody2D), typeof(BoxCollider2D));
 			manager = (tinted = Sprite(Make("Art", walker.transform))).gameObject.AddComponent<Tk2dColorManager>();
 			swap = Add<tk2dSprite>(Make("Swap", null, typeof(Tk2dColorSwapColorManager)), s => s.color = new Color(0.3f, 0.6f, 0.9f, 1));
@@ -487,8 +494,14 @@ public class EffectsTests : GameTest
 		Assert.True(tinted.baseColor == Color.black && manager.enabled);
 		Run(0.55f);
 		Near(Vector3.zero, Rgb(tinted.color), 0.001f);
+		// Switched off and on, the zone leaves another source's same tint when the body goes.
+		tinted.AddBaseColor(Color.black);
+		zone.enabled = false;
+		zone.enabled = true;
 		Put(walker, 5, 0);
 		Step();
+		Assert.Equal(Color.black, tinted.baseColor);
+		tinted.RemoveBaseColor(Color.black);
 		Assert.Equal(Color.white, tinted.baseColor);
 		swap.AddBaseColor(Color.white);
 		ignore.AddBaseColor(Color.white);
@@ -528,6 +541,12 @@ public class EffectsTests : GameTest
 		leader.FlipX = true;
 		Step();
 		Assert.True(synced.spriteId == 0 && synced.FlipX);
+		// Hidden and shown again on the same frame, the leader is followed again.
+		leader.CachedRenderer.enabled = false;
+		Step();
+		leader.CachedRenderer.enabled = true;
+		Step();
+		Assert.True(synced.CachedRenderer.enabled);
 		var shown = new HashSet<int>();
 		for (int i = 0; i < 120; i++)
 		{

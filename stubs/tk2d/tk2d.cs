@@ -5,7 +5,7 @@ using UnityEngine;
 // Sprites of the makers' modified tk2d: art is blank, so a sprite is its state plus the colour written to its mesh.
 public class tk2dBaseSprite : MonoBehaviour
 {
-	public enum Anchor { LowerLeft, LowerCenter, LowerRight, MiddleLeft, MiddleCenter, UpperLeft = 6 }
+	public enum Anchor { LowerLeft, LowerCenter, LowerRight, MiddleLeft, MiddleCenter, MiddleRight, UpperLeft, UpperCenter }
 
 	private Color _color = Color.white;
 	private readonly List<Color> _baseColors = new List<Color>();
