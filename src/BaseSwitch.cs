@@ -47,7 +47,7 @@ public class BaseSwitch : MonoBehaviour
 
     protected virtual void OnDestroy()
     {
-        CancelInvoke("TurnOff");
+        CancelInvoke("AutoTurnOff");
     }
 
     /// <summary>
@@ -89,8 +89,8 @@ public class BaseSwitch : MonoBehaviour
         // automatically.
         if (_autoTurnOffDelay > 0.0f)
         {
-            CancelInvoke("TurnOff");
-            Invoke("TurnOff", _autoTurnOffDelay);
+            CancelInvoke("AutoTurnOff");
+            Invoke("AutoTurnOff", _autoTurnOffDelay);
         }
     }
 
@@ -109,6 +109,14 @@ public class BaseSwitch : MonoBehaviour
         {
             g.SetActive(true);
         }
+    }
+
+    /// <summary>
+    /// Turns the switch off once its auto turn off delay has passed, and notifies the listeners.
+    /// </summary>
+    private void AutoTurnOff()
+    {
+        ToggleSwitch(false);
     }
 
     /// <summary>

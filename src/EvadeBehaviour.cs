@@ -39,9 +39,9 @@ public class EvadeBehaviour : FollowBehaviour {
 		float minDot = float.MaxValue;
 		foreach (Transform evadePoint in _evadePoints) {
 			if (evadePoint == _lastReachedPoint) { continue; }
-			// Dot of the point's world position with the direction to the target; the lowest dot
+			// Dot of the direction to the point with the direction to the target; the lowest dot
 			// wins. With no eligible points this returns Vector2.zero.
-			float dirDot = Vector2.Dot(evadePoint.position.normalized, dir.normalized);
+			float dirDot = Vector2.Dot(((Vector2)evadePoint.position - this._rigidbody.position).normalized, dir.normalized);
 			if (dirDot < minDot) {
 				evadePosition = evadePoint.position;
 				minDot = dirDot;

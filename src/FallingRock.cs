@@ -52,6 +52,8 @@ public class FallingRock : MonoBehaviour
 			// Health reaching 0 marks the landing, so the impact block runs only once.
 			if (_rockPawn.health > 0 && _timer >= _fallTime)
 			{
+				// The landing frame puts the rock on the target point and the shadow at its end size.
+				UpdateElements();
 				if(_rockCollider != null)
 				{
 					_rockCollider.gameObject.SetActive(true);

@@ -103,10 +103,14 @@ public class JumpAttackBehaviour : AttackTargetBehaviour {
 		Vector2 normal = this._targetPosition - (Vector2)closestTarget.transform.position;
 		// Sweeps a square sized to the bound collider from the target toward the lead point on the
 		// collider's layer; on a hit, the landing is pulled back to one radius off the surface
-		// found by the linecast.
+		// found by the linecast, or by the sweep when the linecast finds none.
 		RaycastHit2D hitInfo = Physics2D.BoxCast((Vector2)closestTarget.transform.position + offset, new Vector2(radius * 2, radius * 2), 0f, normal.normalized, normal.magnitude, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
 		if(hitInfo.collider != null) {
-			hitInfo = Physics2D.Linecast(this._targetPosition, hitInfo.point, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
+			RaycastHit2D lineInfo = Physics2D.Linecast(this._targetPosition, hitInfo.point, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
+			// A linecast that finds no collider, as when it ends on the surface, keeps the sweep's hit.
+			if(lineInfo.collider != null) {
+				hitInfo = lineInfo;
+			}
 			this._targetPosition = hitInfo.point + hitInfo.normal * radius;
 		}
 	}

@@ -47,7 +47,7 @@ public class LanceBehaviour : BaseBehaviour
 					{
 						// Colliders on layers that ignore layer 13 are skipped, so only parts the
 						// projectile can hit are aimed at.
-						if (!Physics.GetIgnoreLayerCollision(collider2D.gameObject.layer, 13))
+						if (!Physics2D.GetIgnoreLayerCollision(collider2D.gameObject.layer, 13))
 						{
 							// Squared distance avoids a square root and keeps the same ordering
 							// for picking the nearest collider.

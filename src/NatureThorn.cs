@@ -66,7 +66,7 @@ public class NatureThorn : MonoBehaviour
 			{
 				// Mirror the frame index so switching direction continues from the same visual
 				// pose.
-				int prevFrame = _animator.CurrentClip.frames.Length - _animator.CurrentFrame;
+				int prevFrame = _animator.CurrentClip.frames.Length - 1 - _animator.CurrentFrame;
 				_animator.PlayFromFrame(clip, prevFrame);
 			}
 			else

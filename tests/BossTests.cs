@@ -373,7 +373,7 @@ public class BossTests : GameTest
 		Run(0.27f);
 		Assert.True(hitBox.activeSelf);
 		Assert.Equal(0, stone.GetComponentInChildren<Pawn>().health);
-		Assert.InRange(stone.position.y, 0f, 0.3f);
+		Assert.Equal((0f, 0.3f), (stone.position.y, shadow.transform.localScale.x));
 		Assert.True(shadow.enabled);
 		Run(0.25f);
 		Assert.False(shadow.enabled);
@@ -474,13 +474,13 @@ public class BossTests : GameTest
 		Run(0.6f);
 		Assert.Equal((true, true, false, 2), (lever.isActive, lit.activeSelf, dark.activeSelf, changes));
 		Run(0.5f);
-		Assert.Equal((false, false, true), (lever.isActive, lit.activeSelf, dark.activeSelf));
+		Assert.Equal((false, false, true, 3), (lever.isActive, lit.activeSelf, dark.activeSelf, changes));
 		lever._autoTurnOffDelay = 0;
 		lever.ToggleSwitch(true);
 		Run(2f);
 		Assert.True(lever.isActive);
 		lever.ToggleSwitch(false);
-		Assert.Equal((false, false, true, 4), (lever.isActive, lit.activeSelf, dark.activeSelf, changes));
+		Assert.Equal((false, false, true, 5), (lever.isActive, lit.activeSelf, dark.activeSelf, changes));
 	}
 
 	[Fact]

@@ -75,11 +75,11 @@ public class EnemyTests : GameTest
 	[Fact]
 	public void FlowingFollowTurnsAtItsCappedRateAndEvadeRunsToTheFarthestPoints()
 	{
-		ObjectTarget ahead = Target(25, 0), chaser = Target(3, 0);
+		ObjectTarget ahead = Target(25, 0), chaser = Target(13, 0);
 		GameObject f = Enemy<FlowingFollowBehaviour>(20, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._turnSpeed) = (ahead, 10f, 2f, 90f));
 		Transform[] points = { Make("A").transform, Make("B").transform };
-		(points[0].position, points[1].position) = (new Vector3(-6, 0), new Vector3(0, 6));
-		GameObject e = Enemy<EvadeBehaviour>(0, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._evadePoints) = (chaser, 12f, 4f, points));
+		(points[0].position, points[1].position) = (new Vector3(4, 0), new Vector3(10, 6));
+		GameObject e = Enemy<EvadeBehaviour>(10, 0, new Tk[0], (b, p) => (b._target, b._distance, b._speed, b._evadePoints) = (chaser, 12f, 4f, points));
 		Run(0.5f);
 		Assert.InRange(Vector2.Angle(-Vector2.up, f.Velocity()), 40f, 46f);
 		Near(new Vector2(-4, 0), e.Velocity());
@@ -179,6 +179,17 @@ public class EnemyTests : GameTest
 		Near(new Vector2(9.5f, 0), jump._shadow.transform.position);
 		Run(0.4f);
 		Assert.Equal(("Idle", true, -Vector2.up), (e.Playing(), jump._boundCollider.gameObject.activeSelf, Facing(e)));
+	}
+
+	[Fact]
+	public void JumpAttackWhoseLinecastMissesTheSweptWallLandsOffTheSweepsHit()
+	{
+		ObjectTarget target = Target(4, 0);
+		target.GetComponent<Rigidbody2D>().velocity = new Vector2(1, 0);
+		Make("Wall", null, typeof(BoxCollider2D)).transform.position = new Vector3(6, -1.2f);
+		GameObject e = Jumper(target);
+		Run(1.5f);
+		Near(new Vector2(4.7f, -0.1f), Pos(e), 0.1f);
 	}
 
 	[Fact]

@@ -256,7 +256,7 @@ public class GodPowerTests : GameTest
 			(part.layer, part.transform.position) = (layer, new Vector3(x, y));
 			part.AddComponent<BoxCollider2D>();
 		}
-		Physics.IgnoreLayerCollision(20, 13);
+		Physics2D.IgnoreLayerCollision(20, 13);
 		GameObject p = Player(m => Power<LanceGodPower>(m, LANCE, l => l._lancePrefab = prefab));
 		Press(KeyCode.D);
 		Input.SetKey(KeyCode.L, true);

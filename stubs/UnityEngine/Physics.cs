@@ -432,14 +432,4 @@ namespace UnityEngine
 
 		public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask) => Live(layerMask).Find(s => new Shape2D(null, null, point, radius).Overlaps(s, out _))?.col;
 	}
-
-	public static class Physics
-	{
-		static int[] ignoredLayers = new int[32];
-
-		internal static void ResetState() => ignoredLayers = new int[32];
-
-		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => Physics2D.SetLayers(ignoredLayers, layer1, layer2, ignore);
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => (ignoredLayers[layer1] & 1 << layer2) != 0;
-	}
 }
