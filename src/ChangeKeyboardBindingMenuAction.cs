@@ -56,16 +56,16 @@ public class ChangeKeyboardBindingMenuAction : BaseMenuAction
                 ControllerMap keyboardMap = _player.controllers.maps.GetFirstMapInCategory(ControllerType.Keyboard, 0, 0);
                 ControllerMap mouseMap = _player.controllers.maps.GetFirstMapInCategory(ControllerType.Mouse, 0, 0);
 
-                ActionElementMap actionElementMap = GetKeyboardActionElementMap();
-                ActionElementMap actionElementMap2 = GetMouseActionElementMap();
+                ActionElementMap keyboardActionElementMap = GetKeyboardActionElementMap();
+                ActionElementMap mouseActionElementMap = GetMouseActionElementMap();
                 // The keyboard binding takes priority; if neither exists the rebind is abandoned
                 // below.
-                ActionElementMap actionToBind = actionElementMap ?? actionElementMap2;
+                ActionElementMap actionToBind = keyboardActionElementMap ?? mouseActionElementMap;
 
                 // The back button cancels the rebind without changing anything.
                 bool shouldContinue = JotunUtil.Input.GetButtonDown("BackMenu", true);
 
-                if (actionElementMap == null && actionElementMap2 == null)
+                if (keyboardActionElementMap == null && mouseActionElementMap == null)
                 {
                     Debug.LogWarning("Keybinding point to unknown action");
                     shouldContinue = true;
@@ -89,7 +89,7 @@ public class ChangeKeyboardBindingMenuAction : BaseMenuAction
                             // binding is removed, so the action is bound to only one of keyboard
                             // or mouse.
                             keyboardMap.ReplaceOrCreateElementMap(replacementElement);
-                            mouseMap.DeleteElementMap(actionElementMap2 != null ? actionElementMap2.id : -1);
+                            mouseMap.DeleteElementMap(mouseActionElementMap != null ? mouseActionElementMap.id : -1);
 
                             shouldContinue = true;
                         }
