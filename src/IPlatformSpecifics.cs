@@ -26,7 +26,7 @@ interface IPlatformSpecifics
     /// <summary>
     /// Achievements go by string name; stats above go through JotunStatType.
     /// </summary>
-    void AddAchievement(string achivementName);
+    void AddAchievement(string achievementName);
     /// <summary>
     /// Clears every achievement at once, unlike AddAchievement, which takes one name.
     /// </summary>

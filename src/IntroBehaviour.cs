@@ -10,7 +10,7 @@ public class IntroBehaviour : BaseBehaviour {
 	public bool _applyEndDirectionAtStart = true;
 	public bool _isInvulnerable = true;
 	private Pawn _pawn;
-	private string _introAnimaton;
+	private string _introAnimation;
 	private bool _hasDoneIntro;
 
 	protected override void Awake() {
@@ -18,7 +18,7 @@ public class IntroBehaviour : BaseBehaviour {
 		_pawn = this._rigidbody.transform.GetComponentInChildren<Pawn>();
 		// The configured animation is kept as the intro clip; when an idle clip is set, the
 		// behaviour starts on idle and waits for StartIntro.
-		_introAnimaton = _animationName;
+		_introAnimation = _animationName;
 
 		if (_idleAnimation != string.Empty) {
 			_animationName = _idleAnimation;
@@ -34,7 +34,7 @@ public class IntroBehaviour : BaseBehaviour {
 		this._direction = _endDirection;
 		this._lastActiveDirection = _endDirection;
 		// Only without an idle clip does the intro play immediately.
-		if (this._animationName == _introAnimaton) {
+		if (this._animationName == _introAnimation) {
 			StartIntro();
 		}
 	}
@@ -60,7 +60,7 @@ public class IntroBehaviour : BaseBehaviour {
 	}
 
 	private void StartIntro() {
-		_animationName = _introAnimaton;
+		_animationName = _introAnimation;
 		foreach (GameObject enableWhenStarting in _enableWhenStarting) {
 			enableWhenStarting.SetActive(true);
 		}

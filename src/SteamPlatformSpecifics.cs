@@ -121,9 +121,9 @@ public class SteamPlatformSpecifics : IPlatformSpecifics
         SteamAPI.RunCallbacks();
     }
 
-    public void AddAchievement(string achivementName)
+    public void AddAchievement(string achievementName)
     {
-        SteamUserStats.SetAchievement(achivementName);
+        SteamUserStats.SetAchievement(achievementName);
         // Storing right after each unlock uploads it immediately instead of batching.
         SteamUserStats.StoreStats();
     }

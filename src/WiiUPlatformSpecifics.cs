@@ -46,7 +46,7 @@ public class WiiUPlatformSpecifics : IPlatformSpecifics
 
     }
 
-    public void AddAchievement(string achivementName)
+    public void AddAchievement(string achievementName)
     {
 
     }
