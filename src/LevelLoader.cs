@@ -334,10 +334,10 @@ public class LevelLoader : MonoBehaviour
             playerSpawnLocation.z = JotunUtil.PlayerObject.transform.position.z;
 
             JotunUtil.PlayerObject.transform.position = playerSpawnLocation;
-            var controllers = JotunUtil.PlayerObject.GetComponentInChildren<BehaviourManager>();
-            controllers.lastActiveDirection = playerSpawnRotation;
-            if(controllers._lastBehaviour != null)
-                controllers._lastBehaviour.LastActiveDirection = playerSpawnRotation;
+            var behaviourManager = JotunUtil.PlayerObject.GetComponentInChildren<BehaviourManager>();
+            behaviourManager.lastActiveDirection = playerSpawnRotation;
+            if(behaviourManager._lastBehaviour != null)
+                behaviourManager._lastBehaviour.LastActiveDirection = playerSpawnRotation;
 
             var cameras = FindObjectsOfType<CameraController>();
             foreach (var camera in cameras)

@@ -55,9 +55,9 @@ public class LevelSettings : BaseOnCollide
 
         // A positive dot product means the player is on the up side of the collider, for example
         // with offset (1,0) and up (1,0) the result is 1 > 0.
-        bool transitionValue = Vector2.Dot(JotunUtil.PlayerObject.transform.position - self.transform.position, selfUp) > 0.0f;
+        bool isOnUpSide = Vector2.Dot(JotunUtil.PlayerObject.transform.position - self.transform.position, selfUp) > 0.0f;
 
-        if (transitionValue)
+        if (isOnUpSide)
         {
             if (trigger.cleanLevelLoad)
             {
@@ -92,8 +92,8 @@ public class LevelSettings : BaseOnCollide
             {
                 if (col.gameObject.GetComponent<RelayTriggerToBaseOnCollide>() == null)
                 {
-                    var relayTarget = col.gameObject.AddComponent<RelayTriggerToBaseOnCollide>();
-                    relayTarget.relayTarget = this.gameObject;
+                    var relay = col.gameObject.AddComponent<RelayTriggerToBaseOnCollide>();
+                    relay.relayTarget = this.gameObject;
 
                     // Layer 11 is the layer set for relayed transition colliders.
                     col.gameObject.layer = 11;
