@@ -96,7 +96,7 @@ public class LevelSettings : BaseOnCollide
                     relay.relayTarget = this.gameObject;
 
                     // Layer 11 is the layer set for relayed transition colliders.
-                    col.gameObject.layer = 11;
+                    col.gameObject.layer = (int)LayerType.COLLIDE_THORA_ONLY;
                 }
 
                 // Seamless exits to levels that aren't loaded yet become solid walls until
