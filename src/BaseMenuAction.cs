@@ -35,7 +35,7 @@ public class BaseMenuAction : MonoBehaviour
     public virtual void CycleLeft()
     {
         // An empty cycle sound means the cycle plays nothing.
-        if (_cycleSound != string.Empty && _cycleSound != string.Empty)
+        if (_cycleSound != string.Empty)
         {
             _audioManager.PlaySound(_cycleSound, UnityEngine.WiiU.AudioOutput.TV);
         }
@@ -43,7 +43,7 @@ public class BaseMenuAction : MonoBehaviour
 
     public virtual void CycleRight()
     {
-        if (_cycleSound != string.Empty && _cycleSound != string.Empty)
+        if (_cycleSound != string.Empty)
         {
             _audioManager.PlaySound(_cycleSound, UnityEngine.WiiU.AudioOutput.TV);
         }

@@ -112,7 +112,7 @@ public class MenuButton : Button, ICancelHandler
             action.Activate();
         }
 
-        if (_actionSound != string.Empty && _actionSound != string.Empty)
+        if (_actionSound != string.Empty)
         {
             _audioManager.PlaySound(_actionSound, UnityEngine.WiiU.AudioOutput.TV);
         }
