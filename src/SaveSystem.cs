@@ -45,7 +45,7 @@ public class SaveSystem<T> where T : new()
 		// Each new slot gets its own instance.
 		while (index >= _savedData.Count)
 		{
-			_savedData.Add(default(T) != null ? default(T) : Activator.CreateInstance<T>());
+			_savedData.Add(new T());
 		}
 		return _savedData[index];
 	}
