@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Console stub: init signals readiness at once and every other member is empty or returns a fixed
+/// Wii U platform: init signals readiness at once and every other member is empty or returns a fixed
 /// value.
 /// </summary>
 public class WiiUPlatformSpecifics : IPlatformSpecifics

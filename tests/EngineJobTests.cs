@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 /// <summary>
-/// Jobs that go through the engine stand-in's main paths: timers, physics messages, coroutines, scenes.
+/// The engine stand-in's main paths: timers, physics messages, coroutines, scenes.
 /// </summary>
 public class EngineJobTests : GameTest
 {

@@ -11,7 +11,7 @@ using UnityEngine.WiiU;
 using Xunit;
 
 /// <summary>
-/// Menus, options, platform, sound and video jobs, through menus built as a scene holds them.
+/// Menus, options, platform, sound and video, through menus built as a scene holds them.
 /// </summary>
 public class MenuTests : GameTest
 {

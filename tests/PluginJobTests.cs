@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs that go through the plug-in stand-ins: tk2d animation and colours, Rewired input, localization.
+/// The plug-in stand-ins: tk2d animation and colours, Rewired input, localization.
 /// </summary>
 public class PluginJobTests : GameTest
 {
