@@ -9,8 +9,7 @@ public class AddSuffixToBehaviourAnimations : MonoBehaviour
 		// One suffix per object, chosen once at start and appended to every behaviour's animation,
 		// inactive children included.
 		string text = _availableSuffixes[Random.Range(0, _availableSuffixes.Length)];
-		BaseBehaviour[] componentsInChildren = GetComponentsInChildren<BaseBehaviour>(true);
-		foreach (BaseBehaviour baseBehaviour in componentsInChildren)
+		foreach (BaseBehaviour baseBehaviour in GetComponentsInChildren<BaseBehaviour>(true))
 		{
 			baseBehaviour._animationName += text;
 		}

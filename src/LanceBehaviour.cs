@@ -37,13 +37,11 @@ public class LanceBehaviour : BaseBehaviour
 		{
 			float num = float.MaxValue;
 			Vector2 zero = Vector2.zero;
-			GameObject[] jotuns = _jotuns;
-			foreach (GameObject gameObject in jotuns)
+			foreach (GameObject gameObject in _jotuns)
 			{
 				if (!(gameObject == null))
 				{
-					Collider2D[] componentsInChildren = gameObject.GetComponentsInChildren<Collider2D>();
-					foreach (Collider2D collider2D in componentsInChildren)
+					foreach (Collider2D collider2D in gameObject.GetComponentsInChildren<Collider2D>())
 					{
 						// Colliders on layers that ignore layer 13 are skipped, so only parts the
 						// projectile can hit are aimed at.

@@ -9,8 +9,7 @@ public class PlayerSprintBehaviour : PlayerMoveBehaviour
 		base.InitiateInternal();
 		// Clip fps is scaled on the shared library, so the division on terminate must pair with
 		// every start.
-		tk2dSpriteAnimationClip[] clips = _animator.Library.clips;
-		foreach (tk2dSpriteAnimationClip clip in clips)
+		foreach (tk2dSpriteAnimationClip clip in _animator.Library.clips)
 		{
 			clip.fps *= _animationSpeedModifier;
 		}
@@ -29,8 +28,7 @@ public class PlayerSprintBehaviour : PlayerMoveBehaviour
 	{
 		base.TerminateInternal();
 		CancelInvoke();
-		tk2dSpriteAnimationClip[] clips = _animator.Library.clips;
-		foreach (tk2dSpriteAnimationClip clip in clips)
+		foreach (tk2dSpriteAnimationClip clip in _animator.Library.clips)
 		{
 			clip.fps /= _animationSpeedModifier;
 		}
