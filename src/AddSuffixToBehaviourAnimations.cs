@@ -8,10 +8,10 @@ public class AddSuffixToBehaviourAnimations : MonoBehaviour
 	{
 		// One suffix per object, chosen once at start and appended to every behaviour's animation,
 		// inactive children included.
-		string text = _availableSuffixes[Random.Range(0, _availableSuffixes.Length)];
+		string suffix = _availableSuffixes[Random.Range(0, _availableSuffixes.Length)];
 		foreach (BaseBehaviour baseBehaviour in GetComponentsInChildren<BaseBehaviour>(true))
 		{
-			baseBehaviour._animationName += text;
+			baseBehaviour._animationName += suffix;
 		}
 	}
 }

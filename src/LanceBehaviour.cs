@@ -35,13 +35,13 @@ public class LanceBehaviour : BaseBehaviour
 		_jotuns = JotunUtil.JotunObjects;
 		if (_jotuns.Length > 0)
 		{
-			float num = float.MaxValue;
-			Vector2 zero = Vector2.zero;
-			foreach (GameObject gameObject in _jotuns)
+			float closestSqrDistance = float.MaxValue;
+			Vector2 aimDirection = Vector2.zero;
+			foreach (GameObject jotun in _jotuns)
 			{
-				if (!(gameObject == null))
+				if (!(jotun == null))
 				{
-					foreach (Collider2D collider2D in gameObject.GetComponentsInChildren<Collider2D>())
+					foreach (Collider2D collider2D in jotun.GetComponentsInChildren<Collider2D>())
 					{
 						// Colliders on layers that ignore layer 13 are skipped, so only parts the
 						// projectile can hit are aimed at.
@@ -49,27 +49,27 @@ public class LanceBehaviour : BaseBehaviour
 						{
 							// Squared distance avoids a square root and keeps the same ordering
 							// for picking the nearest collider.
-							float sqrMagnitude = (collider2D.transform.position - _rigidbody.transform.position).sqrMagnitude;
-							if (sqrMagnitude < num)
+							float sqrDistance = (collider2D.transform.position - _rigidbody.transform.position).sqrMagnitude;
+							if (sqrDistance < closestSqrDistance)
 							{
-								zero = (collider2D.transform.position - _rigidbody.transform.position).normalized;
-								num = sqrMagnitude;
+								aimDirection = (collider2D.transform.position - _rigidbody.transform.position).normalized;
+								closestSqrDistance = sqrDistance;
 							}
 						}
 					}
 				}
 			}
-			// num stays at float.MaxValue when every jotun was null or had no eligible collider,
-			// so no steering happens then.
-			if (num < float.MaxValue && _rigidbody.velocity.normalized != zero)
+			// closestSqrDistance stays at float.MaxValue when every jotun was null or had no eligible
+			// collider, so no steering happens then.
+			if (closestSqrDistance < float.MaxValue && _rigidbody.velocity.normalized != aimDirection)
 			{
-				Quaternion quaternion = Quaternion.FromToRotation(Vector3.up, zero);
+				Quaternion targetRotation = Quaternion.FromToRotation(Vector3.up, aimDirection);
 				// Clamp the goal to within _maxAngle degrees of the launch rotation; with 40, a
 				// target behind the projectile still only pulls it 40 degrees off course.
-				quaternion = Quaternion.RotateTowards(_initialRotation, quaternion, _maxAngle);
+				targetRotation = Quaternion.RotateTowards(_initialRotation, targetRotation, _maxAngle);
 				// Turn rate grows linearly with time in flight: with rate 40 and increase 20,
 				// after 2 s it turns up to 80 degrees per second.
-				Quaternion rotation = Quaternion.RotateTowards(_rigidbody.transform.rotation, quaternion, (_autoAimRate + _autoAimIncreasePerSec * _aimTimer) * Time.deltaTime);
+				Quaternion rotation = Quaternion.RotateTowards(_rigidbody.transform.rotation, targetRotation, (_autoAimRate + _autoAimIncreasePerSec * _aimTimer) * Time.deltaTime);
 				_rigidbody.transform.rotation = rotation;
 				_manager.physicsManager.ChangeVelocityInternal(rotation * Vector3.up * _initialSpeed);
 			}

@@ -38,13 +38,13 @@ public class MoveBehaviour : BaseBehaviour
 			// chosen direction is reused.
 			if (_collisionAvoidanceLength > 0f && Time.time - _lastRaycastTime > _raycastDelay)
 			{
-				int layerMaskFromLayer = JotunUtil.GetLayerMaskFromLayer(_selfCollisionLayer);
-				RaycastHit2D[] array = Physics2D.RaycastAll(_rigidbody.position, _direction, _collisionAvoidanceLength, layerMaskFromLayer);
-				foreach (RaycastHit2D raycastHit2D in array)
+				int layerMask = JotunUtil.GetLayerMaskFromLayer(_selfCollisionLayer);
+				RaycastHit2D[] hits = Physics2D.RaycastAll(_rigidbody.position, _direction, _collisionAvoidanceLength, layerMask);
+				foreach (RaycastHit2D hit in hits)
 				{
 					// Hits at fraction 0 start inside our own collider, and triggers, our own body
 					// and ignored pairs do not block movement.
-					if (raycastHit2D.fraction > 0f && !raycastHit2D.collider.isTrigger && raycastHit2D.rigidbody != _rigidbody && !Physics2D.GetIgnoreCollision(_firstCollider, raycastHit2D.collider))
+					if (hit.fraction > 0f && !hit.collider.isTrigger && hit.rigidbody != _rigidbody && !Physics2D.GetIgnoreCollision(_firstCollider, hit.collider))
 					{
 						// On a blocking hit, move perpendicular to the wanted direction, rotated
 						// 90 degrees counterclockwise: (1,0) becomes (0,1).

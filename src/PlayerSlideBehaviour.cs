@@ -106,42 +106,42 @@ public class PlayerSlideBehaviour : BaseBehaviour
 		{
 			JotunUtil.GodPowerManager.UsePower();
 		}
-		Vector2 vector = Vector2.zero;
-		Vector2 vector2 = Vector2.zero;
+		Vector2 slideVelocity = Vector2.zero;
+		Vector2 fastestSlideVelocity = Vector2.zero;
 		foreach (SlideData slide in _slides)
 		{
-			vector += slide._velocity * slide._usedVelocityRatio;
-			if (slide._velocity.sqrMagnitude > vector2.sqrMagnitude)
+			slideVelocity += slide._velocity * slide._usedVelocityRatio;
+			if (slide._velocity.sqrMagnitude > fastestSlideVelocity.sqrMagnitude)
 			{
-				vector2 = slide._velocity;
+				fastestSlideVelocity = slide._velocity;
 			}
 		}
 		foreach (SlideData endedSlide in _endedSlides)
 		{
-			vector += endedSlide._velocity * endedSlide._usedVelocityRatio;
-			if (endedSlide._velocity.sqrMagnitude > vector2.sqrMagnitude)
+			slideVelocity += endedSlide._velocity * endedSlide._usedVelocityRatio;
+			if (endedSlide._velocity.sqrMagnitude > fastestSlideVelocity.sqrMagnitude)
 			{
-				vector2 = endedSlide._velocity;
+				fastestSlideVelocity = endedSlide._velocity;
 			}
 		}
 		// The sum is capped to the fastest single slide, so overlapping zones never exceed it: two
 		// equal parallel slides of 4 give 4, not 8.
-		if (vector.sqrMagnitude > vector2.sqrMagnitude)
+		if (slideVelocity.sqrMagnitude > fastestSlideVelocity.sqrMagnitude)
 		{
-			vector = vector.normalized * vector2.magnitude;
+			slideVelocity = slideVelocity.normalized * fastestSlideVelocity.magnitude;
 		}
 		// The fading entry boost sets a minimum speed while it lasts.
-		if (vector.sqrMagnitude < _boostVelocity.sqrMagnitude)
+		if (slideVelocity.sqrMagnitude < _boostVelocity.sqrMagnitude)
 		{
-			vector = vector.normalized * _boostVelocity.magnitude;
+			slideVelocity = slideVelocity.normalized * _boostVelocity.magnitude;
 		}
 		if (_slides.Count > 0 || _endedSlides.Count > 0 || _knockbackTimer > 0f)
 		{
-			Vector2 vector3 = Vector2.zero;
+			Vector2 steering = Vector2.zero;
 			if (_knockbackTimer > 0f)
 			{
 				// Knockback pushes hardest at first and fades linearly to zero over its time.
-				vector += _knockbackForce * _knockbackTimer / _knockbackTime;
+				slideVelocity += _knockbackForce * _knockbackTimer / _knockbackTime;
 				_knockbackTimer -= Time.deltaTime;
 				if (_knockbackTimer <= 0f)
 				{
@@ -159,23 +159,23 @@ public class PlayerSlideBehaviour : BaseBehaviour
 			}
 			else
 			{
-				vector3 = JotunUtil.Input.GetInputDirection();
-				Vector2 zero = Vector2.zero;
-				if (!vector3.Equals(Vector2.zero))
+				steering = JotunUtil.Input.GetInputDirection();
+				Vector2 forwardInputTarget = Vector2.zero;
+				if (!steering.Equals(Vector2.zero))
 				{
 					// Forward input share is the projection of input onto the slide direction
 					// times _variableForwardRatio; with ratio 0.1 and slide 5 it is at most 0.5.
-					zero = vector * Vector2.Dot(vector3, vector.normalized) * _variableForwardRatio;
+					forwardInputTarget = slideVelocity * Vector2.Dot(steering, slideVelocity.normalized) * _variableForwardRatio;
 				}
 				// Eases toward the wanted share at a fixed rate, reaching it in about
 				// _forwardEaseInTime seconds; it may overshoot slightly near the target.
-				_forwardInputVelocity += (zero - _forwardInputVelocity).normalized * (vector.magnitude * _variableForwardRatio) * Time.deltaTime / _forwardEaseInTime;
-				Vector2 normalized = new Vector2(vector.y, 0f - vector.x).normalized;
+				_forwardInputVelocity += (forwardInputTarget - _forwardInputVelocity).normalized * (slideVelocity.magnitude * _variableForwardRatio) * Time.deltaTime / _forwardEaseInTime;
+				Vector2 sideways = new Vector2(slideVelocity.y, 0f - slideVelocity.x).normalized;
 				// Direct steering keeps only the part of input perpendicular to the slide.
-				vector3 = normalized * Vector2.Dot(vector3, normalized);
+				steering = sideways * Vector2.Dot(steering, sideways);
 			}
-			_lastUsedSlideVelocity = vector;
-			_direction = _speed * vector3 + _forwardInputVelocity + vector;
+			_lastUsedSlideVelocity = slideVelocity;
+			_direction = _speed * steering + _forwardInputVelocity + slideVelocity;
 			_lastActiveDirection = _direction;
 			_manager.physicsManager.ChangeVelocityInternal(_direction);
 		}
