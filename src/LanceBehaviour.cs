@@ -39,7 +39,7 @@ public class LanceBehaviour : BaseBehaviour
 			Vector2 aimDirection = Vector2.zero;
 			foreach (GameObject jotun in _jotuns)
 			{
-				if (!(jotun == null))
+				if (jotun != null)
 				{
 					foreach (Collider2D collider2D in jotun.GetComponentsInChildren<Collider2D>())
 					{

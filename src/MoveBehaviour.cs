@@ -48,7 +48,7 @@ public class MoveBehaviour : BaseBehaviour
 					{
 						// On a blocking hit, move perpendicular to the wanted direction, rotated
 						// 90 degrees counterclockwise: (1,0) becomes (0,1).
-						_lastActiveDirection = new Vector2(0f - _direction.y, _direction.x);
+						_lastActiveDirection = new Vector2(-_direction.y, _direction.x);
 						break;
 					}
 				}

@@ -14,7 +14,7 @@ public class PlayerPowerBehaviour : BaseBehaviour
 	{
 		base.InitiateInternal();
 		// An empty current power animation falls back to the default.
-		_animationName = ((!(JotunUtil.GodPowerManager.currentPowerAnimation != string.Empty)) ? _defaultAnimationName : JotunUtil.GodPowerManager.currentPowerAnimation);
+		_animationName = JotunUtil.GodPowerManager.currentPowerAnimation == string.Empty ? _defaultAnimationName : JotunUtil.GodPowerManager.currentPowerAnimation;
 		JotunUtil.GodPowerManager.UsePower();
 		// Clears the injected press so the power cannot fire twice from one press.
 		JotunUtil.Input.RemoveFakeButtonDown("Power");

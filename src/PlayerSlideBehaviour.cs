@@ -170,7 +170,7 @@ public class PlayerSlideBehaviour : BaseBehaviour
 				// Eases toward the wanted share at a fixed rate, reaching it in about
 				// _forwardEaseInTime seconds; it may overshoot slightly near the target.
 				_forwardInputVelocity += (forwardInputTarget - _forwardInputVelocity).normalized * (slideVelocity.magnitude * _variableForwardRatio) * Time.deltaTime / _forwardEaseInTime;
-				Vector2 sideways = new Vector2(slideVelocity.y, 0f - slideVelocity.x).normalized;
+				Vector2 sideways = new Vector2(slideVelocity.y, -slideVelocity.x).normalized;
 				// Direct steering keeps only the part of input perpendicular to the slide.
 				steering = sideways * Vector2.Dot(steering, sideways);
 			}
