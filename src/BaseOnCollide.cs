@@ -59,8 +59,8 @@ public class BaseOnCollide : MonoBehaviour {
 		if(z1.Equals(z2)){
 			return true;
 		}
-		// Layer 28 contacts let colliders at different depths still interact.
-		int jumpPlatformMask = (1<<28);
+		// Height transition zone contacts let colliders at different depths still interact.
+		int jumpPlatformMask = (1<<(int)LayerType.HEIGHT_TRANSITION_ZONE);
 		bool selfCheck = (self.attachedRigidbody == null)? self.IsTouchingLayers(jumpPlatformMask) : self.attachedRigidbody.IsTouchingLayers(jumpPlatformMask);
 		bool otherCheck = (other.attachedRigidbody == null)? other.IsTouchingLayers(jumpPlatformMask) : other.attachedRigidbody.IsTouchingLayers(jumpPlatformMask);
 		return selfCheck || otherCheck;

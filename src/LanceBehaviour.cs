@@ -43,9 +43,9 @@ public class LanceBehaviour : BaseBehaviour
 				{
 					foreach (Collider2D collider2D in jotun.GetComponentsInChildren<Collider2D>())
 					{
-						// Colliders on layers that ignore layer 13 are skipped, so only parts the
-						// projectile can hit are aimed at.
-						if (!Physics2D.GetIgnoreLayerCollision(collider2D.gameObject.layer, 13))
+						// Colliders on layers that ignore COLLIDE_JOTUN_ONLY are skipped, so only parts
+						// the projectile can hit are aimed at.
+						if (!Physics2D.GetIgnoreLayerCollision(collider2D.gameObject.layer, (int)LayerType.COLLIDE_JOTUN_ONLY))
 						{
 							// Squared distance avoids a square root and keeps the same ordering
 							// for picking the nearest collider.

@@ -7,13 +7,13 @@ public class PlayerKnockbackBehaviour : KnockbackBehaviour
 	protected override void InitiateInternal()
 	{
 		base.InitiateInternal();
-		// The player's collider sits on layer 19 during knockback and goes back to layer 10 after.
-		_playerCollider.gameObject.layer = 19;
+		// The player's collider sits on THORA_KNOCKEDBACK during knockback and goes back to THORA after.
+		_playerCollider.gameObject.layer = (int)LayerType.THORA_KNOCKEDBACK;
 	}
 
 	protected override void TerminateInternal()
 	{
 		base.TerminateInternal();
-		_playerCollider.gameObject.layer = 10;
+		_playerCollider.gameObject.layer = (int)LayerType.THORA;
 	}
 }
