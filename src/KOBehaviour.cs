@@ -9,7 +9,7 @@ public class KOBehaviour : AttackBehaviour {
 	public float _damageRequired;
 	public float _maxDamage;
 	private bool _willStandUp;
-	private float _damagedReceived;
+	private float _damageReceived;
 	private float _idleTimer;
 	private bool _startKnockdown;
 
@@ -19,7 +19,7 @@ public class KOBehaviour : AttackBehaviour {
 	}
 	protected override void OnEnable() {
 		base.OnEnable();
-		this._damagedReceived = 0;
+		this._damageReceived = 0;
 		this._startKnockdown = false;
 		// Damage is tracked while enabled, even when not executing, so knockdown can be triggered
 		// from outside.
@@ -33,7 +33,7 @@ public class KOBehaviour : AttackBehaviour {
 
 	protected override void InitiateInternal() {
 		base.InitiateInternal();
-		this._damagedReceived = 0;
+		this._damageReceived = 0;
 		this._animationName = _inAnimation;
 		_willStandUp = false;
 		_startKnockdown = false;
@@ -41,7 +41,7 @@ public class KOBehaviour : AttackBehaviour {
 
 	protected override void TerminateInternal() {
 		base.TerminateInternal();
-		this._damagedReceived = 0;
+		this._damageReceived = 0;
 		ChangeDirectionToDown();
 	}
 
@@ -92,15 +92,15 @@ public class KOBehaviour : AttackBehaviour {
 			// Damage taken during cooldown does not count toward the next knockdown, though a
 			// total already reached can still trigger it.
 			if(!_isOnCooldown) {
-				this._damagedReceived += damageDefine.damage;
+				this._damageReceived += damageDefine.damage;
 			}
-			if (this.CanBeKnockedDown() && this._damagedReceived >= this._damageRequired) {
+			if (this.CanBeKnockedDown() && this._damageReceived >= this._damageRequired) {
 				this._startKnockdown = true;
 			}
 		} else {
 			// While down, damage accumulates toward _maxDamage, which forces an early stand-up.
-			this._damagedReceived += damageDefine.damage;
-			if(this._damagedReceived >= this._maxDamage) {
+			this._damageReceived += damageDefine.damage;
+			if(this._damageReceived >= this._maxDamage) {
 				this.StandUp();
 			}
 			if(_animationName == _idleAnimation && damageDefine.IsDamageType(DamageType.CRITICAL) && _hurtAnimation != string.Empty && !_hurtAnimation.Equals(string.Empty)) {
