@@ -6,13 +6,13 @@ public class PauseBehaviour : CooldownBehaviour {
 		
 	protected override void InitiateInternal() {
 		// Ends after _duration plus a random extra in [0, _randomExtraDuration).
-		base.Invoke("Terminate", _duration + (Random.value * _randomExtraDuration));
+		Invoke("Terminate", _duration + (Random.value * _randomExtraDuration));
 		base.InitiateInternal();
 	}
 
 	protected override void TerminateInternal() {
 		// Cancels the pending call so an early end cannot trigger a second Terminate.
-		base.CancelInvoke ("Terminate");
+		CancelInvoke ("Terminate");
 		base.TerminateInternal();
 	}
 }

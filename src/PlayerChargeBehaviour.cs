@@ -12,7 +12,7 @@ public class PlayerChargeBehaviour : ChargeBehaviour
 		base.Awake();
 		_chargeTarget = new GameObject();
 		_chargeTarget.name = "PlayerChargeTarget";
-		_chargeTarget.transform.parent = base.transform;
+		_chargeTarget.transform.parent = transform;
 		// Starts one unit to the right; moved to the facing direction each time a charge starts.
 		_chargeTarget.transform.localPosition = Vector3.right;
 		_chargeTarget.transform.localRotation = Quaternion.identity;
