@@ -13,7 +13,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 	/// Filled from the relay target whenever relayTarget is assigned; stays null until then, and
 	/// stay or exit events only read it once a target is set.
 	/// </summary>
-	BaseOnCollide[] _damageOnCollides;
+	BaseOnCollide[] _onCollides;
 	/// <summary>
 	/// Enters that arrive before Start or before a target exists are queued here and replayed once
 	/// a target is assigned.
@@ -33,7 +33,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 	private void OnDestroy()
 	{
 		_delayedCollision.Clear();
-		_damageOnCollides = null;
+		_onCollides = null;
 	}
 
 	protected virtual void OnTriggerEnter2D(Collider2D other)
@@ -45,7 +45,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 			_delayedCollision.Add(other);
 			return;
 		}
-		foreach (BaseOnCollide onCollide in _damageOnCollides)
+		foreach (BaseOnCollide onCollide in _onCollides)
 		{
 			onCollide.RelayedOnTriggerEnter2D(other, GetComponent<Collider2D>());
 		}
@@ -55,7 +55,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 	{
 		if (_relayTarget != null)
 		{
-			foreach (BaseOnCollide onCollide in _damageOnCollides)
+			foreach (BaseOnCollide onCollide in _onCollides)
 			{
 				onCollide.RelayedOnTriggerStay2D(other, GetComponent<Collider2D>());
 			}
@@ -66,7 +66,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 	{
 		if (_relayTarget != null)
 		{
-			foreach (BaseOnCollide onCollide in _damageOnCollides)
+			foreach (BaseOnCollide onCollide in _onCollides)
 			{
 				onCollide.RelayedOnTriggerExit2D(other, GetComponent<Collider2D>());
 			}
@@ -85,7 +85,7 @@ public class RelayTriggerToBaseOnCollide : MonoBehaviour {
 			_relayTarget = value;
 			// Every BaseOnCollide on the target receives the relayed events, not just the first
 			// one found.
-			_damageOnCollides = _relayTarget.GetComponents<BaseOnCollide>();
+			_onCollides = _relayTarget.GetComponents<BaseOnCollide>();
 			foreach (Collider2D col in _delayedCollision)
 			{
 				// Replays queued enters now that a target exists, and the queue is cleared
