@@ -5,7 +5,7 @@ using Xunit;
 using static PlayerScene;
 
 /// <summary>
-/// A player as a level holds it, for the tests of every issue.
+/// A player as a level holds it, shared by the tests of every area.
 /// </summary>
 public static class PlayerScene
 {
