@@ -40,17 +40,17 @@ public class CollidersSpawner : ObjectSpawner
 	protected override GameObject
 	CreateObject()
 	{
-		Vector3 vector = FindRandomPointInColliders(_colliderHolder);
-		bool flag = true;
+		Vector3 spawnPoint = FindRandomPointInColliders(_colliderHolder);
+		bool canSpawn = true;
 		// A zero result means no box or circle collider was found, so nothing spawns.
-		if (vector != Vector3.zero)
+		if (spawnPoint != Vector3.zero)
 		{
 			Vector3	position = (!(_raycastStartOverride != null)) ? base.transform.position : _raycastStartOverride.position;
-			Vector3	vector2 = vector - position;
+			Vector3	toSpawnPoint = spawnPoint - position;
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{
 				LayerMask	mask = 1 << (int)_stopAtLayer;
-				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, vector2.normalized, vector2.magnitude, mask);
+				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
 				if (raycastHit2D.collider != null)
 				{
 					// When a wall blocks the line, this ratio is the chance to still spawn, placed
@@ -58,29 +58,29 @@ public class CollidersSpawner : ObjectSpawner
 					// from the start to the hit.
 					if (_guaranteedSpawnRatio > 0f && Random.value <= _guaranteedSpawnRatio)
 					{
-						vector = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
+						spawnPoint = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
 					}
 					else
 					{
-						flag = false;
+						canSpawn = false;
 					}
 				}
 			}
 			Collider2D	collider2D = null;
-			if (flag && _cancelOnLayer != LayerType.UNDEFINED)
+			if (canSpawn && _cancelOnLayer != LayerType.UNDEFINED)
 			{
-				LayerMask mask2 = 1 << (int)_cancelOnLayer;
+				LayerMask cancelMask = 1 << (int)_cancelOnLayer;
 				// With _cancelRadiusCheck at zero only colliders covering the exact point cancel
 				// the spawn.
-				collider2D = Physics2D.OverlapCircle(vector, _cancelRadiusCheck, mask2);
+				collider2D = Physics2D.OverlapCircle(spawnPoint, _cancelRadiusCheck, cancelMask);
 				if (collider2D != null)
 				{
-					flag = false;
+					canSpawn = false;
 				}
 			}
-			if (flag)
+			if (canSpawn)
 			{
-				return InstantiateObject(vector);
+				return InstantiateObject(spawnPoint);
 			}
 		}
 		// Returns null when the spawn is skipped.
@@ -95,42 +95,42 @@ public class CollidersSpawner : ObjectSpawner
 	FindRandomPointInColliders(Transform collidersHolder)
 	{
 		Collider2D[]	componentsInChildren = collidersHolder.GetComponentsInChildren<Collider2D>();
-		var	list = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<float, Collider2D>>();
-		float	num = 0f;
+		var	weightedColliders = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<float, Collider2D>>();
+		float	totalArea = 0f;
 		Collider2D[]	array = componentsInChildren;
 		foreach (Collider2D	collider2D in array)
 		{
 			BoxCollider2D	boxCollider2D = collider2D as BoxCollider2D;
 			if (boxCollider2D != null)
 			{
-				float	num2 = boxCollider2D.size.x * boxCollider2D.size.y;
-				list.Add(new System.Collections.Generic.KeyValuePair<float, Collider2D>(num2, collider2D));
-				num += num2;
+				float	boxArea = boxCollider2D.size.x * boxCollider2D.size.y;
+				weightedColliders.Add(new System.Collections.Generic.KeyValuePair<float, Collider2D>(boxArea, collider2D));
+				totalArea += boxArea;
 			}
 			CircleCollider2D	circleCollider2D = collider2D as CircleCollider2D;
 			if (circleCollider2D != null)
 			{
-				float num3 = circleCollider2D.radius * circleCollider2D.radius * 3.14159274f;
-				list.Add(new System.Collections.Generic.KeyValuePair<float, Collider2D>(num3, collider2D));
-				num += num3;
+				float circleArea = circleCollider2D.radius * circleCollider2D.radius * 3.14159274f;
+				weightedColliders.Add(new System.Collections.Generic.KeyValuePair<float, Collider2D>(circleArea, collider2D));
+				totalArea += circleArea;
 			}
 		}
-		if (num > 0f)
+		if (totalArea > 0f)
 		{
 			// Example: areas 2 and 6, roll 5 gives 5 > 2, subtract to 3, and 6 >= 3 picks the
 			// second collider.
-			float	num4 = Random.value * num;
-			foreach (System.Collections.Generic.KeyValuePair<float, Collider2D> item in list)
+			float	roll = Random.value * totalArea;
+			foreach (System.Collections.Generic.KeyValuePair<float, Collider2D> weightedCollider in weightedColliders)
 			{
-				if (item.Key >= num4)
+				if (weightedCollider.Key >= roll)
 				{
-					list.Clear();
-					return FindRandomPointInCollider(item.Value);
+					weightedColliders.Clear();
+					return FindRandomPointInCollider(weightedCollider.Value);
 				}
-				num4 -= item.Key;
+				roll -= weightedCollider.Key;
 			}
 		}
-		list.Clear();
+		weightedColliders.Clear();
 		return Vector3.zero;
 	}
 

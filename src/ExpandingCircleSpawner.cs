@@ -49,31 +49,31 @@ public class ExpandingCircleSpawner : ObjectSpawner
 	{
 		// Radius is _size plus up to half _ringWidth either way; with size 3 and width 1 points
 		// land between 2.5 and 3.5.
-		Vector3	vector = base.transform.position + (Vector3)(Random.insideUnitCircle.normalized * (_size + (Random.value - 0.5f) * _ringWidth));
-		bool	flag = true;
-		if (vector != Vector3.zero)
+		Vector3	spawnPoint = base.transform.position + (Vector3)(Random.insideUnitCircle.normalized * (_size + (Random.value - 0.5f) * _ringWidth));
+		bool	canSpawn = true;
+		if (spawnPoint != Vector3.zero)
 		{
 			Vector3	position = base.transform.position;
-			Vector3	vector2 = vector - position;
+			Vector3	toSpawnPoint = spawnPoint - position;
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{
 				LayerMask	mask = 1 << (int)_stopAtLayer;
-				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, vector2.normalized, vector2.magnitude, mask);
+				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
 				if (raycastHit2D.collider != null)
 				{
 					if (_guaranteedSpawnRatio > 0f && Random.value <= _guaranteedSpawnRatio)
 					{
-						vector = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
+						spawnPoint = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
 					}
 					else
 					{
-						flag = false;
+						canSpawn = false;
 					}
 				}
 			}
-			if (flag)
+			if (canSpawn)
 			{
-				return InstantiateObject(vector);
+				return InstantiateObject(spawnPoint);
 			}
 		}
 		return null;

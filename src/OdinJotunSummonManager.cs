@@ -60,13 +60,13 @@ public class OdinJotunSummonManager : MonoBehaviour
 			CancelInvoke();
 			return;
 		}
-		GameObject gameObject = _jotunSummons[_summonsLeftToDo - 1];
-		GameObject gameObject2 = _randomLocations[_summonsLeftToDo - 1];
-		gameObject.transform.position = gameObject2.transform.position;
+		GameObject jotun = _jotunSummons[_summonsLeftToDo - 1];
+		GameObject location = _randomLocations[_summonsLeftToDo - 1];
+		jotun.transform.position = location.transform.position;
 		// Toggling inactive then active fires the object's OnEnable again, even if it was already
 		// active.
-		gameObject.SetActive(false);
-		gameObject.SetActive(true);
+		jotun.SetActive(false);
+		jotun.SetActive(true);
 		_summonsLeftToDo--;
 	}
 
@@ -76,10 +76,10 @@ public class OdinJotunSummonManager : MonoBehaviour
 		// equal chance.
 		for (int i = 0; i < gameObjects.Length; i++)
 		{
-			GameObject gameObject = gameObjects[i];
-			int num = Random.Range(i, gameObjects.Length);
-			gameObjects[i] = gameObjects[num];
-			gameObjects[num] = gameObject;
+			GameObject swapped = gameObjects[i];
+			int swapIndex = Random.Range(i, gameObjects.Length);
+			gameObjects[i] = gameObjects[swapIndex];
+			gameObjects[swapIndex] = swapped;
 		}
 	}
 }

@@ -9,9 +9,9 @@ public class SpawnerVelocityModifier : SpawnerModifier
 	ModifySpawnedObject(GameObject spawnedObject)
 	{
 		// Launches the object straight away from the spawner's position.
-		Vector2 vector = spawnedObject.transform.position - base.transform.position;
-		vector.Normalize();
+		Vector2 direction = spawnedObject.transform.position - base.transform.position;
+		direction.Normalize();
 		// Speed is uniform between the two limits; the object must have a Rigidbody2D.
-		spawnedObject.GetComponent<Rigidbody2D>().velocity = vector * (_minVelocity + (_maxVelocity - _minVelocity) * Random.value);
+		spawnedObject.GetComponent<Rigidbody2D>().velocity = direction * (_minVelocity + (_maxVelocity - _minVelocity) * Random.value);
 	}
 }
