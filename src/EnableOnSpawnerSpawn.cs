@@ -34,9 +34,9 @@ public class EnableOnSpawnerSpawn : MonoBehaviour
 	ObjectSpawned()
 	{
 		GameObject[] objectsToEnable = _objectsToEnable;
-		foreach (GameObject gameObject in objectsToEnable)
+		foreach (GameObject objectToEnable in objectsToEnable)
 		{
-			gameObject.SetActive(true);
+			objectToEnable.SetActive(true);
 		}
 	}
 }

@@ -136,12 +136,12 @@ public class FadeEverything : SequentiableBehaviour {
         if (!ShouldResetBaseColors()) {
             // When colors were not cleared, the lists are cut back to one entry per component; the
             // entries kept are the ones at the front of each list.
-            int val = _tk2dBaseSprites.Length + _spriteRenderers.Length + _meshFilters.Length + _textMeshes.Length + _texts.Length + _images.Length;
-            if (_initialColors.Count > val) {
-                _initialColors.RemoveRange(val, _initialColors.Count - val);
+            int componentCount = _tk2dBaseSprites.Length + _spriteRenderers.Length + _meshFilters.Length + _textMeshes.Length + _texts.Length + _images.Length;
+            if (_initialColors.Count > componentCount) {
+                _initialColors.RemoveRange(componentCount, _initialColors.Count - componentCount);
             }
-            if (_finalColors.Count > val) {
-                _finalColors.RemoveRange(val, _finalColors.Count - val);
+            if (_finalColors.Count > componentCount) {
+                _finalColors.RemoveRange(componentCount, _finalColors.Count - componentCount);
             }
         }
 
@@ -239,8 +239,8 @@ public class FadeEverything : SequentiableBehaviour {
             if (mesh != null) {
                 Vector3[] vertices = mesh.vertices;
                 Color32[] colorsToBe = new Color32[vertices.Length];
-                for (int count = 0; count < vertices.Length; ++count) {
-                    colorsToBe[count] = colorToBe32;
+                for (int i = 0; i < vertices.Length; ++i) {
+                    colorsToBe[i] = colorToBe32;
                 }
                 mesh.colors32 = colorsToBe;
             }

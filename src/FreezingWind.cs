@@ -31,13 +31,13 @@ public class FreezingWind : MonoBehaviour
 
 	private void Awake()
 	{
-		foreach (GameObject gameObject in _snowEffects)
+		foreach (GameObject snowEffect in _snowEffects)
 		{
-			_snowEffectAnimations.AddRange(gameObject.GetComponentsInChildren<AnimateUV>());
+			_snowEffectAnimations.AddRange(snowEffect.GetComponentsInChildren<AnimateUV>());
 		}
-		foreach (GameObject gameObject in _windEffects)
+		foreach (GameObject windEffect in _windEffects)
 		{
-			_windEffectAnimations.AddRange(gameObject.GetComponentsInChildren<AnimateUV>());
+			_windEffectAnimations.AddRange(windEffect.GetComponentsInChildren<AnimateUV>());
 		}
 		// Effects fade from transparent white to opaque white as snow intensity rises.
 		_startingColor.a = 0;
@@ -52,15 +52,15 @@ public class FreezingWind : MonoBehaviour
 
 	private void OnDestroy()
 	{
-		foreach (GameObject gameObject in _snowEffects)
+		foreach (GameObject snowEffect in _snowEffects)
 		{
 			// Renderers are removed immediately, which ends the per-object materials created by
 			// the .material calls.
-			DestroyImmediate(gameObject.GetComponent<Renderer>());
+			DestroyImmediate(snowEffect.GetComponent<Renderer>());
 		}
-		foreach (GameObject gameObject in _windEffects)
+		foreach (GameObject windEffect in _windEffects)
 		{
-			DestroyImmediate(gameObject.GetComponent<Renderer>());
+			DestroyImmediate(windEffect.GetComponent<Renderer>());
 		}
 	}
 

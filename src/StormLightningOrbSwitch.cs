@@ -22,9 +22,9 @@ public class StormLightningOrbSwitch : MonoBehaviour
 
 	private void TriggerSwitch()
 	{
-		foreach(GameObject gameObject in _objectsToActivate)
+		foreach(GameObject objectToActivate in _objectsToActivate)
 		{
-			gameObject.SetActive(true);
+			objectToActivate.SetActive(true);
 		}
 	}
 }

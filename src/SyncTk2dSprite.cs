@@ -50,26 +50,26 @@ public class SyncTk2dSprite : MonoBehaviour
 			_lastId = -1;
 			return;
 		}
-		tk2dSpriteCollectionData	arg;
+		tk2dSpriteCollectionData	matchingData;
 		if (_dataMatch.ContainsKey(_leaderSprite.Collection))
 		{
-			arg = _dataMatch[_leaderSprite.Collection];
+			matchingData = _dataMatch[_leaderSprite.Collection];
 		}
 		else
 		{
 			// First collection whose name starts with the leader collection's name; a miss is
 			// cached as null too.
-			arg = _possibleData.FirstOrDefault(d => d.spriteCollectionName.StartsWith(_leaderSprite.Collection.spriteCollectionName));
-			_dataMatch.Add(_leaderSprite.Collection, arg);
+			matchingData = _possibleData.FirstOrDefault(d => d.spriteCollectionName.StartsWith(_leaderSprite.Collection.spriteCollectionName));
+			_dataMatch.Add(_leaderSprite.Collection, matchingData);
 		}
-		if (arg != null)
+		if (matchingData != null)
 		{
 			// Frames are matched by name, so both collections must use the same frame names.
-			int	spriteIdByName = arg.GetSpriteIdByName(_leaderSprite.CurrentSprite.name, -1);
+			int	spriteIdByName = matchingData.GetSpriteIdByName(_leaderSprite.CurrentSprite.name, -1);
 			if (spriteIdByName != -1)
 			{
 				_renderer.enabled = true;
-				_sprite.SetSprite(arg, spriteIdByName);
+				_sprite.SetSprite(matchingData, spriteIdByName);
 				_sprite.FlipX = _leaderSprite.FlipX;
 				_sprite.FlipY = _leaderSprite.FlipY;
 			}

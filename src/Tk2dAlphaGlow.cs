@@ -29,11 +29,11 @@ public class Tk2dAlphaGlow : MonoBehaviour
 	Update()
 	{
 		float	d = _maxAlpha - _minAlpha;
-		float	num = _minAlpha + Mathf.PingPong(_glowTimer * _glowRate * d, d);
+		float	alpha = _minAlpha + Mathf.PingPong(_glowTimer * _glowRate * d, d);
 		tk2dSprite[] animatedSprites = _animatedSprites;
-		foreach (tk2dSprite tk2dSprite in animatedSprites)
+		foreach (tk2dSprite sprite in animatedSprites)
 		{
-			tk2dSprite.color = new Color(tk2dSprite.color.r, tk2dSprite.color.g, tk2dSprite.color.b, num);
+			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
 		}
 		_glowTimer += Time.deltaTime;
 	}

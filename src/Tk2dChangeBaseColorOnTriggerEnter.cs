@@ -28,12 +28,12 @@ public class Tk2dChangeBaseColorOnTriggerEnter : MonoBehaviour
 	{
 		if (!other.isTrigger && other.attachedRigidbody != null)
 		{
-			tk2dSprite	componentInChildren = other.attachedRigidbody.GetComponentInChildren<tk2dSprite>();
+			tk2dSprite	sprite = other.attachedRigidbody.GetComponentInChildren<tk2dSprite>();
 			// The list stops a body with several colliders from stacking the tint more than once.
-			if (componentInChildren != null && !_affectedSprites.Contains(componentInChildren))
+			if (sprite != null && !_affectedSprites.Contains(sprite))
 			{
-				componentInChildren.AddBaseColor(_newBaseColor);
-				_affectedSprites.Add(componentInChildren);
+				sprite.AddBaseColor(_newBaseColor);
+				_affectedSprites.Add(sprite);
 			}
 		}
 	}
@@ -43,11 +43,11 @@ public class Tk2dChangeBaseColorOnTriggerEnter : MonoBehaviour
 	{
 		if (!other.isTrigger && other.attachedRigidbody != null)
 		{
-			tk2dSprite	componentInChildren = other.attachedRigidbody.GetComponentInChildren<tk2dSprite>();
-			if (componentInChildren != null && _affectedSprites.Contains(componentInChildren))
+			tk2dSprite	sprite = other.attachedRigidbody.GetComponentInChildren<tk2dSprite>();
+			if (sprite != null && _affectedSprites.Contains(sprite))
 			{
-				componentInChildren.RemoveBaseColor(_newBaseColor);
-				_affectedSprites.Remove(componentInChildren);
+				sprite.RemoveBaseColor(_newBaseColor);
+				_affectedSprites.Remove(sprite);
 			}
 		}
 	}

@@ -13,23 +13,23 @@ public class Tk2dClipSprites : MonoBehaviour
 	{
 		_sprites = GetComponentsInChildren<tk2dClippedSprite>();
 		tk2dClippedSprite[] sprites = _sprites;
-		foreach (tk2dClippedSprite tk2dClippedSprite in sprites)
+		foreach (tk2dClippedSprite sprite in sprites)
 		{
-			Bounds	untrimmedBounds = tk2dClippedSprite.GetUntrimmedBounds();
-			untrimmedBounds.center = tk2dClippedSprite.transform.TransformPoint(untrimmedBounds.center);
-			untrimmedBounds.extents = new Vector3(untrimmedBounds.extents.x * tk2dClippedSprite.transform.lossyScale.x, untrimmedBounds.extents.y * tk2dClippedSprite.transform.lossyScale.y, untrimmedBounds.extents.z);
+			Bounds	untrimmedBounds = sprite.GetUntrimmedBounds();
+			untrimmedBounds.center = sprite.transform.TransformPoint(untrimmedBounds.center);
+			untrimmedBounds.extents = new Vector3(untrimmedBounds.extents.x * sprite.transform.lossyScale.x, untrimmedBounds.extents.y * sprite.transform.lossyScale.y, untrimmedBounds.extents.z);
 			// Positive parts give how far the sprite sticks out past the top-right; negative parts
 			// below give overshoot at the bottom-left.
-			Vector2	vector = untrimmedBounds.center + untrimmedBounds.extents - (_cutoffBoundsCollider.bounds.center + _cutoffBoundsCollider.bounds.extents);
-			Vector2	vector2 = untrimmedBounds.center - untrimmedBounds.extents - (_cutoffBoundsCollider.bounds.center - _cutoffBoundsCollider.bounds.extents);
-			vector = Vector2.Max(Vector2.zero, vector);
-			vector2 = Vector2.Min(Vector2.zero, vector2);
+			Vector2	overshootTopRight = untrimmedBounds.center + untrimmedBounds.extents - (_cutoffBoundsCollider.bounds.center + _cutoffBoundsCollider.bounds.extents);
+			Vector2	overshootBottomLeft = untrimmedBounds.center - untrimmedBounds.extents - (_cutoffBoundsCollider.bounds.center - _cutoffBoundsCollider.bounds.extents);
+			overshootTopRight = Vector2.Max(Vector2.zero, overshootTopRight);
+			overshootBottomLeft = Vector2.Min(Vector2.zero, overshootBottomLeft);
 			// Halving turns overshoot relative to extents into a share of full size; example:
 			// extent 2 and overshoot 1 clips 0.25.
-			Vector2	vector3 = new Vector2(vector.x / untrimmedBounds.extents.x, vector.y / untrimmedBounds.extents.y) * 0.5f;
-			Vector2	vector4 = new Vector2(Mathf.Abs(vector2.x / untrimmedBounds.extents.x), Mathf.Abs(vector2.y / untrimmedBounds.extents.y)) * 0.5f;
-			tk2dClippedSprite.clipTopRight = Vector2.one - vector3;
-			tk2dClippedSprite.clipBottomLeft = vector4;
+			Vector2	topRightCut = new Vector2(overshootTopRight.x / untrimmedBounds.extents.x, overshootTopRight.y / untrimmedBounds.extents.y) * 0.5f;
+			Vector2	bottomLeftCut = new Vector2(Mathf.Abs(overshootBottomLeft.x / untrimmedBounds.extents.x), Mathf.Abs(overshootBottomLeft.y / untrimmedBounds.extents.y)) * 0.5f;
+			sprite.clipTopRight = Vector2.one - topRightCut;
+			sprite.clipBottomLeft = bottomLeftCut;
 		}
 	}
 }

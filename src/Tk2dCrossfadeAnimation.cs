@@ -19,11 +19,11 @@ public class Tk2dCrossfadeAnimation : MonoBehaviour
 	private void
 	Reset()
 	{
-		tk2dSprite[] componentsInChildren = GetComponentsInChildren<tk2dSprite>();
-		if (componentsInChildren.Length >= 2)
+		tk2dSprite[] sprites = GetComponentsInChildren<tk2dSprite>();
+		if (sprites.Length >= 2)
 		{
-			_firstSprite = componentsInChildren[0];
-			_secondSprite = componentsInChildren[1];
+			_firstSprite = sprites[0];
+			_secondSprite = sprites[1];
 		}
 	}
 
@@ -52,16 +52,16 @@ public class Tk2dCrossfadeAnimation : MonoBehaviour
 			_fadeTimer -= _fadeTime;
 		}
 		// The two sprites are opposite in alpha, so one fades out while the other fades in.
-		Color	color = Color.Lerp(_initialColor, _finalColor, _fadeTimer / _fadeTime);
-		Color	color2 = Color.Lerp(_finalColor, _initialColor, _fadeTimer / _fadeTime);
+		Color	firstColor = Color.Lerp(_initialColor, _finalColor, _fadeTimer / _fadeTime);
+		Color	secondColor = Color.Lerp(_finalColor, _initialColor, _fadeTimer / _fadeTime);
 		if (_fadeInTimer < _fadeInTime)
 		{
-			color.a *= _fadeInTimer / _fadeInTime;
-			color2.a *= _fadeInTimer / _fadeInTime;
+			firstColor.a *= _fadeInTimer / _fadeInTime;
+			secondColor.a *= _fadeInTimer / _fadeInTime;
 			_fadeInTimer += Time.deltaTime;
 		}
-		_firstSprite.color = color;
-		_secondSprite.color = color2;
+		_firstSprite.color = firstColor;
+		_secondSprite.color = secondColor;
 	}
 
 	private void

@@ -11,9 +11,9 @@ public class Tk2dDestroyWhenAnimationDone : MonoBehaviour
 	Start()
 	{
 		tk2dSpriteAnimator[] animators = _animators;
-		foreach (tk2dSpriteAnimator tk2dSpriteAnimator in animators)
+		foreach (tk2dSpriteAnimator animator in animators)
 		{
-			tk2dSpriteAnimator.AnimationCompleted += AnimationCompletedDelegate;
+			animator.AnimationCompleted += AnimationCompletedDelegate;
 		}
 	}
 
@@ -21,11 +21,11 @@ public class Tk2dDestroyWhenAnimationDone : MonoBehaviour
 	AnimationCompletedDelegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 	{
 		tk2dSpriteAnimator[] animators = _animators;
-		foreach (tk2dSpriteAnimator tk2dSpriteAnimator in animators)
+		foreach (tk2dSpriteAnimator animator in animators)
 		{
 			// Unsubscribing from all animators first stops a second completion from running again
 			// on a destroyed object.
-			tk2dSpriteAnimator.AnimationCompleted -= AnimationCompletedDelegate;
+			animator.AnimationCompleted -= AnimationCompletedDelegate;
 		}
 		Object.Destroy(base.gameObject);
 	}

@@ -29,12 +29,12 @@ public class Tk2dFadeOverTime : MonoBehaviour
 		else
 		{
 			_sprite.color = _finalColor;
-			Tk2dColorManager component = _sprite.GetComponent<Tk2dColorManager>();
-			if (component != null)
+			Tk2dColorManager colorManager = _sprite.GetComponent<Tk2dColorManager>();
+			if (colorManager != null)
 			{
 				// Colour managers are turned off so they do not pull the faded colour back to
 				// base.
-				component.enabled = false;
+				colorManager.enabled = false;
 			}
 			base.enabled = false;
 		}
