@@ -94,11 +94,9 @@ public class CollidersSpawner : ObjectSpawner
 	public static Vector3
 	FindRandomPointInColliders(Transform collidersHolder)
 	{
-		Collider2D[]	componentsInChildren = collidersHolder.GetComponentsInChildren<Collider2D>();
 		var	weightedColliders = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<float, Collider2D>>();
 		float	totalArea = 0f;
-		Collider2D[]	array = componentsInChildren;
-		foreach (Collider2D	collider2D in array)
+		foreach (Collider2D	collider2D in collidersHolder.GetComponentsInChildren<Collider2D>())
 		{
 			BoxCollider2D	boxCollider2D = collider2D as BoxCollider2D;
 			if (boxCollider2D != null)

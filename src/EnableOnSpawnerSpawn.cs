@@ -11,10 +11,9 @@ public class EnableOnSpawnerSpawn : MonoBehaviour
 	private void
 	OnEnable()
 	{
-		ObjectSpawner[] spawners = _spawners;
 		// Subscribing on enable and unsubscribing on disable keeps handlers from piling up across
 		// reactivations.
-		foreach (ObjectSpawner objectSpawner in spawners)
+		foreach (ObjectSpawner objectSpawner in _spawners)
 		{
 			objectSpawner.SpawnedObject += ObjectSpawned;
 		}
@@ -23,8 +22,7 @@ public class EnableOnSpawnerSpawn : MonoBehaviour
 	private void
 	OnDisable()
 	{
-		ObjectSpawner[] spawners = _spawners;
-		foreach (ObjectSpawner objectSpawner in spawners)
+		foreach (ObjectSpawner objectSpawner in _spawners)
 		{
 			objectSpawner.SpawnedObject -= ObjectSpawned;
 		}
@@ -33,8 +31,7 @@ public class EnableOnSpawnerSpawn : MonoBehaviour
 	private void
 	ObjectSpawned()
 	{
-		GameObject[] objectsToEnable = _objectsToEnable;
-		foreach (GameObject objectToEnable in objectsToEnable)
+		foreach (GameObject objectToEnable in _objectsToEnable)
 		{
 			objectToEnable.SetActive(true);
 		}

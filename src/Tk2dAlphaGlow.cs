@@ -30,8 +30,7 @@ public class Tk2dAlphaGlow : MonoBehaviour
 	{
 		float	d = _maxAlpha - _minAlpha;
 		float	alpha = _minAlpha + Mathf.PingPong(_glowTimer * _glowRate * d, d);
-		tk2dSprite[] animatedSprites = _animatedSprites;
-		foreach (tk2dSprite sprite in animatedSprites)
+		foreach (tk2dSprite sprite in _animatedSprites)
 		{
 			sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b, alpha);
 		}

@@ -12,8 +12,7 @@ public class Tk2dClipSprites : MonoBehaviour
 	LateUpdate()
 	{
 		_sprites = GetComponentsInChildren<tk2dClippedSprite>();
-		tk2dClippedSprite[] sprites = _sprites;
-		foreach (tk2dClippedSprite sprite in sprites)
+		foreach (tk2dClippedSprite sprite in _sprites)
 		{
 			Bounds	untrimmedBounds = sprite.GetUntrimmedBounds();
 			untrimmedBounds.center = sprite.transform.TransformPoint(untrimmedBounds.center);

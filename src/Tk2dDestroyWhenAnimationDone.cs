@@ -10,8 +10,7 @@ public class Tk2dDestroyWhenAnimationDone : MonoBehaviour
 	private void
 	Start()
 	{
-		tk2dSpriteAnimator[] animators = _animators;
-		foreach (tk2dSpriteAnimator animator in animators)
+		foreach (tk2dSpriteAnimator animator in _animators)
 		{
 			animator.AnimationCompleted += AnimationCompletedDelegate;
 		}
@@ -20,8 +19,7 @@ public class Tk2dDestroyWhenAnimationDone : MonoBehaviour
 	private void
 	AnimationCompletedDelegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 	{
-		tk2dSpriteAnimator[] animators = _animators;
-		foreach (tk2dSpriteAnimator animator in animators)
+		foreach (tk2dSpriteAnimator animator in _animators)
 		{
 			// Unsubscribing from all animators first stops a second completion from running again
 			// on a destroyed object.
