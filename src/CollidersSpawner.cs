@@ -45,7 +45,7 @@ public class CollidersSpawner : ObjectSpawner
 		// A zero result means no box or circle collider was found, so nothing spawns.
 		if (spawnPoint != Vector3.zero)
 		{
-			Vector3	position = (!(_raycastStartOverride != null)) ? base.transform.position : _raycastStartOverride.position;
+			Vector3	position = (!(_raycastStartOverride != null)) ? transform.position : _raycastStartOverride.position;
 			Vector3	toSpawnPoint = spawnPoint - position;
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{

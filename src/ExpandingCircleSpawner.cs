@@ -40,7 +40,7 @@ public class ExpandingCircleSpawner : ObjectSpawner
 		}
 		if (_size == _endSize)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 
@@ -49,11 +49,11 @@ public class ExpandingCircleSpawner : ObjectSpawner
 	{
 		// Radius is _size plus up to half _ringWidth either way; with size 3 and width 1 points
 		// land between 2.5 and 3.5.
-		Vector3	spawnPoint = base.transform.position + (Vector3)(Random.insideUnitCircle.normalized * (_size + (Random.value - 0.5f) * _ringWidth));
+		Vector3	spawnPoint = transform.position + (Vector3)(Random.insideUnitCircle.normalized * (_size + (Random.value - 0.5f) * _ringWidth));
 		bool	canSpawn = true;
 		if (spawnPoint != Vector3.zero)
 		{
-			Vector3	position = base.transform.position;
+			Vector3	position = transform.position;
 			Vector3	toSpawnPoint = spawnPoint - position;
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{

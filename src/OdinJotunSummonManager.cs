@@ -44,7 +44,7 @@ public class OdinJotunSummonManager : MonoBehaviour
 			Shuffle(_summonLocations);
 			_randomLocations = _summonLocations.ToList();
 			// Keeps only locations between _minDistance and _maxDistance of the closest target.
-			_randomLocations.RemoveAll((GameObject s) => Vector2.Distance(s.transform.position, _target.GetClosestTarget(base.transform, float.MaxValue).transform.position) < _minDistance || Vector2.Distance(s.transform.position, _target.GetClosestTarget(base.transform, float.MaxValue).transform.position) > _maxDistance);
+			_randomLocations.RemoveAll(s => Vector2.Distance(s.transform.position, _target.GetClosestTarget(transform, float.MaxValue).transform.position) < _minDistance || Vector2.Distance(s.transform.position, _target.GetClosestTarget(transform, float.MaxValue).transform.position) > _maxDistance);
 			// Summons are capped by request, available jotuns and valid locations, so summons
 			// never exceed what exists.
 			_summonsLeftToDo = Mathf.Min(nbSummons, _jotunSummons.Length, _randomLocations.Count);

@@ -9,7 +9,7 @@ public class SpawnerVelocityModifier : SpawnerModifier
 	ModifySpawnedObject(GameObject spawnedObject)
 	{
 		// Launches the object straight away from the spawner's position.
-		Vector2 direction = spawnedObject.transform.position - base.transform.position;
+		Vector2 direction = spawnedObject.transform.position - transform.position;
 		direction.Normalize();
 		// Speed is uniform between the two limits; the object must have a Rigidbody2D.
 		spawnedObject.GetComponent<Rigidbody2D>().velocity = direction * (_minVelocity + (_maxVelocity - _minVelocity) * Random.value);

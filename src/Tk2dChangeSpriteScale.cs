@@ -12,7 +12,7 @@ public class Tk2dChangeSpriteScale : MonoBehaviour
 		if (_scale.x == 0f || _scale.y == 0f)
 		{
 			// A zero axis hides the renderer shortly after the scale is applied.
-			base.Invoke("DisableRenderer", 0.01f);
+			Invoke("DisableRenderer", 0.01f);
 		}
 	}
 

@@ -15,7 +15,7 @@ public class Tk2dColorManager : MonoBehaviour
 	private void
 	Awake()
 	{
-		base.enabled = false;
+		enabled = false;
 	}
 
 	protected virtual void

@@ -34,7 +34,7 @@ public class Tk2dCrossfadeAnimation : MonoBehaviour
 		_finalColor = _initialColor;
 		_finalColor.a = 0f;
 		// Random phase; may exceed _fadeTime, and Update advances only one frame per call.
-		_fadeTimer = Random.value * _fadeTime * (float)_firstSprite.Collection.spriteDefinitions.Length;
+		_fadeTimer = Random.value * _fadeTime * _firstSprite.Collection.spriteDefinitions.Length;
 		_firstSprite.gameObject.SetActive(true);
 		_secondSprite.gameObject.SetActive(true);
 		// Running Update once sets colours before the first render.

@@ -25,6 +25,6 @@ public class Tk2dDestroyWhenAnimationDone : MonoBehaviour
 			// on a destroyed object.
 			animator.AnimationCompleted -= AnimationCompletedDelegate;
 		}
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

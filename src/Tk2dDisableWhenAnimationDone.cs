@@ -20,6 +20,6 @@ public class Tk2dDisableWhenAnimationDone : MonoBehaviour
 	AnimationCompletedDelegate(tk2dSpriteAnimator sprite, tk2dSpriteAnimationClip clip)
 	{
 		// The handler stays subscribed, so a later completion disables it again.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 }

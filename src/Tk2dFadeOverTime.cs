@@ -36,7 +36,7 @@ public class Tk2dFadeOverTime : MonoBehaviour
 				// base.
 				colorManager.enabled = false;
 			}
-			base.enabled = false;
+			enabled = false;
 		}
 	}
 }
