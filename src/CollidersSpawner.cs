@@ -45,7 +45,7 @@ public class CollidersSpawner : ObjectSpawner
 		// A zero result means no box or circle collider was found, so nothing spawns.
 		if (spawnPoint != Vector3.zero)
 		{
-			Vector3	position = (!(_raycastStartOverride != null)) ? transform.position : _raycastStartOverride.position;
+			Vector3	position = _raycastStartOverride == null ? transform.position : _raycastStartOverride.position;
 			Vector3	toSpawnPoint = spawnPoint - position;
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{
@@ -140,7 +140,7 @@ public class CollidersSpawner : ObjectSpawner
 		BoxCollider2D	boxCollider2D = collider as BoxCollider2D;
 		if (boxCollider2D != null)
 		{
-			result = new Vector3(Mathf.Lerp(boxCollider2D.size.x * 0.5f, (0f - boxCollider2D.size.x) * 0.5f, Random.value), Mathf.Lerp(boxCollider2D.size.y * 0.5f, (0f - boxCollider2D.size.y) * 0.5f, Random.value), 0f);
+			result = new Vector3(Mathf.Lerp(boxCollider2D.size.x * 0.5f, -boxCollider2D.size.x * 0.5f, Random.value), Mathf.Lerp(boxCollider2D.size.y * 0.5f, -boxCollider2D.size.y * 0.5f, Random.value), 0f);
 			result += (Vector3)boxCollider2D.offset;
 			result = collider.transform.TransformPoint(result);
 		}
