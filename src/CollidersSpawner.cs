@@ -108,7 +108,7 @@ public class CollidersSpawner : ObjectSpawner
 			CircleCollider2D	circleCollider2D = collider2D as CircleCollider2D;
 			if (circleCollider2D != null)
 			{
-				float circleArea = circleCollider2D.radius * circleCollider2D.radius * 3.14159274f;
+				float circleArea = circleCollider2D.radius * circleCollider2D.radius * Mathf.PI;
 				weightedColliders.Add(new System.Collections.Generic.KeyValuePair<float, Collider2D>(circleArea, collider2D));
 				totalArea += circleArea;
 			}

@@ -44,7 +44,7 @@ public class Tk2dColorManager : MonoBehaviour
 			_changeTimer += Time.deltaTime;
 			// Lerping from the current colour means it arrives faster than linear and reaches the
 			// base colour once the timer hits 0.5.
-			_sprite.color = Color.Lerp(_sprite.color, _sprite.baseColor, _changeTimer / 0.5f);
+			_sprite.color = Color.Lerp(_sprite.color, _sprite.baseColor, _changeTimer / COLOR_CHANGE_TIME);
 		}
 	}
 }
