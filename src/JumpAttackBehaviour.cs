@@ -100,11 +100,11 @@ public class JumpAttackBehaviour : AttackTargetBehaviour {
 		Vector2 offset = this._boundCollider.offset;
 		offset.Scale(this._boundCollider.transform.lossyScale);
 		float radius = _boundCollider.radius * Mathf.Max(_boundCollider.transform.lossyScale.x, _boundCollider.transform.lossyScale.y);
-		Vector2 normal = this._targetPosition - (Vector2)closestTarget.transform.position;
+		Vector2 leadOffset = this._targetPosition - (Vector2)closestTarget.transform.position;
 		// Sweeps a square sized to the bound collider from the target toward the lead point on the
 		// collider's layer; on a hit, the landing is pulled back to one radius off the surface
 		// found by the linecast, or by the sweep when the linecast finds none.
-		RaycastHit2D hitInfo = Physics2D.BoxCast((Vector2)closestTarget.transform.position + offset, new Vector2(radius * 2, radius * 2), 0f, normal.normalized, normal.magnitude, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
+		RaycastHit2D hitInfo = Physics2D.BoxCast((Vector2)closestTarget.transform.position + offset, new Vector2(radius * 2, radius * 2), 0f, leadOffset.normalized, leadOffset.magnitude, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
 		if(hitInfo.collider != null) {
 			RaycastHit2D lineInfo = Physics2D.Linecast(this._targetPosition, hitInfo.point, JotunUtil.GetLayerMaskFromLayer(this._boundCollider.gameObject.layer));
 			// A linecast that finds no collider, as when it ends on the surface, keeps the sweep's hit.

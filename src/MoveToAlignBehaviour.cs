@@ -18,13 +18,13 @@ public class MoveToAlignBehaviour : FollowBehaviour {
 		foreach (Vector2 alignVector in _alignOn) {
 			Vector2 projection = targetPoint + (Vector2)Vector3.Project(selfPositionProjected, alignVector);
 
-			int alignTypes = 0;
+			int collisionMask = 0;
 			foreach (LayerType collisionType in _collisionTypes) {
 				// Builds a layer mask from the listed layer types, one bit per type.
-				alignTypes += 1 << (int)collisionType;
+				collisionMask += 1 << (int)collisionType;
 			}
-			Vector2 normalizedDistance = projection - targetPoint;
-			RaycastHit2D hitInfo = Physics2D.Raycast(targetPoint, normalizedDistance.normalized, normalizedDistance.magnitude + _avoidCollisionBy, alignTypes);
+			Vector2 toProjection = projection - targetPoint;
+			RaycastHit2D hitInfo = Physics2D.Raycast(targetPoint, toProjection.normalized, toProjection.magnitude + _avoidCollisionBy, collisionMask);
 			if (hitInfo.collider != null) {
 				// A blocking collider pulls the candidate back _avoidCollisionBy from the hit,
 				// toward the target.
