@@ -7,7 +7,7 @@ using Xunit;
 using Clip = tk2dSpriteAnimationClip;
 using Pair = SortingLayerByDirection.DirectionLayerPair;
 
-// Issue 12: spawners, helpers, camera and effects.
+// Spawners, helpers, camera and effects.
 public class EffectsTests : GameTest
 {
 	static readonly Color Red = new Color(1, 0, 0, 1);
