@@ -50,15 +50,15 @@ public class CollidersSpawner : ObjectSpawner
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{
 				LayerMask	mask = 1 << (int)_stopAtLayer;
-				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
-				if (raycastHit2D.collider != null)
+				RaycastHit2D	hit = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
+				if (hit.collider != null)
 				{
 					// When a wall blocks the line, this ratio is the chance to still spawn, placed
 					// off the hit point along the surface normal by a random share of the distance
 					// from the start to the hit.
 					if (_guaranteedSpawnRatio > 0f && Random.value <= _guaranteedSpawnRatio)
 					{
-						spawnPoint = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
+						spawnPoint = hit.point + hit.normal * ((Vector2)position - hit.point).magnitude * Random.value;
 					}
 					else
 					{
@@ -66,14 +66,14 @@ public class CollidersSpawner : ObjectSpawner
 					}
 				}
 			}
-			Collider2D	collider2D = null;
+			Collider2D	cancelCollider = null;
 			if (canSpawn && _cancelOnLayer != LayerType.UNDEFINED)
 			{
 				LayerMask cancelMask = 1 << (int)_cancelOnLayer;
 				// With _cancelRadiusCheck at zero only colliders covering the exact point cancel
 				// the spawn.
-				collider2D = Physics2D.OverlapCircle(spawnPoint, _cancelRadiusCheck, cancelMask);
-				if (collider2D != null)
+				cancelCollider = Physics2D.OverlapCircle(spawnPoint, _cancelRadiusCheck, cancelMask);
+				if (cancelCollider != null)
 				{
 					canSpawn = false;
 				}

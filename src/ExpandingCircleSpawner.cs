@@ -58,12 +58,12 @@ public class ExpandingCircleSpawner : ObjectSpawner
 			if (_stopAtLayer != LayerType.UNDEFINED)
 			{
 				LayerMask	mask = 1 << (int)_stopAtLayer;
-				RaycastHit2D	raycastHit2D = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
-				if (raycastHit2D.collider != null)
+				RaycastHit2D	hit = Physics2D.Raycast(position, toSpawnPoint.normalized, toSpawnPoint.magnitude, mask);
+				if (hit.collider != null)
 				{
 					if (_guaranteedSpawnRatio > 0f && Random.value <= _guaranteedSpawnRatio)
 					{
-						spawnPoint = raycastHit2D.point + raycastHit2D.normal * ((Vector2)position - raycastHit2D.point).magnitude * Random.value;
+						spawnPoint = hit.point + hit.normal * ((Vector2)position - hit.point).magnitude * Random.value;
 					}
 					else
 					{
