@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The engine stand-in's main paths: timers, physics messages, coroutines, scenes.
 /// </summary>
-public class EngineJobTests : GameTest
+public class EngineTests : GameTest
 {
 	[Fact]
 	public void DelayedDisableHidesItsObjectOnlyAfterTheDelay()

@@ -5,7 +5,7 @@ using Xunit;
 /// <summary>
 /// The plug-in stand-ins: tk2d animation and colours, Rewired input, localization.
 /// </summary>
-public class PluginJobTests : GameTest
+public class PluginTests : GameTest
 {
 	[Fact]
 	public void Tk2dDisableWhenAnimationDoneHidesItsObjectWhenTheOnceClipEnds()
