@@ -215,6 +215,4 @@ public class SaveOptions
 				return SubtitleLanguage.ENGLISH;
 		}
 	}
-
-	static Dictionary<string, int> fx;
 }
